@@ -1,0 +1,420 @@
+using System;
+using System.Diagnostics;
+using System.Windows.Forms;
+using System.IO;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace OLMConverterWizard
+{
+    /// <remarks/>
+    public partial class MainWindow : Form
+    {
+        #region Click Next Button
+
+        private void Btnnext_Click(object sender, EventArgs e)
+        {
+            int nPageIndex = c50915f921719f880dde334d8b9d3c412 + 1;
+            if (nPageIndex == 3 && cd9a64183cc9a0f6effe6e7b331d637eb.Text.Length == 0)
+            {
+                ca5b4b98beaefa2b3282f8b86ac0134b7.SelectedTab.Text = "Introduction";
+                string str = "Please select OLM source path";
+                MessageBoxButtons erroeButtons = MessageBoxButtons.OK;
+                DialogResult result = MessageBox.Show(str, c6ae649d1d363b6caaa3a37f6c4a1fe57, erroeButtons, MessageBoxIcon.Exclamation);
+                return;
+            }
+            else if (nPageIndex == 4)
+            {// Node selection screen
+                List<string> NodesSelected = GetAllCheckedNodes(c845518019f62412eb4baa1ef3cdb02a5.Nodes);
+                if (NodesSelected.Count == 0)
+                {
+                    string str = "Please select atleast one migration node to continue migration process";
+                    MessageBoxButtons buttons = MessageBoxButtons.OK;
+                    DialogResult result = MessageBox.Show(str, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Exclamation);
+                    return;
+                }
+
+                // clear old values
+                srcMboxFiles.Clear();
+                this.strSourceDirectory = cd9a64183cc9a0f6effe6e7b331d637eb.Text;
+                this.ListSelectedPath = NodesSelected;
+                for (int i = 0; i < ListSelectedPath.Count; i++)
+                {
+
+                    string sPath = ListSelectedPath[i];
+
+                    bool bisfile = true;
+                    bool bfoundPAth = false;
+
+                    while (bisfile)
+                    {
+                        if (File.Exists(sPath))
+                        {
+                            bfoundPAth = true;
+                            break; // if it is file, only this file should to add to srcmboxfiles
+                        }
+                        else // get Directory path
+                        {
+                            int i1 = sPath.LastIndexOf('\\');
+                            if (i1 == -1)
+                            {
+                                bisfile = false;
+                                break;
+                            }
+                            sPath = sPath.Substring(0, i1);
+                        }
+                    }
+
+                    // This block adds all selected mailbox file/folder to Source Mboxfiles
+                    //
+                    if (bfoundPAth)
+                    {
+
+                        bool bFoundPath=false;
+
+                        for (int ifillarray = 0; ifillarray < srcMboxFiles.Count; ifillarray++)
+                        {
+                            if (sPath == srcMboxFiles[ifillarray].ToString())
+                            {
+                                bFoundPath = true;
+                                break;
+                            }
+                        }
+
+                        if (!bFoundPath)
+                        {
+                            srcMboxFiles.Add(sPath);
+                        }
+                    }
+                }
+            }
+            else if (nPageIndex >= 5)
+            {
+                try
+                {
+                   
+                    if (c625ed55f9744d8ff2a43950ec83f81f3.Text == "Back")
+                    {
+                        if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                            cdcadab8f2bfe267eaf0145e9ac9562fd.Suspend();
+                        string sMessage = "Do you wish to create an entire folder structure of the source migration path?";
+                        MessageBoxButtons buttonsstart = MessageBoxButtons.YesNo;
+                        DialogResult result = MessageBox.Show(sMessage, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttonsstart, MessageBoxIcon.Question);
+                        if (result == DialogResult.Yes)
+                            c0608cbfa2f71d65630919b95fe81f6a6 = true;
+                        else
+                            c0608cbfa2f71d65630919b95fe81f6a6 = false;
+                        if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                            cdcadab8f2bfe267eaf0145e9ac9562fd.Resume();
+                    }
+                    else
+                    {
+                        c911adc16623bbdf24bb0758227c9d7bb = strSourceDirectory;
+
+                        cb5cf3b16eb58f10cfd0a205399332a1c.Maximum = srcMboxFiles.Count;
+                        if (srcMboxFiles.Count == 0)
+                        {
+                            string str = "No mailboxes found at the source path";
+                            MessageBoxButtons buttons = MessageBoxButtons.OK;
+                            DialogResult result = MessageBox.Show(str, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Exclamation);
+                            return;
+                        }
+                        else
+                        {
+                            if (c9a8c8b261947b6e33f81caf179513c62 == 11)
+                            {
+                                DateTime currDateTimeString = DateTime.Now;
+                                string timeStamp = currDateTimeString.ToString("dd'_'MM'_'yyyy hh'_'mm'_'ss tt");
+                                cbcdbb316ece81919ced611f01cd6a72a.Text = timeStamp;
+                                c625ed55f9744d8ff2a43950ec83f81f3.Text = "Back";
+                                c54ce53e6ea4b82732117f147e1c5b897.Text = "Cancel";
+                                c78b8efc62de13d573c2aaaf23a5cc550.Enabled = false;
+                                c14fcde02de21ab6c1cfd58fe4cb77f06.Enabled = false;
+                                c79929ae776168935d5ba33d723d15143.RunWorkerAsync();
+                            }
+                            else
+                            {
+                                if (cbcdbb316ece81919ced611f01cd6a72a.Text.Trim() == string.Empty)
+                                {
+                                    string str = "Please ensure all the inputs are proper";
+                                    MessageBoxButtons buttons = MessageBoxButtons.OK;
+                                    DialogResult result = MessageBox.Show(str, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Exclamation);
+                                    return;
+                                }
+
+                                if ((cd4bd0877dbc92766a542cd69d299da51.Checked == true) || (c40addd8622013e6309268189c45931ae.Checked == true))
+                                {
+                                    if (System.IO.Directory.Exists(cbcdbb316ece81919ced611f01cd6a72a.Text) == false)
+                                        Directory.CreateDirectory(cbcdbb316ece81919ced611f01cd6a72a.Text);
+                                    cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c7ab4e0f34c071fa1bb412ac44a26af78);
+                                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                                    {
+                                        c625ed55f9744d8ff2a43950ec83f81f3.Text = "Back";
+                                        c54ce53e6ea4b82732117f147e1c5b897.Text = "Cancel";
+                                        ca32d5e422fcd7ce5cf5952b3f326d0a5.Enabled = false;
+                                        c76cb3ebccebd4cf6803144a5aaf4dcc1.Enabled = false;
+                                        cd4bd0877dbc92766a542cd69d299da51.Enabled = false;
+                                        c40addd8622013e6309268189c45931ae.Enabled = false;
+                                        c3a62add00ae6e06da7793928908c54f4.Enabled = false;
+                                        c1caafad7a80a5022ad55808c08a75be3.Enabled = false;
+                                    }
+                                    cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
+                                }
+                                else if (cea31f4d64596f3c1899f2b646f66909c == "Convert 2 Files")
+                                {
+                                    if (!Directory.Exists(cbcdbb316ece81919ced611f01cd6a72a.Text) && c9a8c8b261947b6e33f81caf179513c62 != 14)
+                                        Directory.CreateDirectory(cbcdbb316ece81919ced611f01cd6a72a.Text);
+
+                                    if (c9a8c8b261947b6e33f81caf179513c62 == 2 || c9a8c8b261947b6e33f81caf179513c62 == 3)
+                                    {
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c7ab4e0f34c071fa1bb412ac44a26af78);
+                                    }
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 1)
+                                    {
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c6abce733da0e3051a458942717141f7c);
+                                    }
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 4)
+                                    {
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c476bae35fc6fdc4b9f15836656e2fd92);
+                                    }
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 5)
+                                    {
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c4f57665797cfd8cf66acc14d149e5abe);
+                                    }
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 6 || c9a8c8b261947b6e33f81caf179513c62 == 7)
+                                    {
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c72fb4815d70f017b77a931843ecd5ea7);
+                                    }
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 8)
+                                    {
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c969610d951fc485d48a4a13e1d309a00);
+                                    }
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 9)
+                                    {
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c34f71eab908bab943e3bd3ade2384616);
+                                    }
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 10)
+                                    {
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(cd0323df21f555ffec44dae35f879efd7);
+                                    }
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 13)
+                                    {
+                                        DateTime currDateTimeString = DateTime.Now;
+                                        string timeStamp = currDateTimeString.ToString("dd'_'MM'_'yyyy hh'_'mm'_'ss tt");
+                                        cd12128187e007500803ab11752d9f99c = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                                        cd12128187e007500803ab11752d9f99c = cd12128187e007500803ab11752d9f99c + "\\" + timeStamp + "\\";
+                                        cbcdbb316ece81919ced611f01cd6a72a.Text = cbcdbb316ece81919ced611f01cd6a72a.Text + "\\Backup\\";
+                                        Directory.CreateDirectory(cbcdbb316ece81919ced611f01cd6a72a.Text);
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(cdf7616143f86fb25f379c912db06de3f);
+                                    }
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 14)
+                                    {
+                                        c3a62add00ae6e06da7793928908c54f4.Enabled = false;
+                                        if (!cdef44ff2fb57d77acb41cf81434629e9)
+                                        {
+                                            string str = "Please configure the migration settings before starting";
+                                            MessageBoxButtons buttons = MessageBoxButtons.OK;
+                                            DialogResult result = MessageBox.Show(str, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Exclamation);
+                                            return;
+                                        }
+                                        DateTime currDateTimeString = DateTime.Now;
+                                        string timeStamp = currDateTimeString.ToString("dd'_'MM'_'yyyy hh'_'mm'_'ss tt");
+                                        c1f84554c3a10b3e7409fea1e96d64b76 = c347ea9d716403e7255f5781aa5de768d + "\\" + "Migration_" + timeStamp;
+                                        File.Create(c1f84554c3a10b3e7409fea1e96d64b76);
+                                        c1f84554c3a10b3e7409fea1e96d64b76 = string.Concat(c347ea9d716403e7255f5781aa5de768d, "\\", "Migration_", timeStamp, "\\");
+                                        Directory.CreateDirectory(c1f84554c3a10b3e7409fea1e96d64b76);
+                                        cbcdbb316ece81919ced611f01cd6a72a.Text = c1f84554c3a10b3e7409fea1e96d64b76;
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c0207c27e8e5fb82f90f10829b962a277);
+                                    }
+
+                                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                                    {
+                                        c625ed55f9744d8ff2a43950ec83f81f3.Text = "Back";
+                                        c54ce53e6ea4b82732117f147e1c5b897.Text = "Cancel";
+                                        ca32d5e422fcd7ce5cf5952b3f326d0a5.Enabled = false;
+                                        c3a62add00ae6e06da7793928908c54f4.Enabled = false;
+                                        c1caafad7a80a5022ad55808c08a75be3.Enabled = false;
+                                    }
+                                    cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
+                                }
+                                else if (cea31f4d64596f3c1899f2b646f66909c == "Convert 2 Google")
+                                {
+                                    if (c9a8c8b261947b6e33f81caf179513c62 == 0)
+                                    {
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c4c9a63e69ccfe0243fa82d62f48882d5);
+                                    }
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 12)
+                                    {
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c918b3d6bbfefbacdbb024497b07bfd6d);
+                                    }
+                                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                                    {
+                                        c625ed55f9744d8ff2a43950ec83f81f3.Text = "Back";
+                                        c54ce53e6ea4b82732117f147e1c5b897.Text = "Cancel";
+                                        c3a62add00ae6e06da7793928908c54f4.Enabled = false;
+                                        c1caafad7a80a5022ad55808c08a75be3.Enabled = false;
+                                    }
+                                    cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
+                                }
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    DialogResult res = MessageBox.Show(ex.ToString());
+                }
+                return;
+            }
+
+
+            c50915f921719f880dde334d8b9d3c412++;
+            c1545ef788ac59bc09c8e6a3e6e483b15(c50915f921719f880dde334d8b9d3c412);
+            if (c50915f921719f880dde334d8b9d3c412 == 3)
+            {
+                this.c79baf2b7ec7d1f806f3ebed98a512b54 = false;
+                if (c942ac97964e922fded721ab5823724e1 != null)
+                    c942ac97964e922fded721ab5823724e1.Nodes.Clear();
+                if (c845518019f62412eb4baa1ef3cdb02a5 != null)
+                    c845518019f62412eb4baa1ef3cdb02a5.Nodes.Clear();
+
+                cfc39d84cb366f4f5a7bf4a08987e46f6.Visible = true;
+                cd09e6932ea2d9026376f9a1035eff38a.Visible = true;
+
+                cae8178f23a52b4e55651ab460af60c97.RunWorkerAsync();
+            }
+        }
+
+        #endregion
+
+        #region OnClick Backup of MsgFiles/Exchange M/B
+
+        private void OnClickBackandCancel(object sender, EventArgs e)
+        {
+            if (c54ce53e6ea4b82732117f147e1c5b897.Text == "Cancel")
+            {
+                if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                    cdcadab8f2bfe267eaf0145e9ac9562fd.Suspend();            // while stopping / back, pause extraction thread
+                string sMessage = "Are you sure you want to stop?";
+                MessageBoxButtons buttons = MessageBoxButtons.YesNo;
+                DialogResult result = MessageBox.Show(sMessage, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Question);
+
+                if (result == DialogResult.Yes)
+                    c854c5e52b9ec42f16bd6d9541d75b14e = true;
+                else
+                    c854c5e52b9ec42f16bd6d9541d75b14e = false;
+                if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                    cdcadab8f2bfe267eaf0145e9ac9562fd.Resume();
+            }
+            else
+            {
+                if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                {
+                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                    {
+                        if (cdcadab8f2bfe267eaf0145e9ac9562fd.IsAlive)
+                            cdcadab8f2bfe267eaf0145e9ac9562fd.Suspend();
+                    }
+                    string sMessage = "If you go back, MsgFiles/ExchangeMailbox creation will be stopped";
+                    MessageBoxButtons buttons = MessageBoxButtons.OK;
+                    MessageBox.Show(sMessage, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Exclamation);
+
+                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                    {
+                        if (cdcadab8f2bfe267eaf0145e9ac9562fd.IsAlive)
+                            cdcadab8f2bfe267eaf0145e9ac9562fd.Resume();
+                    }
+                    return;
+                }
+                else
+                {
+                    string sMessage = "Do you wish to stop / go back in migration?";
+                    MessageBoxButtons buttons = MessageBoxButtons.YesNo;
+                    DialogResult result = MessageBox.Show(sMessage, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Question);
+                    if (result == DialogResult.Yes)
+                    {
+
+                        c50915f921719f880dde334d8b9d3c412--;
+                        c1545ef788ac59bc09c8e6a3e6e483b15(c50915f921719f880dde334d8b9d3c412);
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region Launch
+        private void DisplayAttachmentFileTypes(object sender, EventArgs e)
+        {
+            ProcessStartInfo procInfo = new ProcessStartInfo("http://www.aspose.com/Products/Aspose.Email/SupportedFormats.aspx");
+            System.Diagnostics.Process.Start(procInfo);
+        }
+        #endregion
+
+
+        #region For Treeview Panel - Load All nodes
+        private void BuildAllNodes()
+        {
+
+            c942ac97964e922fded721ab5823724e1 = new TreeNode(Environment.MachineName, 0, 0);
+
+            TreeNode tnode = new TreeNode(cd9a64183cc9a0f6effe6e7b331d637eb.Text, 2, 2);
+
+            tnode.Tag = cd9a64183cc9a0f6effe6e7b331d637eb.Text;
+            tnode.Text = cd9a64183cc9a0f6effe6e7b331d637eb.Text;
+
+            tnode.Nodes.Add("***");
+
+            c942ac97964e922fded721ab5823724e1.Nodes.Add(tnode);
+             
+
+            this.Invoke(new MethodInvoker(c0edce15e1b2bac9c6abe04518af72a6c));
+        }
+        #endregion
+
+        #region Get selected nodes
+        List<string> GetAllCheckedNodes(TreeNodeCollection Nodes)
+        {
+            List<string> listChecked = new List<string>();
+            if (Nodes != null)
+            {
+                foreach (TreeNode n in Nodes)
+                {
+                    if (n.Checked)
+                    {
+                        listChecked.Add(n.FullPath);
+                    }
+                    listChecked.AddRange(GetAllCheckedNodes(n.Nodes));
+                }
+            }
+            return listChecked;
+        }
+
+        #endregion
+
+        #region Dispose
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (c901d358f9b030b2ec722066bec3b360d != null))
+            {
+                c901d358f9b030b2ec722066bec3b360d.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        #endregion
+
+        #region for ADN12. Generate GoogleImapXml
+
+        private void checkbox2Labels_CheckedChanged(object sender, EventArgs e)
+        {
+        }
+
+        private void btnCreate_Click(object sender, EventArgs e)
+        {
+            c72cc30b49e23f95957ff3bbfede3f1f4();
+            c15ce57ff4bf6c3d5461802083d42efe2();
+        }
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,589 @@
+using System;
+using System.IO;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Lifetime;
+using System.Windows.Forms;
+using Aspose.Email.Mapi;
+using Aspose.Email.Storage.Pst;
+using Aspose.Email.Mail;
+using Aspose.Email.Clients;
+using Aspose.Email.Storage.Ost;
+using Aspose.Email.Storage.Mbox;
+using Aspose.Email.Clients.Pop3;
+using Aspose.Email.Clients.Imap;
+using Aspose.Email;
+using System.Diagnostics;
+using Microsoft.Win32;
+using Chilkat;
+
+
+namespace OLMConverterWizard
+{
+    public partial class MainWindow : System.Windows.Forms.Form
+    {
+        private string mGetParentPath(string sPath)
+        {
+            string sPath1;
+            int iIndex = sPath.LastIndexOf("\\");
+            if (iIndex != -1) sPath1 = sPath.Substring(0, iIndex);
+            else sPath1 = sPath;
+            return sPath1;
+        }
+
+        private void MainWindow_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            try
+            {
+                string msg;
+                MessageBoxButtons btn;
+                DialogResult dres;
+                Process[] parr;
+                int index;
+                Process p;
+                string pname;
+                if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                {
+                    cdcadab8f2bfe267eaf0145e9ac9562fd.Suspend();
+                    msg = "Conversion is in progress, so this application cannot be closed. Please close other applications and retry. " +
+                          "To did close this application, You no need to wait until conversion finish. " +
+                          "Just use Windows Task Manager to kill this application.";
+                    btn = System.Windows.Forms.MessageBoxButtons.OK;
+                    System.Windows.Forms.MessageBox.Show(msg, c6ae649d1d363b6caaa3a37f6c4a1fe57,
+                          btn, System.Windows.Forms.MessageBoxIcon.Warning);
+                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null) cdcadab8f2bfe267eaf0145e9ac9562fd.Resume();
+                    e.Cancel = true;
+                    return;
+                }
+
+                msg = "Are you sure you want to kill OLM, the OLM Converter Wizard, and the Contoso Archive services and exit? " +
+                      "(Note: You might have files left over).";
+                btn = System.Windows.Forms.MessageBoxButtons.YesNo;
+                dres = System.Windows.Forms.MessageBox.Show(msg, c6ae649d1d363b6caaa3a37f6c4a1fe57,
+                      btn, System.Windows.Forms.MessageBoxIcon.Question);
+                if (dres == System.Windows.Forms.DialogResult.Yes)
+                {
+                    parr = Process.GetProcesses();
+                    for (index = 0; index < parr.Length; index++)
+                    {
+                        p = (Process)parr[index];
+                        pname = p.ProcessName.ToLower();
+                        if (pname.Contains("olmconverterwizard"))
+                        {
+                            p.Kill();
+                        }
+                    }
+                }
+                else e.Cancel = true;
+            }
+            catch
+            {
+            }
+        }
+
+        private void MainWindow_Load(object sender, EventArgs e)
+        {
+        }
+
+        private void PSTButton_OnClick()
+        {
+
+            try
+            {
+                for (int index = 0; index < srcMboxFiles.Count; index++)
+                {
+                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    {
+                        break;
+                    }
+                    string targetDirName = string.Empty;
+                    int iIndex = srcMboxFiles[index].ToString().LastIndexOf('\\');
+                    if (iIndex != -1)
+                    {
+                        targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
+                    }
+                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    ReadFolderStructure(1, null, targetPath, srcMboxFiles[index].ToString(), "");
+                }
+
+                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+
+                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
+                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+
+                _GetStatistics();
+
+                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                {
+                    dispMesg = "Do you want to see the Destination Folder ?";
+                    res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                }
+                if (System.IO.Directory.Exists(targetFilePath))
+                {
+                    System.Diagnostics.Process.Start("explorer", targetFilePath);
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult res = MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void PSTButton1_OnClick()
+        {
+            try
+            {
+                for (int index = 0; index < srcMboxFiles.Count; index++)
+                {
+                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    {
+                        break;
+                    }
+                    string targetDirName = string.Empty;
+                    int iIndex = srcMboxFiles[index].ToString().LastIndexOf('\\');
+                    if (iIndex != -1)
+                    {
+                        targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
+                    }
+                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    ReadFolderStructure(2, null, targetPath, srcMboxFiles[index].ToString(), "");
+                }
+
+                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, "); 
+                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
+                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+
+                _GetStatistics();
+
+                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                {
+                    dispMesg = "Do you want to see the Destination Folder ?";
+                    res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                }
+                if (System.IO.Directory.Exists(targetFilePath))
+                {
+                    System.Diagnostics.Process.Start("explorer", targetFilePath);
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult res = MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void DNXButton_OnClick()
+        {
+            try
+            {
+                for (int index = 0; index < srcMboxFiles.Count; index++)
+                {
+                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    {
+                        break;
+                    }
+                    string targetDirName = string.Empty;
+                    int iIndex = srcMboxFiles[index].ToString().LastIndexOf('\\');
+                    if (iIndex != -1)
+                    {
+                        targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
+                    }
+
+                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    ReadFolderStructure(4, null, targetPath, srcMboxFiles[index].ToString(), "");
+                }
+
+                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
+                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+
+                _GetStatistics();
+
+                TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                {
+                    dispMesg = "Do you want to see the Destination Folder ?";
+                    TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                }
+                if (System.IO.Directory.Exists(targetFilePath))
+                {
+                    System.Diagnostics.Process.Start("explorer", targetFilePath);
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult res = MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void DOCButton_OnClick()
+        {
+            try
+            {
+                try
+                {
+                    c641ca7880ecb8be3518555bc1c94d150 = new SautinSoft.UseOffice();
+                    c641ca7880ecb8be3518555bc1c94d150.Serial = "XXXXX-XXXXX-XXXXX-XXXXX";
+                }
+                catch
+                {
+                }
+
+                int iWordFlag = 0;
+
+            
+                try
+                {
+                    iWordFlag = c641ca7880ecb8be3518555bc1c94d150.InitWord();
+                    if (iWordFlag == 4)
+                    {
+                        string sMesg = "No MS Word found, Words.DOC is ignored. Please select other format and try again.";
+                        TopMostMessageBox.Show(sMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                        return;
+                    }
+                }
+                catch
+                {
+                }
+
+                for (int index = 0; index < srcMboxFiles.Count; index++)
+                {
+                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    {
+                        break;
+                    }
+                    string targetDirName = string.Empty;
+                    int iIndex = srcMboxFiles[index].ToString().LastIndexOf('\\');
+                    if (iIndex != -1)
+                    {
+                        targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
+                    }
+
+                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    ReadFolderStructure(7, null, targetPath, srcMboxFiles[index].ToString(), "");
+                }
+
+                try
+                {
+                    c641ca7880ecb8be3518555bc1c94d150.CloseWord();
+                }
+                catch
+                {
+                }
+
+                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, "); 
+                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
+                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+
+                _GetStatistics();
+
+                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                {
+                    dispMesg = "Do you want to see the Destination Folder ?";
+                    res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                }
+                if (System.IO.Directory.Exists(targetFilePath))
+                {
+                    System.Diagnostics.Process.Start("explorer", targetFilePath);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void DOCButton1_OnClick()
+        {
+            try
+            {
+                try
+                {
+                    c641ca7880ecb8be3518555bc1c94d150 = new SautinSoft.UseOffice();
+                    c641ca7880ecb8be3518555bc1c94d150.Serial = "XXXXX-XXXXX-XXXXX-XXXXX";
+                }
+                catch
+                {
+                }
+
+                int iWordFlag = 0;
+
+                try
+                {
+                    iWordFlag = c641ca7880ecb8be3518555bc1c94d150.InitWord();
+                    if (iWordFlag == 4)
+                    {
+                        string sMesg = "No MS Word found, Words.DOC is ignored. Please select other format and try again.";
+                        TopMostMessageBox.Show(sMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                        return;
+                    }
+                }
+                catch
+                {
+                }
+
+                for (int index = 0; index < srcMboxFiles.Count; index++)
+                {
+                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    {
+                        break;
+                    }
+                    string targetDirName = string.Empty;
+                    int iIndex = srcMboxFiles[index].ToString().LastIndexOf('\\');
+                    if (iIndex != -1)
+                    {
+                        targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
+                    }
+
+                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    ReadFolderStructure(8, null, targetPath, srcMboxFiles[index].ToString(), "");
+                }
+
+                try
+                {
+                    c641ca7880ecb8be3518555bc1c94d150.CloseWord();
+                }
+                catch
+                {
+                }
+
+                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
+                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+
+                _GetStatistics();
+
+                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                {
+                    dispMesg = "Do you want to see the Destination Folder ?";
+                    res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                }
+                if (System.IO.Directory.Exists(targetFilePath))
+                {
+                    System.Diagnostics.Process.Start("explorer", targetFilePath);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void TXTButton_OnClick()
+        {
+
+            try
+            {
+                for (int index = 0; index < srcMboxFiles.Count; index++)
+                {
+                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    {
+                        break;
+                    }
+                    string targetDirName = string.Empty;
+                    int iIndex = srcMboxFiles[index].ToString().LastIndexOf('\\');
+                    if (iIndex != -1)
+                    {
+                        targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
+                    }
+                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    ReadFolderStructure(3, null, targetPath, srcMboxFiles[index].ToString(), "");
+                }
+
+                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+
+                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
+                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+
+                _GetStatistics();
+
+                TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                {
+                    dispMesg = "Do you want to see the Destination Folder ?";
+                    DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                }
+                if (System.IO.Directory.Exists(targetFilePath))
+                {
+                    System.Diagnostics.Process.Start("explorer", targetFilePath);
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult res = System.Windows.Forms.MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void HTMLButton_OnClick()
+        {
+
+            try
+            {
+                for (int index = 0; index < srcMboxFiles.Count; index++)
+                {
+                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    {
+                        break;
+                    }
+                    string sourceFilePath = srcMboxFiles[index].ToString();
+                    string targetDirName = string.Empty;
+                    int iIndex = sourceFilePath.LastIndexOf('\\');
+                    if (iIndex != -1)
+                    {
+                        targetDirName = sourceFilePath.Substring(iIndex + 1);
+                    }
+                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    ReadFolderStructure(5, null, targetPath, sourceFilePath, "");
+                }
+
+                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+
+                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
+                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+
+                _GetStatistics();
+
+                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                {
+                    dispMesg = "Do you want to see the Destination Folder ?";
+                    TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                }
+                if (System.IO.Directory.Exists(targetFilePath))
+                {
+                    System.Diagnostics.Process.Start("explorer", targetFilePath);
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult res = MessageBox.Show(ex.Message);
+            }
+
+        }
+        private void TMPButton_OnClick(object sender, EventArgs e)
+        {
+
+        }
+
+        private void TMPButton1_OnClick(object sender, EventArgs e)
+        {
+
+        }
+
+        private void XMLButton_OnClick()
+        {
+
+            try
+            {
+                for (int index = 0; index < srcMboxFiles.Count; index++)
+                {
+                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    {
+                        break;
+                    }
+                    string sourceFilePath = srcMboxFiles[index].ToString();
+                    string targetDirName = string.Empty;
+                    int iIndex = sourceFilePath.LastIndexOf('\\');
+                    if (iIndex != -1)
+                    {
+                        targetDirName = sourceFilePath.Substring(iIndex + 1);
+                    }
+                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    ReadFolderStructure(6, null, targetPath, sourceFilePath, "");
+                }
+
+                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+
+                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
+                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+
+                _GetStatistics();
+
+                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                {
+                    dispMesg = "Do you want to see the Destination Folder ?";
+                    res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                }
+                if (System.IO.Directory.Exists(targetFilePath))
+                {
+                    System.Diagnostics.Process.Start("explorer", targetFilePath);
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult res = MessageBox.Show(ex.Message);
+            }
+
+        }
+
+        private void MBOXButton_OnClick()
+        {
+            try
+            {
+                int sourceLength = strSourceDirectory.Length;
+
+                for (int index = 0; index < srcMboxFiles.Count; index++)
+                {
+                    try
+                    {
+                        if (c0608cbfa2f71d65630919b95fe81f6a6)
+                        {
+                            break;
+                        }
+                        string targetPath = string.Empty;
+                        string targetDirName = string.Empty;
+                        int iIndex = srcMboxFiles[index].ToString().LastIndexOf('\\');
+                        if (iIndex != -1)
+                        {
+                            targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
+                            targetPath = cbcdbb316ece81919ced611f01cd6a72a.Text + '\\' + targetDirName + ".sbd";
+                            if (!System.IO.Directory.Exists(targetPath))
+                            {
+                                System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                                c1f84554c3a10b3e7409fea1e96d64b76 = cbcdbb316ece81919ced611f01cd6a72a.Text + '\\' + targetDirName;
+                                System.IO.FileStream fs = System.IO.File.Create(c1f84554c3a10b3e7409fea1e96d64b76);
+                            }
+                        }
+                        ReadFolderStructure(12, null, targetPath, srcMboxFiles[index].ToString(), "");
+                    }
+                    catch
+                    {
+                    }
+                }
+
+                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+                string destination = cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
+                string dispMesg = strMesg + "To your destination folder " + destination;
+                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+
+                _GetStatistics();
+
+                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                {
+                    dispMesg = "Do you want to see the Destination Folder ?";
+                    TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                }
+                if (System.IO.Directory.Exists(targetFilePath))
+                {
+                    System.Diagnostics.Process.Start("explorer", targetFilePath);
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult res = MessageBox.Show(ex.Message);
+            }
+        }
+    }
+}

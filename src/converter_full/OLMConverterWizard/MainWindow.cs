@@ -1,0 +1,141 @@
+using System;
+using System.Windows.Forms;
+using System.Diagnostics;
+using System.IO;
+using Microsoft.Win32;
+using ICSharpCode.SharpZipLib.Zip;
+using NotesFieldProp = Domino;
+
+namespace OLMConverterWizard
+{
+	public partial class MainWindow : Form
+	{
+        private void btnConvert_Click()
+		{
+			try
+			{
+				String ErrorString = String.Empty;
+				String WarningString = String.Empty;
+				personalStorage = null;
+				if (!rbtnPST.Checked)
+				{
+				    personalStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(txtDestFile.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode );
+				    personalStorage.Store.ChangeDisplayName(saveFileDialog1.FileName);
+				}
+				
+				int index = 0;
+			    while(true)
+			    {
+			        if(index == srcMboxFiles.Count)
+			            break;
+			        
+			        try
+			        {
+			          if(bRootFolder)
+					  {
+				        Aspose.Email.Storage.Pst.FolderInfo olFolder = null;
+				        String mboxFileName = String.Empty;
+				        if (srcMboxFiles[index].ToString().LastIndexOf('\\') != -1)
+				        {
+				            mboxFileName = srcMboxFiles[index].ToString().Substring(srcMboxFiles[index].ToString().LastIndexOf('\\') + 1);
+				          mboxFileName = mboxFileName.Substring(0, mboxFileName.Length - 4);
+				        }
+				        
+				        if (rbtnPST.Checked)
+				        {
+				          if (personalStorage != null)
+				            personalStorage.Dispose();
+				          
+				          String strNewDestFileName = txtDestFile.Text.Substring(0, txtDestFile.Text.Length - 4);
+				      	  strNewDestFileName += "-" + mboxFileName + ".pst";
+				          
+				          if (File.Exists(strNewDestFileName))
+				          {
+						    int m = 0;
+						    while (m < 100)
+						    {
+							  strNewDestFileName = txtDestFile.Text.Substring(0, txtDestFile.Text.Length - 4);
+							  mboxFileName = mboxFileName + "-" + m.ToString();
+				      	      strNewDestFileName += "-" + mboxFileName + ".pst";
+							  if (!File.Exists(strNewDestFileName))
+							   	 break;
+							  m++;
+						    }				          	
+				          }
+				          
+				          String newDisplayName = saveFileDialog1.FileName + "-" + mboxFileName;
+				          
+						  personalStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(strNewDestFileName.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+						  personalStorage.Store.ChangeDisplayName(newDisplayName);
+  						  olFolder = personalStorage.RootFolder;
+				        }
+				        else
+				        {
+					      try
+					      {
+  						    olFolder = personalStorage.RootFolder.AddSubFolder(mboxFileName);
+					      }
+					      catch
+					      {
+					        //try different name
+					        mboxFileName = mboxFileName + "-" + index.ToString();
+  						    olFolder = personalStorage.RootFolder.AddSubFolder(mboxFileName);
+					      }
+				        }
+				        
+						ReadFolderStructure(0, olFolder, "", srcMboxFiles[index].ToString(), "");
+					  }
+			        }
+				    catch
+					{
+				    }
+			        
+					index++;
+			    }
+			    
+				if (personalStorage != null)
+				    personalStorage.Dispose();
+				
+				if (bRootFolder)
+				  ErrorString = "Migration successfully completed... all pst files saved in folder";
+				else
+				  ErrorString = "Migration successfully completed... file saved in";
+				
+				String strTemp = txtDestFile.Text.Trim();
+				if (rbtnPST.Checked)
+				{
+				  strTemp = strTemp.Substring(0, strTemp.Length - 4);
+				  strTemp += "-<mboxFileName>.pst";
+				}
+				ErrorString += " eg: " + strTemp;
+
+				
+				String saveDir = String.Empty;
+				int iEndIndex;
+				iEndIndex = txtDestFile.Text.LastIndexOf('\\');
+				if (iEndIndex != -1)
+				{
+				  saveDir = txtDestFile.Text.Substring(0);
+				  saveDir = saveDir.Remove(iEndIndex + 1);
+				}
+				
+				RestoreControls();
+				DialogResult result = TopMostMessageBox.Show(ErrorString, strAppName);
+				
+				if (bHideAttachInHTMLBody)
+				{
+				  ErrorString = "hiding static attachments tagged as S/ or S/unnamedFolder inside HTML bodies; some static attachment links may be broken";
+				  result = TopMostMessageBox.Show(ErrorString, strAppName); 
+				}
+				
+				if (Directory.Exists(saveDir))
+  				  Process.Start("explorer.exe", saveDir);
+		    }
+		    catch (Exception ex)
+		    {
+				DialogResult result = MessageBox.Show(ex.Message); 
+				RestoreControls();
+		    }
+		}
+	}
+}
