@@ -14,10 +14,10 @@ namespace OLMConverterWizard
 
         private void Btnnext_Click(object sender, EventArgs e)
         {
-            int nPageIndex = c50915f921719f880dde334d8b9d3c412 + 1;
-            if (nPageIndex == 3 && cd9a64183cc9a0f6effe6e7b331d637eb.Text.Length == 0)
+            int nPageIndex = iCurrStep + 1;
+            if (nPageIndex == 3 && txtSourcePath.Text.Length == 0)
             {
-                ca5b4b98beaefa2b3282f8b86ac0134b7.SelectedTab.Text = "Introduction";
+                tabControlMain.SelectedTab.Text = "Introduction";
                 string str = "Please select OLM source path";
                 MessageBoxButtons erroeButtons = MessageBoxButtons.OK;
                 DialogResult result = MessageBox.Show(str, c6ae649d1d363b6caaa3a37f6c4a1fe57, erroeButtons, MessageBoxIcon.Exclamation);
@@ -25,7 +25,7 @@ namespace OLMConverterWizard
             }
             else if (nPageIndex == 4)
             {// Node selection screen
-                List<string> NodesSelected = GetAllCheckedNodes(c845518019f62412eb4baa1ef3cdb02a5.Nodes);
+                List<string> NodesSelected = GetAllCheckedNodes(treeViewFolders.Nodes);
                 if (NodesSelected.Count == 0)
                 {
                     string str = "Please select atleast one migration node to continue migration process";
@@ -36,7 +36,7 @@ namespace OLMConverterWizard
 
                 // clear old values
                 srcMboxFiles.Clear();
-                this.strSourceDirectory = cd9a64183cc9a0f6effe6e7b331d637eb.Text;
+                this.strSourceDirectory = txtSourcePath.Text;
                 this.ListSelectedPath = NodesSelected;
                 for (int i = 0; i < ListSelectedPath.Count; i++)
                 {
@@ -93,7 +93,7 @@ namespace OLMConverterWizard
                 try
                 {
                    
-                    if (c625ed55f9744d8ff2a43950ec83f81f3.Text == "Back")
+                    if (btnNext.Text == "Back")
                     {
                         if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
                             cdcadab8f2bfe267eaf0145e9ac9562fd.Suspend();
@@ -101,9 +101,9 @@ namespace OLMConverterWizard
                         MessageBoxButtons buttonsstart = MessageBoxButtons.YesNo;
                         DialogResult result = MessageBox.Show(sMessage, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttonsstart, MessageBoxIcon.Question);
                         if (result == DialogResult.Yes)
-                            c0608cbfa2f71d65630919b95fe81f6a6 = true;
+                            c854c5e52b9ec42f16bd6d9541d75b14e = true;
                         else
-                            c0608cbfa2f71d65630919b95fe81f6a6 = false;
+                            c854c5e52b9ec42f16bd6d9541d75b14e = false;
                         if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
                             cdcadab8f2bfe267eaf0145e9ac9562fd.Resume();
                     }
@@ -112,6 +112,7 @@ namespace OLMConverterWizard
                         c911adc16623bbdf24bb0758227c9d7bb = strSourceDirectory;
 
                         cb5cf3b16eb58f10cfd0a205399332a1c.Maximum = srcMboxFiles.Count;
+                        iCurrentMessageProcessed = 0;
                         if (srcMboxFiles.Count == 0)
                         {
                             string str = "No mailboxes found at the source path";
@@ -126,11 +127,11 @@ namespace OLMConverterWizard
                                 DateTime currDateTimeString = DateTime.Now;
                                 string timeStamp = currDateTimeString.ToString("dd'_'MM'_'yyyy hh'_'mm'_'ss tt");
                                 cbcdbb316ece81919ced611f01cd6a72a.Text = timeStamp;
-                                c625ed55f9744d8ff2a43950ec83f81f3.Text = "Back";
-                                c54ce53e6ea4b82732117f147e1c5b897.Text = "Cancel";
+                                btnNext.Text = "Back";
+                                btnBack.Text = "Cancel";
                                 c78b8efc62de13d573c2aaaf23a5cc550.Enabled = false;
                                 c14fcde02de21ab6c1cfd58fe4cb77f06.Enabled = false;
-                                c79929ae776168935d5ba33d723d15143.RunWorkerAsync();
+                                backgroundWorker1.RunWorkerAsync();
                             }
                             else
                             {
@@ -146,11 +147,11 @@ namespace OLMConverterWizard
                                 {
                                     if (System.IO.Directory.Exists(cbcdbb316ece81919ced611f01cd6a72a.Text) == false)
                                         Directory.CreateDirectory(cbcdbb316ece81919ced611f01cd6a72a.Text);
-                                    cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c7ab4e0f34c071fa1bb412ac44a26af78);
+                                    cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(PSTButton1_OnClick);
                                     if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
                                     {
-                                        c625ed55f9744d8ff2a43950ec83f81f3.Text = "Back";
-                                        c54ce53e6ea4b82732117f147e1c5b897.Text = "Cancel";
+                                        btnNext.Text = "Back";
+                                        btnBack.Text = "Cancel";
                                         ca32d5e422fcd7ce5cf5952b3f326d0a5.Enabled = false;
                                         c76cb3ebccebd4cf6803144a5aaf4dcc1.Enabled = false;
                                         cd4bd0877dbc92766a542cd69d299da51.Enabled = false;
@@ -160,42 +161,46 @@ namespace OLMConverterWizard
                                     }
                                     cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
                                 }
-                                else if (cea31f4d64596f3c1899f2b646f66909c == "Convert 2 Files")
+                                else if (cea31f4d64596f3c1899f2b646f66909c == string.Empty)
                                 {
                                     if (!Directory.Exists(cbcdbb316ece81919ced611f01cd6a72a.Text) && c9a8c8b261947b6e33f81caf179513c62 != 14)
                                         Directory.CreateDirectory(cbcdbb316ece81919ced611f01cd6a72a.Text);
 
-                                    if (c9a8c8b261947b6e33f81caf179513c62 == 2 || c9a8c8b261947b6e33f81caf179513c62 == 3)
+                                    if (c9a8c8b261947b6e33f81caf179513c62 == 2)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c7ab4e0f34c071fa1bb412ac44a26af78);
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(PSTButton1_OnClick);
                                     }
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 3)
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(TXTButton_OnClick);
                                     else if (c9a8c8b261947b6e33f81caf179513c62 == 1)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c6abce733da0e3051a458942717141f7c);
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(PSTButton_OnClick);
                                     }
                                     else if (c9a8c8b261947b6e33f81caf179513c62 == 4)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c476bae35fc6fdc4b9f15836656e2fd92);
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(DNXButton_OnClick);
                                     }
                                     else if (c9a8c8b261947b6e33f81caf179513c62 == 5)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c4f57665797cfd8cf66acc14d149e5abe);
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(HTMLButton_OnClick);
                                     }
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 6 || c9a8c8b261947b6e33f81caf179513c62 == 7)
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 6)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c72fb4815d70f017b77a931843ecd5ea7);
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(XMLButton_OnClick);
                                     }
+                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 7)
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(DOCButton_OnClick);
                                     else if (c9a8c8b261947b6e33f81caf179513c62 == 8)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c969610d951fc485d48a4a13e1d309a00);
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(DOCButton1_OnClick);
                                     }
                                     else if (c9a8c8b261947b6e33f81caf179513c62 == 9)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c34f71eab908bab943e3bd3ade2384616);
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(ConvertOLM);
                                     }
                                     else if (c9a8c8b261947b6e33f81caf179513c62 == 10)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(cd0323df21f555ffec44dae35f879efd7);
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(Convert_NSF);
                                     }
                                     else if (c9a8c8b261947b6e33f81caf179513c62 == 13)
                                     {
@@ -220,7 +225,6 @@ namespace OLMConverterWizard
                                         DateTime currDateTimeString = DateTime.Now;
                                         string timeStamp = currDateTimeString.ToString("dd'_'MM'_'yyyy hh'_'mm'_'ss tt");
                                         c1f84554c3a10b3e7409fea1e96d64b76 = c347ea9d716403e7255f5781aa5de768d + "\\" + "Migration_" + timeStamp;
-                                        File.Create(c1f84554c3a10b3e7409fea1e96d64b76);
                                         c1f84554c3a10b3e7409fea1e96d64b76 = string.Concat(c347ea9d716403e7255f5781aa5de768d, "\\", "Migration_", timeStamp, "\\");
                                         Directory.CreateDirectory(c1f84554c3a10b3e7409fea1e96d64b76);
                                         cbcdbb316ece81919ced611f01cd6a72a.Text = c1f84554c3a10b3e7409fea1e96d64b76;
@@ -229,28 +233,28 @@ namespace OLMConverterWizard
 
                                     if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
                                     {
-                                        c625ed55f9744d8ff2a43950ec83f81f3.Text = "Back";
-                                        c54ce53e6ea4b82732117f147e1c5b897.Text = "Cancel";
+                                        btnNext.Text = "Back";
+                                        btnBack.Text = "Cancel";
                                         ca32d5e422fcd7ce5cf5952b3f326d0a5.Enabled = false;
                                         c3a62add00ae6e06da7793928908c54f4.Enabled = false;
                                         c1caafad7a80a5022ad55808c08a75be3.Enabled = false;
                                     }
                                     cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
                                 }
-                                else if (cea31f4d64596f3c1899f2b646f66909c == "Convert 2 Google")
+                                else if (cea31f4d64596f3c1899f2b646f66909c == "Desktop")
                                 {
                                     if (c9a8c8b261947b6e33f81caf179513c62 == 0)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c4c9a63e69ccfe0243fa82d62f48882d5);
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(btnConvert_Click);
                                     }
                                     else if (c9a8c8b261947b6e33f81caf179513c62 == 12)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c918b3d6bbfefbacdbb024497b07bfd6d);
+                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(MBOXButton_OnClick);
                                     }
                                     if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
                                     {
-                                        c625ed55f9744d8ff2a43950ec83f81f3.Text = "Back";
-                                        c54ce53e6ea4b82732117f147e1c5b897.Text = "Cancel";
+                                        btnNext.Text = "Back";
+                                        btnBack.Text = "Cancel";
                                         c3a62add00ae6e06da7793928908c54f4.Enabled = false;
                                         c1caafad7a80a5022ad55808c08a75be3.Enabled = false;
                                     }
@@ -268,20 +272,20 @@ namespace OLMConverterWizard
             }
 
 
-            c50915f921719f880dde334d8b9d3c412++;
-            c1545ef788ac59bc09c8e6a3e6e483b15(c50915f921719f880dde334d8b9d3c412);
-            if (c50915f921719f880dde334d8b9d3c412 == 3)
+            iCurrStep++;
+            ChangeTabs(iCurrStep);
+            if (iCurrStep == 3)
             {
                 this.c79baf2b7ec7d1f806f3ebed98a512b54 = false;
-                if (c942ac97964e922fded721ab5823724e1 != null)
-                    c942ac97964e922fded721ab5823724e1.Nodes.Clear();
-                if (c845518019f62412eb4baa1ef3cdb02a5 != null)
-                    c845518019f62412eb4baa1ef3cdb02a5.Nodes.Clear();
+                if (MainNode != null)
+                    MainNode.Nodes.Clear();
+                if (treeViewFolders != null)
+                    treeViewFolders.Nodes.Clear();
 
                 cfc39d84cb366f4f5a7bf4a08987e46f6.Visible = true;
                 cd09e6932ea2d9026376f9a1035eff38a.Visible = true;
 
-                cae8178f23a52b4e55651ab460af60c97.RunWorkerAsync();
+                backgroundWorker2.RunWorkerAsync();
             }
         }
 
@@ -291,7 +295,7 @@ namespace OLMConverterWizard
 
         private void OnClickBackandCancel(object sender, EventArgs e)
         {
-            if (c54ce53e6ea4b82732117f147e1c5b897.Text == "Cancel")
+            if (btnBack.Text == "Cancel")
             {
                 if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
                     cdcadab8f2bfe267eaf0145e9ac9562fd.Suspend();            // while stopping / back, pause extraction thread
@@ -300,9 +304,9 @@ namespace OLMConverterWizard
                 DialogResult result = MessageBox.Show(sMessage, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Question);
 
                 if (result == DialogResult.Yes)
-                    c854c5e52b9ec42f16bd6d9541d75b14e = true;
+                    c0608cbfa2f71d65630919b95fe81f6a6 = true;
                 else
-                    c854c5e52b9ec42f16bd6d9541d75b14e = false;
+                    c0608cbfa2f71d65630919b95fe81f6a6 = false;
                 if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
                     cdcadab8f2bfe267eaf0145e9ac9562fd.Resume();
             }
@@ -334,8 +338,8 @@ namespace OLMConverterWizard
                     if (result == DialogResult.Yes)
                     {
 
-                        c50915f921719f880dde334d8b9d3c412--;
-                        c1545ef788ac59bc09c8e6a3e6e483b15(c50915f921719f880dde334d8b9d3c412);
+                        iCurrStep--;
+                        ChangeTabs(iCurrStep);
                     }
                 }
             }
@@ -355,16 +359,16 @@ namespace OLMConverterWizard
         private void BuildAllNodes()
         {
 
-            c942ac97964e922fded721ab5823724e1 = new TreeNode(Environment.MachineName, 0, 0);
+            MainNode = new TreeNode(Environment.MachineName, 0, 0);
 
-            TreeNode tnode = new TreeNode(cd9a64183cc9a0f6effe6e7b331d637eb.Text, 2, 2);
+            TreeNode tnode = new TreeNode(txtSourcePath.Text, 2, 2);
 
-            tnode.Tag = cd9a64183cc9a0f6effe6e7b331d637eb.Text;
-            tnode.Text = cd9a64183cc9a0f6effe6e7b331d637eb.Text;
+            tnode.Tag = txtSourcePath.Text;
+            tnode.Text = txtSourcePath.Text;
 
             tnode.Nodes.Add("***");
 
-            c942ac97964e922fded721ab5823724e1.Nodes.Add(tnode);
+            MainNode.Nodes.Add(tnode);
              
 
             this.Invoke(new MethodInvoker(c0edce15e1b2bac9c6abe04518af72a6c));
@@ -394,9 +398,9 @@ namespace OLMConverterWizard
         #region Dispose
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (c901d358f9b030b2ec722066bec3b360d != null))
+            if (disposing && (components != null))
             {
-                c901d358f9b030b2ec722066bec3b360d.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -9,12 +9,10 @@ using Aspose.Email.Storage;
 using Aspose.Email;
 using Aspose.Email.Clients.Exchange;
 using System.Runtime;
-using Aspose.Email.Clients.Imap;
 using System.Net.Mail;
 using Aspose.Email.Clients;
 using System.Net;
 using System.Threading;
-using NReco.PdfGenerator;
 using System.Windows.Forms;
 
 namespace OLMConverterWizard
@@ -194,7 +192,7 @@ namespace OLMConverterWizard
                     Client = EWSClient.GetEWSClient("https://outlook.office365.com/EWS/Exchange.asmx", cr);
 
                     Client.UseSlashAsFolderSeparator = true;
-                    c62b68914428447bf924eb4f9cdd52b0c = Client.GetMailboxInfo(c78b8efc62de13d573c2aaaf23a5cc550.Text);
+                    MyInfo = Client.GetMailboxInfo(c78b8efc62de13d573c2aaaf23a5cc550.Text);
 
                     if (Client == null)
                     {
@@ -248,14 +246,14 @@ namespace OLMConverterWizard
                 else
                 {
 
-                    c625ed55f9744d8ff2a43950ec83f81f3.Enabled = true;
-                    cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(new ThreadStart(UploadingItemsThread));
+                    btnNext.Enabled = true;
+                    cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(new ThreadStart(ExportToExchange));
 
 
                     if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
                     {
-                        c625ed55f9744d8ff2a43950ec83f81f3.Text = "&&Exit";
-                        c54ce53e6ea4b82732117f147e1c5b897.Text = "Cancel";
+                        btnNext.Text = "&&Exit";
+                        btnBack.Text = "Cancel";
                         ca32d5e422fcd7ce5cf5952b3f326d0a5.Enabled = false;
                         c78b8efc62de13d573c2aaaf23a5cc550.Enabled = false;
                         c14fcde02de21ab6c1cfd58fe4cb77f06.Enabled = false;
@@ -309,14 +307,14 @@ namespace OLMConverterWizard
 
 
 
-                    c625ed55f9744d8ff2a43950ec83f81f3.Enabled = true;
+                    btnNext.Enabled = true;
                     cdcadab8f2bfe267eaf0145e9ac9562fd = null;
                     cbcdbb316ece81919ced611f01cd6a72a.Text = string.Empty;
                     cb5cf3b16eb58f10cfd0a205399332a1c.Visible = false;
                     cbc6c4a2d00460661eb0527f130d8facb.Visible = false;
                     c3f339995fd805a5dcbea50927797875d.Visible = false;
-                    c54ce53e6ea4b82732117f147e1c5b897.Text = "Export To PST";
-                    c625ed55f9744d8ff2a43950ec83f81f3.Text = "&&New Process";
+                    btnBack.Text = "Export To PST";
+                    btnNext.Text = "&&New Process";
                     c0608cbfa2f71d65630919b95fe81f6a6 = false;
                     c854c5e52b9ec42f16bd6d9541d75b14e = false;
                     c1caafad7a80a5022ad55808c08a75be3.Enabled = true;
@@ -389,11 +387,11 @@ namespace OLMConverterWizard
             if (cd4bd0877dbc92766a542cd69d299da51.Checked || c40addd8622013e6309268189c45931ae.Checked)
             {
                 cbcdbb316ece81919ced611f01cd6a72a.Text = string.Empty;
-                c5cf5a1ce0f2148d5ca231e96ce2096ae.SelectedPath = string.Empty;
-                if (c5cf5a1ce0f2148d5ca231e96ce2096ae.ShowDialog() == DialogResult.OK)
+                folderBrowserDialog.SelectedPath = string.Empty;
+                if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
                 {
                     folderDateTime = DateTime.Now.ToString("yyyy-MM-dd hh-mm-ss");
-                    folderPath = c5cf5a1ce0f2148d5ca231e96ce2096ae.SelectedPath;
+                    folderPath = folderBrowserDialog.SelectedPath;
                     folderPath += string.Concat("\\Export-", folderDateTime);
                     Directory.CreateDirectory(folderPath);
                     cbcdbb316ece81919ced611f01cd6a72a.Text = folderPath;
@@ -402,10 +400,10 @@ namespace OLMConverterWizard
             }
             else if (c9a8c8b261947b6e33f81caf179513c62 != 0 && c9a8c8b261947b6e33f81caf179513c62 != 12)
             {
-                if (c5cf5a1ce0f2148d5ca231e96ce2096ae.ShowDialog() == DialogResult.OK)
+                if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
                 {
                     folderDateTime = DateTime.Now.ToString("yyyy-MM-dd hh-mm-ss");
-                    folderPath = c5cf5a1ce0f2148d5ca231e96ce2096ae.SelectedPath;
+                    folderPath = folderBrowserDialog.SelectedPath;
                     folderPath += string.Concat("\\Export-", folderDateTime);
                     Directory.CreateDirectory(folderPath);
                     cbcdbb316ece81919ced611f01cd6a72a.Text = folderPath;
@@ -416,23 +414,23 @@ namespace OLMConverterWizard
             {
                 folderDateTime = DateTime.Now.ToString("yyyy-MM-dd hh-mm-ss");
                 strFileName = @"\MsgToPst-" + folderDateTime;
-                c81b99cdb80e89379cd95b2428ec126ba.FileName = strFileName;
-                if (c81b99cdb80e89379cd95b2428ec126ba.ShowDialog() == DialogResult.OK)
+                saveFileDialog.FileName = strFileName;
+                if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    cbcdbb316ece81919ced611f01cd6a72a.Text = c81b99cdb80e89379cd95b2428ec126ba.FileName;
+                    cbcdbb316ece81919ced611f01cd6a72a.Text = saveFileDialog.FileName;
                     cea31f4d64596f3c1899f2b646f66909c = "Desktop";
-                    c81b99cdb80e89379cd95b2428ec126ba.FileName = strFileName;
+                    saveFileDialog.FileName = strFileName;
                 }
             }
             else if (c9a8c8b261947b6e33f81caf179513c62 == 12)
             {
                 folderDateTime = DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss");
                 strFileName = @"\MsgToPst-" + folderDateTime;
-                c81b99cdb80e89379cd95b2428ec126ba.FileName = strFileName;
-                c81b99cdb80e89379cd95b2428ec126ba.Filter = "All Files (*.*)|*.*";
-                if (c81b99cdb80e89379cd95b2428ec126ba.ShowDialog() == DialogResult.OK)
+                saveFileDialog.FileName = strFileName;
+                saveFileDialog.Filter = "All Files (*.*)|*.*";
+                if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    cbcdbb316ece81919ced611f01cd6a72a.Text = c81b99cdb80e89379cd95b2428ec126ba.FileName;
+                    cbcdbb316ece81919ced611f01cd6a72a.Text = saveFileDialog.FileName;
                     cea31f4d64596f3c1899f2b646f66909c = "Desktop";
                 }
             }
@@ -456,16 +454,16 @@ namespace OLMConverterWizard
                 c3a62add00ae6e06da7793928908c54f4.Enabled = false;
 
                 cbcdbb316ece81919ced611f01cd6a72a.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                c81b99cdb80e89379cd95b2428ec126ba.InitialDirectory = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                saveFileDialog.InitialDirectory = cbcdbb316ece81919ced611f01cd6a72a.Text;
                 cea31f4d64596f3c1899f2b646f66909c = "Desktop";
                 string folderDateTime;
                 DateTime dt = DateTime.Now;
                 folderDateTime = dt.ToString("yyyy-MM-dd hh-mm-ss");
                 string strFileName = @"\MsgToPst-" + folderDateTime;
-                c81b99cdb80e89379cd95b2428ec126ba.FileName = strFileName;
+                saveFileDialog.FileName = strFileName;
 
                 cbcdbb316ece81919ced611f01cd6a72a.Text = cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + strFileName + ".pst";
-                bool isAspose = c0aeec0636c0542baff252f030bc44cb2 ? c4ad58e639cbe32630827bc38cc997996 : true;
+                bool isAspose = blBatchProcess ? blMigrateCalToExc : true;
                 if (!isAspose)
                 {
                     c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(11);
@@ -475,7 +473,7 @@ namespace OLMConverterWizard
                 }
                 else
                 {
-                    if (!c0aeec0636c0542baff252f030bc44cb2)
+                    if (!blBatchProcess)
                     {
                         c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);
                         c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);

@@ -268,7 +268,7 @@ namespace OLMConverterWizard
 				string text = this.c0608cbfa2f71d65630919b95fe81f6a6 ? "Backup completed" : "Conversion completed";
 				text += string.Concat(". The path is in ", this.cbcdbb316ece81919ced611f01cd6a72a.Text.Trim());
 				string tgzFilePath = this.cbcdbb316ece81919ced611f01cd6a72a.Text;
-				this.ResetControls();
+				this.BackUpButtonsStats();
 				DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
 
 				if (this.ca03eb33ddb7225cbea527d2ffa5a4404)
@@ -297,9 +297,9 @@ namespace OLMConverterWizard
 				{
 					this.UpdateNsfProgress(-1);
 
-					this.ce7afca6999ad88dd4bea44fe0984da05 = new NotesSessionClass();
-					this.ce7afca6999ad88dd4bea44fe0984da05.Initialize("");
-					string notesVersion = this.ce7afca6999ad88dd4bea44fe0984da05.NotesVersion;
+					this.MyNotesSession = new NotesSessionClass();
+					this.MyNotesSession.Initialize("");
+					string notesVersion = this.MyNotesSession.NotesVersion;
 					notesVersion = notesVersion.Replace(EncodedStrings.Get(11862), "");
 					version = notesVersion.Substring(0, 3);
 					if (version.Length > 0)
@@ -312,7 +312,7 @@ namespace OLMConverterWizard
 				{
 					string text = "CONNECTION ERROR : This PC may not have IBM DOMINO Application,if so kindly install IBM DOMINO Application and then run this program.";
 					DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.c6ae649d1d363b6caaa3a37f6c4a1fe57, MessageBoxButtons.OK);
-					this.ResetControls();
+					this.BackUpButtonsStats();
 					return;
 				}
 				this.blNsfURL = true;
@@ -332,7 +332,7 @@ namespace OLMConverterWizard
 							try
 							{
 								this.c7d754debf024f2b1c2d0e0d7b55342f0 = null;
-								this.c9731b3852fb6289a78c4d76eb80dacdc = null;
+								this.MyMailFileDatabase = null;
 
 								this.c7f617563bafd61553f9ac06e1288a0c8 = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + DBName + ".olm";
 
@@ -340,14 +340,14 @@ namespace OLMConverterWizard
 
 								string templatePath = EncodedStrings.Get(12048) + version + EncodedStrings.Get(12057);
 
-								NotesDatabase templateDatabase = this.ce7afca6999ad88dd4bea44fe0984da05.GetDatabase("", templatePath, true);
-								this.c9731b3852fb6289a78c4d76eb80dacdc = templateDatabase.CreateFromTemplate("", dbpath, true, 0);
-								this.c9731b3852fb6289a78c4d76eb80dacdc.GrantAccess(EncodedStrings.Get(12066), ACLLEVEL.ACLLEVEL_READER);
+								NotesDatabase templateDatabase = this.MyNotesSession.GetDatabase("", templatePath, true);
+								this.MyMailFileDatabase = templateDatabase.CreateFromTemplate("", dbpath, true, 0);
+								this.MyMailFileDatabase.GrantAccess(EncodedStrings.Get(12066), ACLLEVEL.ACLLEVEL_READER);
 
 								this.ReadFolderStructure(10, null, "", this.srcMboxFiles[i].ToString(), "");
 
 								this.c7d754debf024f2b1c2d0e0d7b55342f0 = null;
-								this.c9731b3852fb6289a78c4d76eb80dacdc = null;
+								this.MyMailFileDatabase = null;
 							}
 							catch
 							{
@@ -361,13 +361,13 @@ namespace OLMConverterWizard
 					{
 					}
 				}
-				this.ce7afca6999ad88dd4bea44fe0984da05 = null;
+				this.MyNotesSession = null;
 
 				string text3 = this.c0608cbfa2f71d65630919b95fe81f6a6 ? "Backup completed" : "Conversion completed";
 				text3 += string.Concat(". The path is in ", this.cbcdbb316ece81919ced611f01cd6a72a.Text.Trim());
 
 				string development = this.cbcdbb316ece81919ced611f01cd6a72a.Text;
-				this.ResetControls();
+				this.BackUpButtonsStats();
 				var text4 = MainWindow.TopMostMessageBox.Show(text3, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
 
 				if (this.ca03eb33ddb7225cbea527d2ffa5a4404)
@@ -383,7 +383,7 @@ namespace OLMConverterWizard
 			catch (Exception ex)
 			{
 				DialogResult dialogResult3 = MessageBox.Show(ex.Message);
-				this.ResetControls();
+				this.BackUpButtonsStats();
 			}
 		}
 
@@ -408,7 +408,7 @@ namespace OLMConverterWizard
 							}
 							string subDirectory = this.cbcdbb316ece81919ced611f01cd6a72a.Text.ToString() + EncodedStrings.Get(12206) + name;
 							this.c87131ea2c8d5921b79ae09aa9eaaef5e = subDirectory;
-							this.c3733f1c144092c196821a3a8a5c5eee7 = this.Client.CreateFolder(this.c62b68914428447bf924eb4f9cdd52b0c.RootUri, subDirectory);
+							this.myFolder = this.Client.CreateFolder(this.MyInfo.RootUri, subDirectory);
 							this.ccdc0172b4dcda3c1da1b22f29c72d2f9 = this.srcMboxFiles[i].ToString();
 							this.ReadFolderStructure(11, null, "", this.srcMboxFiles[i].ToString(), "");
 						}
@@ -416,14 +416,14 @@ namespace OLMConverterWizard
 					catch (Exception ex)
 					{
 						MessageBox.Show(ex.Message);
-						this.ResetControls();
+						this.BackUpButtonsStats();
 						return;
 					}
 					i++;
 				}
 				string text = this.c0608cbfa2f71d65630919b95fe81f6a6 ? "Backup completed" : "Conversion completed";
 				text += string.Concat(EncodedStrings.Get(12209), this.cbcdbb316ece81919ced611f01cd6a72a.Text.Trim());
-				this.ResetControls();
+				this.BackUpButtonsStats();
 				DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
 				if (this.ca03eb33ddb7225cbea527d2ffa5a4404)
 				{
@@ -434,7 +434,7 @@ namespace OLMConverterWizard
 			catch (Exception ex2)
 			{
 				DialogResult dialogResult2 = MessageBox.Show(ex2.Message);
-				this.ResetControls();
+				this.BackUpButtonsStats();
 			}
 		}
 	}

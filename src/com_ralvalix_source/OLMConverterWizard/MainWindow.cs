@@ -5,12 +5,8 @@ using System.Runtime.Remoting.Lifetime;
 using System.Windows.Forms;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
-using Aspose.Email.Mail;
 using Aspose.Email.Clients;
-using Aspose.Email.Storage.Ost;
 using Aspose.Email.Storage.Mbox;
-using Aspose.Email.Clients.Pop3;
-using Aspose.Email.Clients.Imap;
 using Aspose.Email;
 using System.Diagnostics;
 using Microsoft.Win32;
@@ -82,6 +78,7 @@ namespace OLMConverterWizard
 
         private void MainWindow_Load(object sender, EventArgs e)
         {
+            CheckValueOfficeVersion();
         }
 
         private void PSTButton_OnClick()
@@ -225,8 +222,8 @@ namespace OLMConverterWizard
             {
                 try
                 {
-                    c641ca7880ecb8be3518555bc1c94d150 = new SautinSoft.UseOffice();
-                    c641ca7880ecb8be3518555bc1c94d150.Serial = "XXXXX-XXXXX-XXXXX-XXXXX";
+                    MyOffice = new SautinSoft.UseOffice();
+                    MyOffice.Serial = "XXXXX-XXXXX-XXXXX-XXXXX";
                 }
                 catch
                 {
@@ -237,7 +234,7 @@ namespace OLMConverterWizard
             
                 try
                 {
-                    iWordFlag = c641ca7880ecb8be3518555bc1c94d150.InitWord();
+                    iWordFlag = MyOffice.InitWord();
                     if (iWordFlag == 4)
                     {
                         string sMesg = "No MS Word found, Words.DOC is ignored. Please select other format and try again.";
@@ -269,7 +266,7 @@ namespace OLMConverterWizard
 
                 try
                 {
-                    c641ca7880ecb8be3518555bc1c94d150.CloseWord();
+                    MyOffice.CloseWord();
                 }
                 catch
                 {
@@ -304,8 +301,8 @@ namespace OLMConverterWizard
             {
                 try
                 {
-                    c641ca7880ecb8be3518555bc1c94d150 = new SautinSoft.UseOffice();
-                    c641ca7880ecb8be3518555bc1c94d150.Serial = "XXXXX-XXXXX-XXXXX-XXXXX";
+                    MyOffice = new SautinSoft.UseOffice();
+                    MyOffice.Serial = "XXXXX-XXXXX-XXXXX-XXXXX";
                 }
                 catch
                 {
@@ -315,7 +312,7 @@ namespace OLMConverterWizard
 
                 try
                 {
-                    iWordFlag = c641ca7880ecb8be3518555bc1c94d150.InitWord();
+                    iWordFlag = MyOffice.InitWord();
                     if (iWordFlag == 4)
                     {
                         string sMesg = "No MS Word found, Words.DOC is ignored. Please select other format and try again.";
@@ -347,7 +344,7 @@ namespace OLMConverterWizard
 
                 try
                 {
-                    c641ca7880ecb8be3518555bc1c94d150.CloseWord();
+                    MyOffice.CloseWord();
                 }
                 catch
                 {

@@ -16,11 +16,11 @@ namespace OLMConverterWizard
 			{
 				String ErrorString = String.Empty;
 				String WarningString = String.Empty;
-				personalStorage = null;
+				pst = null;
 				if (!rbtnPST.Checked)
 				{
-				    personalStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(txtDestFile.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode );
-				    personalStorage.Store.ChangeDisplayName(saveFileDialog1.FileName);
+				    pst = Aspose.Email.Storage.Pst.PersonalStorage.Create(cbcdbb316ece81919ced611f01cd6a72a.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode );
+				    pst.Store.ChangeDisplayName(saveFileDialog.FileName);
 				}
 				
 				int index = 0;
@@ -43,10 +43,10 @@ namespace OLMConverterWizard
 				        
 				        if (rbtnPST.Checked)
 				        {
-				          if (personalStorage != null)
-				            personalStorage.Dispose();
+				          if (pst != null)
+				            pst.Dispose();
 				          
-				          String strNewDestFileName = txtDestFile.Text.Substring(0, txtDestFile.Text.Length - 4);
+				          String strNewDestFileName = cbcdbb316ece81919ced611f01cd6a72a.Text.Substring(0, cbcdbb316ece81919ced611f01cd6a72a.Text.Length - 4);
 				      	  strNewDestFileName += "-" + mboxFileName + ".pst";
 				          
 				          if (File.Exists(strNewDestFileName))
@@ -54,7 +54,7 @@ namespace OLMConverterWizard
 						    int m = 0;
 						    while (m < 100)
 						    {
-							  strNewDestFileName = txtDestFile.Text.Substring(0, txtDestFile.Text.Length - 4);
+							  strNewDestFileName = cbcdbb316ece81919ced611f01cd6a72a.Text.Substring(0, cbcdbb316ece81919ced611f01cd6a72a.Text.Length - 4);
 							  mboxFileName = mboxFileName + "-" + m.ToString();
 				      	      strNewDestFileName += "-" + mboxFileName + ".pst";
 							  if (!File.Exists(strNewDestFileName))
@@ -63,23 +63,23 @@ namespace OLMConverterWizard
 						    }				          	
 				          }
 				          
-				          String newDisplayName = saveFileDialog1.FileName + "-" + mboxFileName;
+				          String newDisplayName = saveFileDialog.FileName + "-" + mboxFileName;
 				          
-						  personalStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(strNewDestFileName.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
-						  personalStorage.Store.ChangeDisplayName(newDisplayName);
-  						  olFolder = personalStorage.RootFolder;
+						  pst = Aspose.Email.Storage.Pst.PersonalStorage.Create(strNewDestFileName.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+						  pst.Store.ChangeDisplayName(newDisplayName);
+  						  olFolder = pst.RootFolder;
 				        }
 				        else
 				        {
 					      try
 					      {
-  						    olFolder = personalStorage.RootFolder.AddSubFolder(mboxFileName);
+  						    olFolder = pst.RootFolder.AddSubFolder(mboxFileName);
 					      }
 					      catch
 					      {
 					        //try different name
 					        mboxFileName = mboxFileName + "-" + index.ToString();
-  						    olFolder = personalStorage.RootFolder.AddSubFolder(mboxFileName);
+  						    olFolder = pst.RootFolder.AddSubFolder(mboxFileName);
 					      }
 				        }
 				        
@@ -93,15 +93,15 @@ namespace OLMConverterWizard
 					index++;
 			    }
 			    
-				if (personalStorage != null)
-				    personalStorage.Dispose();
+				if (pst != null)
+				    pst.Dispose();
 				
 				if (bRootFolder)
 				  ErrorString = "Migration successfully completed... all pst files saved in folder";
 				else
 				  ErrorString = "Migration successfully completed... file saved in";
 				
-				String strTemp = txtDestFile.Text.Trim();
+				String strTemp = cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
 				if (rbtnPST.Checked)
 				{
 				  strTemp = strTemp.Substring(0, strTemp.Length - 4);
@@ -112,20 +112,20 @@ namespace OLMConverterWizard
 				
 				String saveDir = String.Empty;
 				int iEndIndex;
-				iEndIndex = txtDestFile.Text.LastIndexOf('\\');
+				iEndIndex = cbcdbb316ece81919ced611f01cd6a72a.Text.LastIndexOf('\\');
 				if (iEndIndex != -1)
 				{
-				  saveDir = txtDestFile.Text.Substring(0);
+				  saveDir = cbcdbb316ece81919ced611f01cd6a72a.Text.Substring(0);
 				  saveDir = saveDir.Remove(iEndIndex + 1);
 				}
 				
-				RestoreControls();
-				DialogResult result = TopMostMessageBox.Show(ErrorString, strAppName);
+				BackUpButtonsStats();
+				DialogResult result = TopMostMessageBox.Show(ErrorString, c6ae649d1d363b6caaa3a37f6c4a1fe57);
 				
 				if (bHideAttachInHTMLBody)
 				{
 				  ErrorString = "hiding static attachments tagged as S/ or S/unnamedFolder inside HTML bodies; some static attachment links may be broken";
-				  result = TopMostMessageBox.Show(ErrorString, strAppName); 
+				  result = TopMostMessageBox.Show(ErrorString, c6ae649d1d363b6caaa3a37f6c4a1fe57); 
 				}
 				
 				if (Directory.Exists(saveDir))
@@ -134,7 +134,7 @@ namespace OLMConverterWizard
 		    catch (Exception ex)
 		    {
 				DialogResult result = MessageBox.Show(ex.Message); 
-				RestoreControls();
+				BackUpButtonsStats();
 		    }
 		}
 	}
