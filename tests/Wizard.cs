@@ -84,27 +84,31 @@ namespace OLMConverterWizard.Tests
             return tree;
         }
 
-        /// <summary>Ticks the named folder nodes, goes to the options page and converts to the format.</summary>
-        public string Convert(int format, params string[] ticked)
+        /// <summary>Ticks the named folder nodes of a made .olm, chooses the format and destination on the options page, and converts.</summary>
+        public string Convert(int format, string destination, string ticked = "Inbox", Action options = null)
         {
             TreeView tree = OpenTree(MakeOlm("test.olm"));
-            foreach (string path in ticked)
-                Find(tree.Nodes, path).Checked = true;
+            Find(tree.Nodes, ticked).Checked = true;
             Click("btnNext");
             Get<ComboBox>("c1caafad7a80a5022ad55808c08a75be3").SelectedIndex = format;
-            string destination = Path.Combine(Dir, "out");
-            Directory.CreateDirectory(destination);
             Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = destination;
+            if (options != null)
+                options();
             Start();
             return destination;
         }
 
-        /// <summary>Presses Next on the options page and waits until the run has ended.</summary>
+        /// <summary>Presses Next on the options page and waits until the run has ended with its message.</summary>
         public void Start()
         {
+            int before = Messages.Count;
+            Thread run = null;
             Click("btnNext");
-            Thread run = Get<Thread>("cdcadab8f2bfe267eaf0145e9ac9562fd");
-            Pump(() => (run == null || !run.IsAlive) && Get<Thread>("cdcadab8f2bfe267eaf0145e9ac9562fd") == null);
+            Pump(() =>
+            {
+                run = Get<Thread>("cdcadab8f2bfe267eaf0145e9ac9562fd") ?? run;
+                return Messages.Count > before && Get<Thread>("cdcadab8f2bfe267eaf0145e9ac9562fd") == null && (run == null || !run.IsAlive);
+            });
             Pump(() => false, 300);
         }
 

@@ -1,4 +1,9 @@
+using System.Collections;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
+using MimeKit;
 using Xunit;
 
 namespace OLMConverterWizard.Tests
@@ -20,6 +25,142 @@ namespace OLMConverterWizard.Tests
                 wizard.Click("btnBack");
                 Assert.Equal("Do you wish to stop / go back in migration?", wizard.Messages[1]);
                 Assert.True(wizard.Get<RichTextBox>("rtbWelcome").Visible);
+            }
+        }
+
+        [Fact]
+        public void TreeOfAFolderListsItsOlmFilesAndTheTickedFolderSelectsItsFile()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string first = wizard.MakeOlm("first.olm");
+                wizard.MakeOlm("second.olm");
+                TreeView tree = wizard.OpenTree(wizard.Dir.Replace(Path.DirectorySeparatorChar, '\\'));
+                Assert.Equal(new[] { "first.olm", "second.olm" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t));
+                TreeNode mailbox = Wizard.Find(tree.Nodes, "first.olm\\a@example.com");
+                Assert.Equal(new[] { "Inbox", "Sent" }, mailbox.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal("Projects", mailbox.Nodes[0].Nodes[0].Text);
+
+                wizard.Click("btnNext");
+                Assert.Equal("Please select atleast one migration node to continue migration process", wizard.Messages.Single());
+                mailbox.Nodes[1].Checked = true;
+                wizard.Click("btnNext");
+                Assert.Equal(4, wizard.Get<int>("iCurrStep"));
+                Assert.Equal(new[] { first }, wizard.Get<ArrayList>("srcMboxFiles").Cast<string>());
+                Assert.Equal(15, wizard.Get<ComboBox>("c1caafad7a80a5022ad55808c08a75be3").Items.Count);
+            }
+        }
+
+        [Fact]
+        public void MsgFilesOfTheTickedFolderReadBack()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string output = wizard.Convert(1, wizard.Dir + "/out");
+                Assert.Equal(new[] { "test.olm/Inbox/Hello there_26-5-2022.msg", "test.olm/Inbox/Projects/Project plan_1-6-2022.msg" }, wizard.Files(output, "*"));
+                using (MemoryStream eml = new MemoryStream())
+                {
+                    using (FileStream msg = File.OpenRead(output + "/test.olm/Inbox/Hello there_26-5-2022.msg"))
+                        MsgKit.Converter.ConvertMsgToEml(msg, eml);
+                    eml.Position = 0;
+                    MimeMessage message = MimeMessage.Load(eml);
+                    Assert.Equal("Hello there", message.Subject);
+                    Assert.Equal("a@example.com", message.From.Mailboxes.Single().Address);
+                }
+            }
+        }
+
+        [Fact]
+        public void EmlFilesParseWithTheirAttachment()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string output = wizard.Convert(2, wizard.Dir + "/out", "Sent");
+                MimeMessage message = MimeMessage.Load(output + "/test.olm/Sent/Sent note_2-7-2022.eml");
+                Assert.Equal("Sent note", message.Subject);
+                Assert.Equal("Bob Ray", message.To.Mailboxes.Single().Name);
+                Assert.Equal(new System.DateTime(2022, 7, 2, 10, 30, 0), message.Date.DateTime);
+                Assert.Single(wizard.Files(output, "*"));
+
+                wizard.Start();
+                Assert.Contains("Please ensure all the inputs are proper", wizard.Messages);
+            }
+        }
+
+        [Fact]
+        public void TxtFilesListTheAttachmentWithItsTagAndFollowTheNamingOption()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string output = wizard.Convert(3, wizard.Dir + "/out", "Inbox", () => wizard.Get<ComboBox>("c3a62add00ae6e06da7793928908c54f4").SelectedIndex = 8);
+                string text = File.ReadAllText(output + "/test.olm/Inbox/2022-5-26_Ann Lee _a@example.com__Hello there.txt");
+                Assert.Contains("Subject: Hello there", text);
+                Assert.Contains("First body", text);
+                Assert.Contains("Attachment: [file/pdf] a.pdf", text);
+            }
+        }
+
+        [Fact]
+        public void DxlFilesAreMemoDocuments()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string output = wizard.Convert(4, wizard.Dir + "/out", "Sent");
+                XNamespace dxl = "http://www.lotus.com/dxl";
+                XElement document = XElement.Load(output + "/test.olm/Sent/Sent note_2-7-2022.dxl");
+                Assert.Equal("Memo", (string)document.Attribute("form"));
+                Assert.Equal("Sent note", document.Elements(dxl + "item").Single(i => (string)i.Attribute("name") == "Subject").Value);
+                Assert.Equal("20220702T103000,00", document.Elements(dxl + "item").Single(i => (string)i.Attribute("name") == "PostedDate").Value);
+            }
+        }
+
+        [Fact]
+        public void HtmlFilesHoldHeadersAndBody()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string output = wizard.Convert(5, wizard.Dir + "/out", "Sent");
+                string html = File.ReadAllText(output + "/test.olm/Sent/Sent note_2-7-2022.html");
+                Assert.Contains("<title>Sent note</title>", html);
+                Assert.Contains("From: Ann Lee &lt;a@example.com&gt;", html);
+                Assert.Contains("Sent body", html);
+            }
+        }
+
+        [Fact]
+        public void XmlFilesHoldTheMessageFields()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string output = wizard.Convert(6, wizard.Dir + "/out");
+                XElement message = XElement.Load(output + "/test.olm/Inbox/Hello there_26-5-2022.xml");
+                Assert.Equal("Hello there", (string)message.Element("Subject"));
+                Assert.Equal("a.pdf", (string)message.Element("Attachments").Element("Attachment"));
+            }
+        }
+
+        [Fact]
+        public void CancelStopsTheRunAndTheWindowThenClosesWithItsQuestion()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                TreeView tree = wizard.OpenTree(wizard.MakeOlm("test.olm"));
+                tree.Nodes[0].Checked = true;
+                wizard.Click("btnNext");
+                wizard.Get<ComboBox>("c1caafad7a80a5022ad55808c08a75be3").SelectedIndex = 2;
+                wizard.Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = wizard.Dir + "/out";
+                wizard.Get<Button>("btnNext").PerformClick();
+                wizard.Get<Button>("btnBack").PerformClick();
+                wizard.Pump(() => wizard.Messages.Count == 2 && wizard.Get<System.Threading.Thread>("cdcadab8f2bfe267eaf0145e9ac9562fd") == null);
+                Assert.Equal("Are you sure you want to stop?", wizard.Messages[0]);
+                Assert.StartsWith("Aborted, ", wizard.Messages[1]);
+                Assert.Empty(wizard.Files(wizard.Dir + "/out", "*.eml"));
+
+                wizard.Answer = text => DialogResult.No;
+                wizard.Window.Close();
+                wizard.Pump(() => wizard.Messages.Count == 3, 2000);
+                Assert.StartsWith("Are you sure you want to kill OLM", wizard.Messages[2]);
+                Assert.True(wizard.Window.Visible);
             }
         }
     }
