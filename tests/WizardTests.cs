@@ -1,8 +1,10 @@
+using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using ICSharpCode.SharpZipLib.Zip;
 using MimeKit;
 using Xunit;
 
@@ -161,6 +163,68 @@ namespace OLMConverterWizard.Tests
                 wizard.Pump(() => wizard.Messages.Count == 3, 2000);
                 Assert.StartsWith("Are you sure you want to kill OLM", wizard.Messages[2]);
                 Assert.True(wizard.Window.Visible);
+            }
+        }
+
+        [Fact]
+        public void PstHoldsEveryTickedFolderAndMessageOrOneFilePerMailbox()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                wizard.Convert(0, wizard.Dir + "/mail.pst", "a@example.com");
+                Assert.Equal(new[] { "test/", "test/Inbox/", "test/Inbox/1.msg", "test/Inbox/Projects/", "test/Inbox/Projects/1.msg", "test/Sent/", "test/Sent/1.msg" },
+                    new ZipFile(wizard.Dir + "/mail.pst").Cast<ZipEntry>().Select(e => e.Name).OrderBy(n => n, StringComparer.Ordinal));
+                Assert.StartsWith("Migration successfully completed", wizard.Messages.Last());
+
+                wizard.Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = wizard.Dir + "/one.pst";
+                wizard.Get<CheckBox>("rbtnPST").Checked = true;
+                wizard.Start();
+                Assert.Contains("Sent/1.msg", new ZipFile(wizard.Dir + "/one-test.pst").Cast<ZipEntry>().Select(e => e.Name));
+            }
+        }
+
+        [Fact]
+        public void MboxPerFolderInTheThunderbirdLayoutReadsBack()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string output = wizard.Convert(12, wizard.Dir + "/mbox", "a@example.com");
+                Assert.Equal(new[] { "test.olm", "test.olm.sbd/Inbox", "test.olm.sbd/Inbox.sbd/Projects", "test.olm.sbd/Sent" }, wizard.Files(output, "*"));
+                using (FileStream stream = File.OpenRead(output + "/test.olm.sbd/Inbox"))
+                {
+                    MimeParser parser = new MimeParser(stream, MimeFormat.Mbox);
+                    MimeMessage message = parser.ParseMessage();
+                    Assert.Equal("Hello there", message.Subject);
+                    Assert.Equal("a.pdf", message.Attachments.Single().ContentDisposition.FileName);
+                    Assert.True(parser.IsEndOfStream);
+                }
+            }
+        }
+
+        [Fact]
+        public void DocIsOneRtfDocumentPerMessage()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string output = wizard.Convert(7, wizard.Dir + "/out", "Sent");
+                string document = File.ReadAllText(output + "/test.olm/Sent/Sent note_2-7-2022.doc");
+                Assert.StartsWith("{\\rtf1", document);
+                Assert.Contains("Subject: Sent note\\par", document);
+            }
+        }
+
+        [Fact]
+        public void DocxIsOneWordDocumentPerMessage()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string output = wizard.Convert(8, wizard.Dir + "/out", "Sent");
+                using (ZipFile docx = new ZipFile(output + "/test.olm/Sent/Sent note_2-7-2022.docx"))
+                {
+                    XElement body = XElement.Load(docx.GetInputStream(docx.GetEntry("word/document.xml")));
+                    Assert.Contains("Sent body", body.Value);
+                    Assert.NotNull(docx.GetEntry("[Content_Types].xml"));
+                }
             }
         }
     }
