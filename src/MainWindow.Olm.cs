@@ -182,7 +182,7 @@ namespace OLMConverterWizard
 
         private void SetStatusText(string text)
         {
-            if (cbc6c4a2d00460661eb0527f130d8facb.InvokeRequired)
+            if (c152c0b03acbb4483998aedc4da16a5f2.InvokeRequired)
             {
                 Invoke(new SetNotesLabelDelegate(SetStatusText), text);
                 return;

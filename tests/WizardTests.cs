@@ -227,5 +227,49 @@ namespace OLMConverterWizard.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TgzLeavesTheConvertedFolderSinceChilkatsLicenceRefuses()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string output = wizard.Convert(9, wizard.Dir + "/out", "Sent");
+                Assert.Equal(new[] { "test.olm/Sent/Sent note_2-7-2022.eml" }, wizard.Files(output, "*"));
+                Assert.StartsWith("Conversion completed. The path is in ", wizard.Messages.Last());
+            }
+        }
+
+        [Fact]
+        public void NsfDatabaseHoldsOneDocumentPerMessageInItsFolder()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string output = wizard.Convert(10, wizard.Dir + "/out", "a@example.com");
+                XElement database = XElement.Load(output + "/test.nsf");
+                Assert.Equal("mail90.ntf", (string)database.Attribute("template"));
+                Assert.Equal(new[] { "Inbox", "Inbox\\Projects", "Sent" }, database.Elements("document").Select(d => (string)d.Attribute("folder")));
+                Assert.Equal("Project plan", (string)database.Elements("document").ElementAt(1).Element("Subject"));
+                Assert.StartsWith("Conversion completed", wizard.Messages.Last());
+            }
+        }
+
+        [Fact]
+        public void Office365UploadsEachTickedMessageUnderTheTimeStampedFolderAndWantsAPassword()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                Environment.SetEnvironmentVariable("EWS_MAILBOX_DIR", wizard.Dir + "/mailbox");
+                wizard.Convert(11, "", "Inbox", () => wizard.Get<TextBox>("c78b8efc62de13d573c2aaaf23a5cc550").Text = "ann@example.com");
+                Assert.Equal("You must have to provide user name and password to upload to office 365.", wizard.Messages.Last());
+
+                wizard.Get<TextBox>("c14fcde02de21ab6c1cfd58fe4cb77f06").Text = "secret";
+                wizard.Start();
+                string[] uploaded = wizard.Files(wizard.Dir + "/mailbox/ann@example.com", "*.eml");
+                Assert.Equal(2, uploaded.Length);
+                Assert.EndsWith("/test/Inbox/1.eml", uploaded[0]);
+                Assert.EndsWith("/test/Inbox/Projects/1.eml", uploaded[1]);
+                Assert.StartsWith("Conversion completed. The path is in ", wizard.Messages.Last());
+            }
+        }
     }
 }
