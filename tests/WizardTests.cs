@@ -271,5 +271,55 @@ namespace OLMConverterWizard.Tests
                 Assert.StartsWith("Conversion completed. The path is in ", wizard.Messages.Last());
             }
         }
+
+        [Fact]
+        public void BackupCopiesTheOlmAndWritesMsgFilesUnderTheTimeStampedFolder()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                string[] files = wizard.Files(wizard.Convert(13, wizard.Dir + "/out", "Sent"), "*");
+                Assert.Equal(2, files.Length);
+                Assert.Contains("Backup/test.olm", files);
+                Assert.Contains(files, f => f.EndsWith(" PM/test.olm/Sent/Sent note_2-7-2022.msg") || f.EndsWith(" AM/test.olm/Sent/Sent note_2-7-2022.msg"));
+                Assert.Equal(new FileInfo(wizard.Dir + "/test.olm").Length, new FileInfo(wizard.Dir + "/out/Backup/test.olm").Length);
+            }
+        }
+
+        [Fact]
+        public void MigrationNeedsItsSettingsThenWritesTheEmlTree()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                wizard.Convert(14, wizard.Dir + "/out", "Sent");
+                Assert.Equal("Please configure the migration settings before starting", wizard.Messages.Last());
+
+                wizard.Set("c347ea9d716403e7255f5781aa5de768d", wizard.Dir + "/base");
+                wizard.Set("cdef44ff2fb57d77acb41cf81434629e9", true);
+                Directory.CreateDirectory(wizard.Dir + "/base");
+                wizard.Start();
+                string file = wizard.Files(wizard.Dir + "/base", "*").Single();
+                Assert.StartsWith("Migration_", file);
+                Assert.EndsWith("/test.olm/a@example.com/Sent/Sent note_2-7-2022.eml", file);
+            }
+        }
+
+        [Fact]
+        public void CreateWritesGoogleImapXmlOfTheTickedFolders()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                TreeView tree = wizard.OpenTree(wizard.MakeOlm("test.olm"));
+                Wizard.Find(tree.Nodes, "Inbox").Checked = true;
+                wizard.Click("btnNext");
+                wizard.Get<ComboBox>("c1caafad7a80a5022ad55808c08a75be3").SelectedIndex = 12;
+                wizard.Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = wizard.Dir + "/out";
+                Assert.True(wizard.Get<Button>("c76cb3ebccebd4cf6803144a5aaf4dcc1").Visible);
+                wizard.Click("c76cb3ebccebd4cf6803144a5aaf4dcc1");
+                wizard.Pump(() => wizard.Messages.Count > 0);
+                XElement mailbox = XElement.Load(wizard.Dir + "/out/GoogleImap.xml").Element("Mailbox");
+                Assert.Equal("a@example.com", (string)mailbox.Attribute("Name"));
+                Assert.Equal(new[] { "Inbox=1", "Inbox/Projects=1" }, mailbox.Elements("Folder").Select(f => f.Attribute("Label").Value + "=" + f.Attribute("Messages").Value));
+            }
+        }
     }
 }
