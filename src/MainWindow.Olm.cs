@@ -415,7 +415,7 @@ namespace OLMConverterWizard
                 _GetStatistics();
                 TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
                 if (Directory.Exists(cd12128187e007500803ab11752d9f99c))
-                    Process.Start(EncodedStrings.Get(11837), cd12128187e007500803ab11752d9f99c);
+                    Process.Start(EncodedStrings.Get(11837), cd12128187e007500803ab11752d9f99c.TrimEnd('\\'));
             }
             catch (Exception ex)
             {
