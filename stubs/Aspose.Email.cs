@@ -134,8 +134,6 @@ namespace Aspose.Email.Mapi
             this.message = message;
         }
 
-        public string Subject { get { return message.Subject; } }
-
         public static MapiMessage FromMailMessage(MailMessage message)
         {
             return new MapiMessage(message);
