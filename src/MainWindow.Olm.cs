@@ -113,9 +113,12 @@ namespace OLMConverterWizard
             return mailbox + "/" + entryName.Substring(iFolder + OlmMessagesFolder.Length, iFile - iFolder - OlmMessagesFolder.Length);
         }
 
-        /// <summary>True when the node of this folder, or a node above it, is ticked.</summary>
-        private bool IsOlmFolderSelected(string nodePath)
+        /// <summary>True when the tree node of this mail folder of the OLM file, or a node above it, is ticked.</summary>
+        private bool IsOlmFolderSelected(string sourcePath, string folder)
         {
+            if (folder == null)
+                return false;
+            string nodePath = sourcePath + "\\" + folder.Replace('/', '\\');
             return ListSelectedPath.Exists(p => nodePath == p || nodePath.StartsWith(p + "\\"));
         }
 
@@ -221,7 +224,7 @@ namespace OLMConverterWizard
                         if (c0608cbfa2f71d65630919b95fe81f6a6)
                             break;
                         string folder = GetOlmMailFolder(entry.Name);
-                        if (folder == null || !IsOlmFolderSelected(sourcePath + "\\" + folder.Replace('/', '\\')))
+                        if (!IsOlmFolderSelected(sourcePath, folder))
                             continue;
                         if (!c854c5e52b9ec42f16bd6d9541d75b14e)
                             folder = folder.Substring(folder.IndexOf('/') + 1);
@@ -442,7 +445,7 @@ namespace OLMConverterWizard
                     foreach (ZipEntry entry in zip)
                     {
                         string folder = GetOlmMailFolder(entry.Name);
-                        if (folder != null && IsOlmFolderSelected(sourceFilePath + "\\" + folder.Replace('/', '\\')))
+                        if (IsOlmFolderSelected(sourceFilePath, folder))
                         {
                             int count;
                             GoogleImapFolders.TryGetValue(folder, out count);
