@@ -550,6 +550,7 @@ namespace OLMConverterWizard
                                 System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
                                 c1f84554c3a10b3e7409fea1e96d64b76 = cbcdbb316ece81919ced611f01cd6a72a.Text + '\\' + targetDirName;
                                 System.IO.FileStream fs = System.IO.File.Create(c1f84554c3a10b3e7409fea1e96d64b76);
+                                fs.Close();
                             }
                         }
                         ReadFolderStructure(12, null, targetPath, srcMboxFiles[index].ToString(), "");
