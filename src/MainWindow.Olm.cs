@@ -288,7 +288,7 @@ namespace OLMConverterWizard
                     break;
                 case 6:
                     new XElement("message", new XElement("Subject", message.Subject), new XElement("From", message.From),
-                        new XElement("To", message.To), new XElement("CC", message.CC), new XElement("Bcc", message.Bcc),
+                        new XElement("To", message.To.ToString()), new XElement("CC", message.CC.ToString()), new XElement("Bcc", message.Bcc.ToString()),
                         new XElement("Date", message.Date.ToString("s")), new XElement("MessageId", message.MessageId),
                         new XElement("Body", message.Body), new XElement("HtmlBody", message.HtmlBody),
                         new XElement("Attachments", message.Attachments.Select(a => new XElement("Attachment", a.Name))))

@@ -151,6 +151,7 @@ namespace OLMConverterWizard.Tests
                 + "<OPFMessageCopySentTime>" + date + "</OPFMessageCopySentTime>"
                 + "<OPFMessageCopySenderAddress><emailAddress OPFContactEmailAddressAddress=\"a@example.com\" OPFContactEmailAddressName=\"Ann Lee\"/></OPFMessageCopySenderAddress>"
                 + "<OPFMessageCopyToAddresses><emailAddress OPFContactEmailAddressAddress=\"b@example.com\" OPFContactEmailAddressName=\"Bob Ray\"/></OPFMessageCopyToAddresses>"
+                + "<OPFMessageCopyCCAddresses><emailAddress OPFContactEmailAddressAddress=\"c@example.com\" OPFContactEmailAddressName=\"Cy Dee\"/><emailAddress OPFContactEmailAddressAddress=\"d@example.com\" OPFContactEmailAddressName=\"Dan Fox\"/></OPFMessageCopyCCAddresses>"
                 + "<OPFMessageCopyBody>" + body + "</OPFMessageCopyBody><OPFMessageCopyAttachmentList>" + attachment + "</OPFMessageCopyAttachmentList></email></emails>";
         }
 

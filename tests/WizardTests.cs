@@ -137,6 +137,7 @@ namespace OLMConverterWizard.Tests
                 string output = wizard.Convert(6, wizard.Dir + "/out");
                 XElement message = XElement.Load(output + "/test.olm/Inbox/Hello there_26-5-2022.xml");
                 Assert.Equal("Hello there", (string)message.Element("Subject"));
+                Assert.Equal("Cy Dee <c@example.com>, Dan Fox <d@example.com>", (string)message.Element("CC"));
                 Assert.Equal("a.pdf", (string)message.Element("Attachments").Element("Attachment"));
             }
         }
