@@ -236,6 +236,7 @@ namespace OLMConverterWizard.Tests
             {
                 string output = wizard.Convert(9, wizard.Dir + "/out", "Sent");
                 Assert.Equal(new[] { "test.olm/Sent/Sent note_2-7-2022.eml" }, wizard.Files(output, "*"));
+                Assert.Contains("The TGZ archive of test.olm was not created; the converted messages are in " + output + "\\test.olm", wizard.Messages);
                 Assert.StartsWith("Conversion completed. The path is in ", wizard.Messages.Last());
             }
         }

@@ -258,9 +258,12 @@ namespace OLMConverterWizard
 									}
 								}
 							}
+							if (!success)
+								MainWindow.TopMostMessageBox.Show("The TGZ archive of " + name + " was not created; the converted messages are in " + workDir, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
 						}
-						catch
+						catch (Exception ex)
 						{
+							MainWindow.TopMostMessageBox.Show("TGZ archive of " + name + ": " + ex.Message, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
 						}
 					}
 					i++;
