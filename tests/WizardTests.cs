@@ -271,6 +271,12 @@ namespace OLMConverterWizard.Tests
                 Assert.EndsWith("/test/Inbox/1.eml", uploaded[0]);
                 Assert.EndsWith("/test/Inbox/Projects/1.eml", uploaded[1]);
                 Assert.StartsWith("Conversion completed. The path is in ", wizard.Messages.Last());
+
+                File.WriteAllText(wizard.Dir + "/mailbox/bob@example.com", "not a mailbox");
+                wizard.Get<TextBox>("c78b8efc62de13d573c2aaaf23a5cc550").Text = "bob@example.com";
+                wizard.Start();
+                Assert.Equal("There is an error while connecting office 365. Please verify credentials.", wizard.Messages.Last());
+                Assert.Equal(uploaded, wizard.Files(wizard.Dir + "/mailbox/ann@example.com", "*.eml"));
             }
         }
 

@@ -206,6 +206,7 @@ namespace OLMConverterWizard
                 }
                 catch
                 {
+                    Client = null;
                     if (Client == null)
                     {
                         Msg = "There is an error while connecting office 365. Please verify credentials.";
