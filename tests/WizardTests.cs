@@ -185,6 +185,36 @@ namespace OLMConverterWizard.Tests
         }
 
         [Fact]
+        public void AnOlmFileThatCannotBeReadIsReportedAndTheWindowIsReadyAgain()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                wizard.MakeOlm("test.olm");
+                File.WriteAllText(wizard.Dir + "/bad.olm", "not a zip");
+                string bad = wizard.Dir.Replace(Path.DirectorySeparatorChar, '\\') + "\\bad.olm: ";
+                TreeView tree = wizard.OpenTree(wizard.Dir.Replace(Path.DirectorySeparatorChar, '\\'));
+                foreach (TreeNode node in tree.Nodes[0].Nodes)
+                    node.Checked = true;
+                wizard.Click("btnNext");
+                wizard.Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = wizard.Dir + "/mail.pst";
+                wizard.Start();
+                Assert.StartsWith("Migration completed with errors, not converted:" + Environment.NewLine + bad, wizard.Messages.Last());
+                Assert.Contains("test/Sent/1.msg", new ZipFile(wizard.Dir + "/mail.pst").Cast<ZipEntry>().Select(e => e.Name));
+
+                wizard.Get<ComboBox>("c1caafad7a80a5022ad55808c08a75be3").SelectedIndex = 6;
+                wizard.Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = wizard.Dir + "/out";
+                wizard.Start();
+                Assert.Null(wizard.Get<System.Threading.Thread>("cdcadab8f2bfe267eaf0145e9ac9562fd"));
+                Assert.Equal("&&New Process", wizard.Get<Button>("btnNext").Text);
+
+                wizard.Get<ComboBox>("c1caafad7a80a5022ad55808c08a75be3").SelectedIndex = 12;
+                wizard.Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = wizard.Dir + "/mbox";
+                wizard.Start();
+                Assert.Contains(wizard.Messages, m => m.StartsWith(bad));
+            }
+        }
+
+        [Fact]
         public void MboxPerFolderInTheThunderbirdLayoutReadsBack()
         {
             using (Wizard wizard = new Wizard())

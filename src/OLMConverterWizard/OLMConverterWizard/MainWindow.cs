@@ -287,6 +287,7 @@ namespace OLMConverterWizard
 			catch (Exception ex)
 			{
 				MessageBox.Show(ex.Message);
+				this.BackUpButtonsStats();
 			}
 		}
 

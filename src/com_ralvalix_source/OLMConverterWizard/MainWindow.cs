@@ -124,6 +124,7 @@ namespace OLMConverterWizard
             catch (Exception ex)
             {
                 DialogResult res = MessageBox.Show(ex.Message);
+                BackUpButtonsStats();
             }
         }
 
@@ -168,6 +169,7 @@ namespace OLMConverterWizard
             catch (Exception ex)
             {
                 DialogResult res = MessageBox.Show(ex.Message);
+                BackUpButtonsStats();
             }
         }
 
@@ -213,6 +215,7 @@ namespace OLMConverterWizard
             catch (Exception ex)
             {
                 DialogResult res = MessageBox.Show(ex.Message);
+                BackUpButtonsStats();
             }
         }
 
@@ -239,6 +242,7 @@ namespace OLMConverterWizard
                     {
                         string sMesg = "No MS Word found, Words.DOC is ignored. Please select other format and try again.";
                         TopMostMessageBox.Show(sMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                        BackUpButtonsStats();
                         return;
                     }
                 }
@@ -292,6 +296,7 @@ namespace OLMConverterWizard
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                BackUpButtonsStats();
             }
         }
 
@@ -317,6 +322,7 @@ namespace OLMConverterWizard
                     {
                         string sMesg = "No MS Word found, Words.DOC is ignored. Please select other format and try again.";
                         TopMostMessageBox.Show(sMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                        BackUpButtonsStats();
                         return;
                     }
                 }
@@ -370,6 +376,7 @@ namespace OLMConverterWizard
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                BackUpButtonsStats();
             }
         }
 
@@ -416,6 +423,7 @@ namespace OLMConverterWizard
             catch (Exception ex)
             {
                 DialogResult res = System.Windows.Forms.MessageBox.Show(ex.Message);
+                BackUpButtonsStats();
             }
         }
 
@@ -463,6 +471,7 @@ namespace OLMConverterWizard
             catch (Exception ex)
             {
                 DialogResult res = MessageBox.Show(ex.Message);
+                BackUpButtonsStats();
             }
 
         }
@@ -520,6 +529,7 @@ namespace OLMConverterWizard
             catch (Exception ex)
             {
                 DialogResult res = MessageBox.Show(ex.Message);
+                BackUpButtonsStats();
             }
 
         }
@@ -555,8 +565,9 @@ namespace OLMConverterWizard
                         }
                         ReadFolderStructure(12, null, targetPath, srcMboxFiles[index].ToString(), "");
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(srcMboxFiles[index] + ": " + ex.Message);
                     }
                 }
 
@@ -581,6 +592,7 @@ namespace OLMConverterWizard
             catch (Exception ex)
             {
                 DialogResult res = MessageBox.Show(ex.Message);
+                BackUpButtonsStats();
             }
         }
     }

@@ -86,8 +86,9 @@ namespace OLMConverterWizard
 						ReadFolderStructure(0, olFolder, "", srcMboxFiles[index].ToString(), "");
 					  }
 			        }
-				    catch
+				    catch (Exception ex)
 					{
+					    WarningString += Environment.NewLine + srcMboxFiles[index] + ": " + ex.Message;
 				    }
 			        
 					index++;
@@ -108,6 +109,8 @@ namespace OLMConverterWizard
 				  strTemp += "-<mboxFileName>.pst";
 				}
 				ErrorString += " eg: " + strTemp;
+				if (WarningString.Length > 0)
+				  ErrorString = "Migration completed with errors, not converted:" + WarningString + Environment.NewLine + "The rest is saved eg: " + strTemp;
 
 				
 				String saveDir = String.Empty;
