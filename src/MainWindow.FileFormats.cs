@@ -98,15 +98,15 @@ namespace OLMConverterWizard
                     {
                         targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
                     }
-                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
                     System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(1, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
                 string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
 
-                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
-                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
+                string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
@@ -144,14 +144,14 @@ namespace OLMConverterWizard
                     {
                         targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
                     }
-                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
                     System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(2, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
                 string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, "); 
-                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
-                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
+                string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
@@ -190,14 +190,14 @@ namespace OLMConverterWizard
                         targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
                     }
 
-                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
                     System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(4, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
                 string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
-                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
-                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
+                string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
@@ -263,7 +263,7 @@ namespace OLMConverterWizard
                         targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
                     }
 
-                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
                     System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(7, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
@@ -277,8 +277,8 @@ namespace OLMConverterWizard
                 }
 
                 string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, "); 
-                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
-                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
+                string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
@@ -343,7 +343,7 @@ namespace OLMConverterWizard
                         targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
                     }
 
-                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
                     System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(8, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
@@ -357,8 +357,8 @@ namespace OLMConverterWizard
                 }
 
                 string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
-                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
-                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
+                string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
@@ -397,15 +397,15 @@ namespace OLMConverterWizard
                     {
                         targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
                     }
-                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
                     System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(3, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
                 string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
 
-                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
-                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
+                string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
@@ -445,15 +445,15 @@ namespace OLMConverterWizard
                     {
                         targetDirName = sourceFilePath.Substring(iIndex + 1);
                     }
-                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
                     System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(5, null, targetPath, sourceFilePath, "");
                 }
 
                 string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
 
-                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
-                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
+                string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
@@ -503,15 +503,15 @@ namespace OLMConverterWizard
                     {
                         targetDirName = sourceFilePath.Substring(iIndex + 1);
                     }
-                    string targetPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + targetDirName;
+                    string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
                     System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(6, null, targetPath, sourceFilePath, "");
                 }
 
                 string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
 
-                string dispMesg = strMesg + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
-                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
+                string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
@@ -554,11 +554,11 @@ namespace OLMConverterWizard
                         if (iIndex != -1)
                         {
                             targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
-                            targetPath = cbcdbb316ece81919ced611f01cd6a72a.Text + '\\' + targetDirName + ".sbd";
+                            targetPath = txtDestinationPath.Text + '\\' + targetDirName + ".sbd";
                             if (!System.IO.Directory.Exists(targetPath))
                             {
                                 System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
-                                c1f84554c3a10b3e7409fea1e96d64b76 = cbcdbb316ece81919ced611f01cd6a72a.Text + '\\' + targetDirName;
+                                c1f84554c3a10b3e7409fea1e96d64b76 = txtDestinationPath.Text + '\\' + targetDirName;
                                 System.IO.FileStream fs = System.IO.File.Create(c1f84554c3a10b3e7409fea1e96d64b76);
                                 fs.Close();
                             }
@@ -572,9 +572,9 @@ namespace OLMConverterWizard
                 }
 
                 string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
-                string destination = cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
+                string destination = txtDestinationPath.Text.Trim();
                 string dispMesg = strMesg + "To your destination folder " + destination;
-                string targetFilePath = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 

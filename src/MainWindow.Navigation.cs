@@ -111,7 +111,7 @@ namespace OLMConverterWizard
                     {
                         c911adc16623bbdf24bb0758227c9d7bb = strSourceDirectory;
 
-                        cb5cf3b16eb58f10cfd0a205399332a1c.Maximum = srcMboxFiles.Count;
+                        progressBarStatus.Maximum = srcMboxFiles.Count;
                         iCurrentMessageProcessed = 0;
                         if (srcMboxFiles.Count == 0)
                         {
@@ -126,16 +126,16 @@ namespace OLMConverterWizard
                             {
                                 DateTime currDateTimeString = DateTime.Now;
                                 string timeStamp = currDateTimeString.ToString("dd'_'MM'_'yyyy hh'_'mm'_'ss tt");
-                                cbcdbb316ece81919ced611f01cd6a72a.Text = timeStamp;
+                                txtDestinationPath.Text = timeStamp;
                                 btnNext.Text = "Back";
                                 btnBack.Text = "Cancel";
-                                c78b8efc62de13d573c2aaaf23a5cc550.Enabled = false;
-                                c14fcde02de21ab6c1cfd58fe4cb77f06.Enabled = false;
+                                txtOffice365User.Enabled = false;
+                                txtOffice365Password.Enabled = false;
                                 backgroundWorker1.RunWorkerAsync();
                             }
                             else
                             {
-                                if (cbcdbb316ece81919ced611f01cd6a72a.Text.Trim() == string.Empty)
+                                if (txtDestinationPath.Text.Trim() == string.Empty)
                                 {
                                     string str = "Please ensure all the inputs are proper";
                                     MessageBoxButtons buttons = MessageBoxButtons.OK;
@@ -143,28 +143,28 @@ namespace OLMConverterWizard
                                     return;
                                 }
 
-                                if ((cd4bd0877dbc92766a542cd69d299da51.Checked == true) || (c40addd8622013e6309268189c45931ae.Checked == true))
+                                if ((chkGmailLabels.Checked == true) || (chkImapFolders.Checked == true))
                                 {
-                                    if (System.IO.Directory.Exists(cbcdbb316ece81919ced611f01cd6a72a.Text) == false)
-                                        Directory.CreateDirectory(cbcdbb316ece81919ced611f01cd6a72a.Text);
+                                    if (System.IO.Directory.Exists(txtDestinationPath.Text) == false)
+                                        Directory.CreateDirectory(txtDestinationPath.Text);
                                     cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(PSTButton1_OnClick);
                                     if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
                                     {
                                         btnNext.Text = "Back";
                                         btnBack.Text = "Cancel";
-                                        ca32d5e422fcd7ce5cf5952b3f326d0a5.Enabled = false;
-                                        c76cb3ebccebd4cf6803144a5aaf4dcc1.Enabled = false;
-                                        cd4bd0877dbc92766a542cd69d299da51.Enabled = false;
-                                        c40addd8622013e6309268189c45931ae.Enabled = false;
-                                        c3a62add00ae6e06da7793928908c54f4.Enabled = false;
-                                        c1caafad7a80a5022ad55808c08a75be3.Enabled = false;
+                                        btnBrowseDestination.Enabled = false;
+                                        btnCreate.Enabled = false;
+                                        chkGmailLabels.Enabled = false;
+                                        chkImapFolders.Enabled = false;
+                                        cmbFileNaming.Enabled = false;
+                                        cmbFormat.Enabled = false;
                                     }
                                     cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
                                 }
                                 else if (cea31f4d64596f3c1899f2b646f66909c == string.Empty)
                                 {
-                                    if (!Directory.Exists(cbcdbb316ece81919ced611f01cd6a72a.Text) && c9a8c8b261947b6e33f81caf179513c62 != 14)
-                                        Directory.CreateDirectory(cbcdbb316ece81919ced611f01cd6a72a.Text);
+                                    if (!Directory.Exists(txtDestinationPath.Text) && c9a8c8b261947b6e33f81caf179513c62 != 14)
+                                        Directory.CreateDirectory(txtDestinationPath.Text);
 
                                     if (c9a8c8b261947b6e33f81caf179513c62 == 2)
                                     {
@@ -206,15 +206,15 @@ namespace OLMConverterWizard
                                     {
                                         DateTime currDateTimeString = DateTime.Now;
                                         string timeStamp = currDateTimeString.ToString("dd'_'MM'_'yyyy hh'_'mm'_'ss tt");
-                                        cd12128187e007500803ab11752d9f99c = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                                        cd12128187e007500803ab11752d9f99c = txtDestinationPath.Text;
                                         cd12128187e007500803ab11752d9f99c = cd12128187e007500803ab11752d9f99c + "\\" + timeStamp + "\\";
-                                        cbcdbb316ece81919ced611f01cd6a72a.Text = cbcdbb316ece81919ced611f01cd6a72a.Text + "\\Backup\\";
-                                        Directory.CreateDirectory(cbcdbb316ece81919ced611f01cd6a72a.Text);
+                                        txtDestinationPath.Text = txtDestinationPath.Text + "\\Backup\\";
+                                        Directory.CreateDirectory(txtDestinationPath.Text);
                                         cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(cdf7616143f86fb25f379c912db06de3f);
                                     }
                                     else if (c9a8c8b261947b6e33f81caf179513c62 == 14)
                                     {
-                                        c3a62add00ae6e06da7793928908c54f4.Enabled = false;
+                                        cmbFileNaming.Enabled = false;
                                         if (!cdef44ff2fb57d77acb41cf81434629e9)
                                         {
                                             string str = "Please configure the migration settings before starting";
@@ -227,7 +227,7 @@ namespace OLMConverterWizard
                                         c1f84554c3a10b3e7409fea1e96d64b76 = c347ea9d716403e7255f5781aa5de768d + "\\" + "Migration_" + timeStamp;
                                         c1f84554c3a10b3e7409fea1e96d64b76 = string.Concat(c347ea9d716403e7255f5781aa5de768d, "\\", "Migration_", timeStamp, "\\");
                                         Directory.CreateDirectory(c1f84554c3a10b3e7409fea1e96d64b76);
-                                        cbcdbb316ece81919ced611f01cd6a72a.Text = c1f84554c3a10b3e7409fea1e96d64b76;
+                                        txtDestinationPath.Text = c1f84554c3a10b3e7409fea1e96d64b76;
                                         cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c0207c27e8e5fb82f90f10829b962a277);
                                     }
 
@@ -235,9 +235,9 @@ namespace OLMConverterWizard
                                     {
                                         btnNext.Text = "Back";
                                         btnBack.Text = "Cancel";
-                                        ca32d5e422fcd7ce5cf5952b3f326d0a5.Enabled = false;
-                                        c3a62add00ae6e06da7793928908c54f4.Enabled = false;
-                                        c1caafad7a80a5022ad55808c08a75be3.Enabled = false;
+                                        btnBrowseDestination.Enabled = false;
+                                        cmbFileNaming.Enabled = false;
+                                        cmbFormat.Enabled = false;
                                     }
                                     cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
                                 }
@@ -255,8 +255,8 @@ namespace OLMConverterWizard
                                     {
                                         btnNext.Text = "Back";
                                         btnBack.Text = "Cancel";
-                                        c3a62add00ae6e06da7793928908c54f4.Enabled = false;
-                                        c1caafad7a80a5022ad55808c08a75be3.Enabled = false;
+                                        cmbFileNaming.Enabled = false;
+                                        cmbFormat.Enabled = false;
                                     }
                                     cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
                                 }
@@ -282,8 +282,8 @@ namespace OLMConverterWizard
                 if (treeViewFolders != null)
                     treeViewFolders.Nodes.Clear();
 
-                cfc39d84cb366f4f5a7bf4a08987e46f6.Visible = true;
-                cd09e6932ea2d9026376f9a1035eff38a.Visible = true;
+                lblLoading.Visible = true;
+                progressBarLoading.Visible = true;
 
                 backgroundWorker2.RunWorkerAsync();
             }

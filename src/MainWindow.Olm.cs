@@ -57,8 +57,8 @@ namespace OLMConverterWizard
             TreeNode tnode = MainNode.FirstNode;
             tnode.Remove();
             treeViewFolders.Nodes.Add(tnode);
-            cfc39d84cb366f4f5a7bf4a08987e46f6.Visible = false;
-            cd09e6932ea2d9026376f9a1035eff38a.Visible = false;
+            lblLoading.Visible = false;
+            progressBarLoading.Visible = false;
             tnode.Expand();
         }
 
@@ -126,32 +126,32 @@ namespace OLMConverterWizard
 
         #region Options
 
-        private void c1caafad7a80a5022ad55808c08a75be3_SelectedIndexChanged(object sender, EventArgs e)
+        private void cmbFormat_SelectedIndexChanged(object sender, EventArgs e)
         {
-            c9a8c8b261947b6e33f81caf179513c62 = c1caafad7a80a5022ad55808c08a75be3.SelectedIndex;
+            c9a8c8b261947b6e33f81caf179513c62 = cmbFormat.SelectedIndex;
             int format = c9a8c8b261947b6e33f81caf179513c62;
             cea31f4d64596f3c1899f2b646f66909c = (format == 0 || format == 12) ? "Desktop" : string.Empty;
             bool perMessageFiles = format != 0 && format != 5 && format != 11 && format != 12;
-            c3a62add00ae6e06da7793928908c54f4.Visible = cc55e0000d31a15c615406ac334ab846d.Visible = cb07eb5982c748353a80fd3a6b75c9cd7.Visible = perMessageFiles;
-            c3a62add00ae6e06da7793928908c54f4.Enabled = perMessageFiles;
+            cmbFileNaming.Visible = lblFileNaming.Visible = lblFileNamingInfo.Visible = perMessageFiles;
+            cmbFileNaming.Enabled = perMessageFiles;
             bool office365 = format == 11;
-            c9f6f7fa4ea2274b290f217f34cff7ae3.Visible = c78b8efc62de13d573c2aaaf23a5cc550.Visible = office365;
-            c0dededfbadab237de0ce16546a391ff5.Visible = c14fcde02de21ab6c1cfd58fe4cb77f06.Visible = office365;
-            c83c36c162cf0d321c0abf3af0cf6e9b3.Visible = c0edb166b4438aba7c8a3fc9732d24787.Visible = !office365;
-            cbcdbb316ece81919ced611f01cd6a72a.Visible = ca32d5e422fcd7ce5cf5952b3f326d0a5.Visible = !office365;
+            lblOffice365User.Visible = txtOffice365User.Visible = office365;
+            lblOffice365Password.Visible = txtOffice365Password.Visible = office365;
+            lblDestination.Visible = lblDestinationInfo.Visible = !office365;
+            txtDestinationPath.Visible = btnBrowseDestination.Visible = !office365;
             rbtnPST.Visible = format == 0;
-            c76cb3ebccebd4cf6803144a5aaf4dcc1.Visible = format == 12;
+            btnCreate.Visible = format == 12;
             button2.Visible = format == 14;
         }
 
-        private void c3a62add00ae6e06da7793928908c54f4_SelectedIndexChanged(object sender, EventArgs e)
+        private void cmbFileNaming_SelectedIndexChanged(object sender, EventArgs e)
         {
-            cb776fa4c36aa29c67a80b5827bbba5eb = c3a62add00ae6e06da7793928908c54f4.SelectedIndex;
+            cb776fa4c36aa29c67a80b5827bbba5eb = cmbFileNaming.SelectedIndex;
         }
 
-        private void c80fea10911150e29e06fd6c220be3eb1_SelectedIndexChanged(object sender, EventArgs e)
+        private void cmbAttachmentTags_SelectedIndexChanged(object sender, EventArgs e)
         {
-            c4cc7102b042508ace8a52b380e196f4f = c80fea10911150e29e06fd6c220be3eb1.SelectedIndex;
+            c4cc7102b042508ace8a52b380e196f4f = cmbAttachmentTags.SelectedIndex;
         }
 
         /// <summary>Migration settings: the base folder that the migration folder is made in.</summary>
@@ -185,13 +185,13 @@ namespace OLMConverterWizard
 
         private void SetStatusText(string text)
         {
-            if (c152c0b03acbb4483998aedc4da16a5f2.InvokeRequired)
+            if (panelStatus.InvokeRequired)
             {
                 Invoke(new SetNotesLabelDelegate(SetStatusText), text);
                 return;
             }
-            cbc6c4a2d00460661eb0527f130d8facb.Visible = true;
-            cbc6c4a2d00460661eb0527f130d8facb.Text = text;
+            lblStatus.Visible = true;
+            lblStatus.Text = text;
         }
 
         /// <summary>Ends a run: the window is made ready for a new one and shows how many messages were written.</summary>
@@ -410,11 +410,11 @@ namespace OLMConverterWizard
                 {
                     string sourceFilePath = srcMboxFiles[index].ToString();
                     string targetDirName = sourceFilePath.Substring(sourceFilePath.LastIndexOf('\\') + 1);
-                    File.Copy(sourceFilePath, cbcdbb316ece81919ced611f01cd6a72a.Text + targetDirName, true);
+                    File.Copy(sourceFilePath, txtDestinationPath.Text + targetDirName, true);
                     Directory.CreateDirectory(cd12128187e007500803ab11752d9f99c + targetDirName);
                     ReadFolderStructure(1, null, cd12128187e007500803ab11752d9f99c + targetDirName, sourceFilePath, "");
                 }
-                string dispMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ") + "To your destination folder " + cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
+                string dispMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ") + "To your destination folder " + txtDestinationPath.Text.Trim();
                 _GetStatistics();
                 TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
                 if (Directory.Exists(cd12128187e007500803ab11752d9f99c))
@@ -470,8 +470,8 @@ namespace OLMConverterWizard
                         root.Add(mailboxElement = new XElement("Mailbox", new XAttribute("Name", mailbox)));
                     mailboxElement.Add(new XElement("Folder", new XAttribute("Label", folder.Key.Substring(mailbox.Length + 1)), new XAttribute("Messages", folder.Value)));
                 }
-                Directory.CreateDirectory(cbcdbb316ece81919ced611f01cd6a72a.Text);
-                string xmlPath = cbcdbb316ece81919ced611f01cd6a72a.Text + "\\GoogleImap.xml";
+                Directory.CreateDirectory(txtDestinationPath.Text);
+                string xmlPath = txtDestinationPath.Text + "\\GoogleImap.xml";
                 root.Save(xmlPath);
                 TopMostMessageBox.Show("Google IMAP XML created: " + xmlPath, c6ae649d1d363b6caaa3a37f6c4a1fe57);
             }

@@ -19,7 +19,7 @@ namespace OLMConverterWizard
 				pst = null;
 				if (!rbtnPST.Checked)
 				{
-				    pst = Aspose.Email.Storage.Pst.PersonalStorage.Create(cbcdbb316ece81919ced611f01cd6a72a.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode );
+				    pst = Aspose.Email.Storage.Pst.PersonalStorage.Create(txtDestinationPath.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode );
 				    pst.Store.ChangeDisplayName(saveFileDialog.FileName);
 				}
 				
@@ -46,7 +46,7 @@ namespace OLMConverterWizard
 				          if (pst != null)
 				            pst.Dispose();
 				          
-				          String strNewDestFileName = cbcdbb316ece81919ced611f01cd6a72a.Text.Substring(0, cbcdbb316ece81919ced611f01cd6a72a.Text.Length - 4);
+				          String strNewDestFileName = txtDestinationPath.Text.Substring(0, txtDestinationPath.Text.Length - 4);
 				      	  strNewDestFileName += "-" + mboxFileName + ".pst";
 				          
 				          if (File.Exists(strNewDestFileName))
@@ -54,7 +54,7 @@ namespace OLMConverterWizard
 						    int m = 0;
 						    while (m < 100)
 						    {
-							  strNewDestFileName = cbcdbb316ece81919ced611f01cd6a72a.Text.Substring(0, cbcdbb316ece81919ced611f01cd6a72a.Text.Length - 4);
+							  strNewDestFileName = txtDestinationPath.Text.Substring(0, txtDestinationPath.Text.Length - 4);
 							  mboxFileName = mboxFileName + "-" + m.ToString();
 				      	      strNewDestFileName += "-" + mboxFileName + ".pst";
 							  if (!File.Exists(strNewDestFileName))
@@ -102,7 +102,7 @@ namespace OLMConverterWizard
 				else
 				  ErrorString = "Migration successfully completed... file saved in";
 				
-				String strTemp = cbcdbb316ece81919ced611f01cd6a72a.Text.Trim();
+				String strTemp = txtDestinationPath.Text.Trim();
 				if (rbtnPST.Checked)
 				{
 				  strTemp = strTemp.Substring(0, strTemp.Length - 4);
@@ -115,10 +115,10 @@ namespace OLMConverterWizard
 				
 				String saveDir = String.Empty;
 				int iEndIndex;
-				iEndIndex = cbcdbb316ece81919ced611f01cd6a72a.Text.LastIndexOf('\\');
+				iEndIndex = txtDestinationPath.Text.LastIndexOf('\\');
 				if (iEndIndex != -1)
 				{
-				  saveDir = cbcdbb316ece81919ced611f01cd6a72a.Text.Substring(0);
+				  saveDir = txtDestinationPath.Text.Substring(0);
 				  saveDir = saveDir.Remove(iEndIndex + 1);
 				}
 				

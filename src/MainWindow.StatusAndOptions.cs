@@ -29,7 +29,7 @@ namespace OLMConverterWizard
             try
             {
 
-                if (c152c0b03acbb4483998aedc4da16a5f2.InvokeRequired)
+                if (panelStatus.InvokeRequired)
                 {
                     SetLabelDelegate d = new SetLabelDelegate(SetLabel);
                     this.Invoke(d, new object[] { value });
@@ -39,23 +39,23 @@ namespace OLMConverterWizard
 
                     if (value == -1)
                     {
-                        cbc6c4a2d00460661eb0527f130d8facb.Visible = true;
-                        cbc6c4a2d00460661eb0527f130d8facb.Text = "Status: There was error while uploading items to exchange so process stopped.";
-                        cb5cf3b16eb58f10cfd0a205399332a1c.Visible = false;
+                        lblStatus.Visible = true;
+                        lblStatus.Text = "Status: There was error while uploading items to exchange so process stopped.";
+                        progressBarStatus.Visible = false;
                     }
                     else if (value == -2)
                     {
-                        cbc6c4a2d00460661eb0527f130d8facb.Visible = true;
-                        cbc6c4a2d00460661eb0527f130d8facb.Text = "Status: There was error while uploading items to PST so process stopped.";
-                        cb5cf3b16eb58f10cfd0a205399332a1c.Visible = false;
+                        lblStatus.Visible = true;
+                        lblStatus.Text = "Status: There was error while uploading items to PST so process stopped.";
+                        progressBarStatus.Visible = false;
                     }
                     else
                     {
-                        cb5cf3b16eb58f10cfd0a205399332a1c.Visible = true;
-                        cbc6c4a2d00460661eb0527f130d8facb.Visible = true;
+                        progressBarStatus.Visible = true;
+                        lblStatus.Visible = true;
                         if (value > 0)
                         {
-                            cb5cf3b16eb58f10cfd0a205399332a1c.Value = value;
+                            progressBarStatus.Value = value;
                         }
                     }
                 }
@@ -68,7 +68,7 @@ namespace OLMConverterWizard
 
             try
             {
-                if (cbc6c4a2d00460661eb0527f130d8facb.InvokeRequired)
+                if (lblStatus.InvokeRequired)
                 {
                     SetLabelDelegate d = new SetLabelDelegate(SetLabel);
                     this.Invoke(d, new object[] { value });
@@ -77,36 +77,36 @@ namespace OLMConverterWizard
                 {
                     if (value == -1)
                     {
-                        cbc6c4a2d00460661eb0527f130d8facb.Visible = true;
-                        cbc6c4a2d00460661eb0527f130d8facb.Text = "Status: There was error while uploading items to exchange so process stopped.";
-                        cb5cf3b16eb58f10cfd0a205399332a1c.Visible = false;
+                        lblStatus.Visible = true;
+                        lblStatus.Text = "Status: There was error while uploading items to exchange so process stopped.";
+                        progressBarStatus.Visible = false;
                     }
                     else if (value == -2)
                     {
-                        cbc6c4a2d00460661eb0527f130d8facb.Visible = true;
-                        cbc6c4a2d00460661eb0527f130d8facb.Text = "Status: There was error while uploading items to PST so process stopped.";
-                        cb5cf3b16eb58f10cfd0a205399332a1c.Visible = false;
+                        lblStatus.Visible = true;
+                        lblStatus.Text = "Status: There was error while uploading items to PST so process stopped.";
+                        progressBarStatus.Visible = false;
                     }
                     else if (value == 0)
                     {
-                        cbc6c4a2d00460661eb0527f130d8facb.Visible = true;
-                        cbc6c4a2d00460661eb0527f130d8facb.Text = "Please Wait. Process Initialized.";
+                        lblStatus.Visible = true;
+                        lblStatus.Text = "Please Wait. Process Initialized.";
                     }
                     else if (value == 1)
                     {
-                        cbc6c4a2d00460661eb0527f130d8facb.Visible = true;
+                        lblStatus.Visible = true;
                         string lblValue = string.Empty;
                         lblValue += "Status: Please Wait Until Process Completed. ";
                         lblValue += "If you have to upload a lot of items, it may take a long time. ";
-                        cbc6c4a2d00460661eb0527f130d8facb.Text = lblValue;
+                        lblStatus.Text = lblValue;
                     }
                     else if (value > 1)
                     {
-                        cbc6c4a2d00460661eb0527f130d8facb.Visible = true;
+                        lblStatus.Visible = true;
                         string lblValue = string.Empty;
                         lblValue += "Status: Uploaded " + value.ToString();
                         lblValue += " items to mailbox till now.";
-                        cbc6c4a2d00460661eb0527f130d8facb.Text = lblValue;
+                        lblStatus.Text = lblValue;
                     }
                 }
             }
@@ -118,14 +118,14 @@ namespace OLMConverterWizard
         {
             try
             {
-                if (c152c0b03acbb4483998aedc4da16a5f2.InvokeRequired)
+                if (panelStatus.InvokeRequired)
                 {
                     SetNotesLabelDelegate d = new SetNotesLabelDelegate(SetNotesLabel);
                     this.Invoke(d, new object[] { value });
                 }
                 else
                 {
-                    c3f339995fd805a5dcbea50927797875d.Visible = true;
+                    lblCurrentItem.Visible = true;
                 }
             }
             catch
@@ -135,7 +135,7 @@ namespace OLMConverterWizard
 
             try
             {
-                if (c3f339995fd805a5dcbea50927797875d.InvokeRequired)
+                if (lblCurrentItem.InvokeRequired)
                 {
                     SetNotesLabelDelegate d = new SetNotesLabelDelegate(SetNotesLabel);
                     this.Invoke(d, new object[] { value });
@@ -150,7 +150,7 @@ namespace OLMConverterWizard
                             temp = temp.Remove(0, temp.Length - 50);
                             temp = "..." + temp;
                         }
-                        c3f339995fd805a5dcbea50927797875d.Text = temp;
+                        lblCurrentItem.Text = temp;
                     }
                 }
             }
@@ -173,7 +173,7 @@ namespace OLMConverterWizard
 
             try
             {
-                if (c78b8efc62de13d573c2aaaf23a5cc550.Text.Trim() == string.Empty || c14fcde02de21ab6c1cfd58fe4cb77f06.Text.Trim() == string.Empty)
+                if (txtOffice365User.Text.Trim() == string.Empty || txtOffice365Password.Text.Trim() == string.Empty)
                 {
                     Msg = "You must have to provide user name and password to upload to office 365.";
 
@@ -188,11 +188,11 @@ namespace OLMConverterWizard
                 try
                 {
                     SetStatus(-1);
-                    NetworkCredential cr = new NetworkCredential(c78b8efc62de13d573c2aaaf23a5cc550.Text, c14fcde02de21ab6c1cfd58fe4cb77f06.Text, "");
+                    NetworkCredential cr = new NetworkCredential(txtOffice365User.Text, txtOffice365Password.Text, "");
                     Client = EWSClient.GetEWSClient("https://outlook.office365.com/EWS/Exchange.asmx", cr);
 
                     Client.UseSlashAsFolderSeparator = true;
-                    MyInfo = Client.GetMailboxInfo(c78b8efc62de13d573c2aaaf23a5cc550.Text);
+                    MyInfo = Client.GetMailboxInfo(txtOffice365User.Text);
 
                     if (Client == null)
                     {
@@ -239,7 +239,7 @@ namespace OLMConverterWizard
 
             try
             {
-                if (c152c0b03acbb4483998aedc4da16a5f2.InvokeRequired)
+                if (panelStatus.InvokeRequired)
                 {
                     MyDelegate d = new MyDelegate(BackUp_withSelectedPath);
                     Invoke(d, new object[] { });
@@ -255,9 +255,9 @@ namespace OLMConverterWizard
                     {
                         btnNext.Text = "&&Exit";
                         btnBack.Text = "Cancel";
-                        ca32d5e422fcd7ce5cf5952b3f326d0a5.Enabled = false;
-                        c78b8efc62de13d573c2aaaf23a5cc550.Enabled = false;
-                        c14fcde02de21ab6c1cfd58fe4cb77f06.Enabled = false;
+                        btnBrowseDestination.Enabled = false;
+                        txtOffice365User.Enabled = false;
+                        txtOffice365Password.Enabled = false;
                     }
 
                     cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
@@ -298,7 +298,7 @@ namespace OLMConverterWizard
         {
             try
             {
-                if (c152c0b03acbb4483998aedc4da16a5f2.InvokeRequired)
+                if (panelStatus.InvokeRequired)
                 {
                     BackUpButtonsStatsInvoke myupdate = new BackUpButtonsStatsInvoke(BackUpButtonsStats);
                     Invoke(myupdate, new object[] { });
@@ -310,66 +310,66 @@ namespace OLMConverterWizard
 
                     btnNext.Enabled = true;
                     cdcadab8f2bfe267eaf0145e9ac9562fd = null;
-                    cbcdbb316ece81919ced611f01cd6a72a.Text = string.Empty;
-                    cb5cf3b16eb58f10cfd0a205399332a1c.Visible = false;
-                    cbc6c4a2d00460661eb0527f130d8facb.Visible = false;
-                    c3f339995fd805a5dcbea50927797875d.Visible = false;
+                    txtDestinationPath.Text = string.Empty;
+                    progressBarStatus.Visible = false;
+                    lblStatus.Visible = false;
+                    lblCurrentItem.Visible = false;
                     btnBack.Text = "Export To PST";
                     btnNext.Text = "&&New Process";
                     c0608cbfa2f71d65630919b95fe81f6a6 = false;
                     c854c5e52b9ec42f16bd6d9541d75b14e = false;
-                    c1caafad7a80a5022ad55808c08a75be3.Enabled = true;
+                    cmbFormat.Enabled = true;
 
-                    if (cd4bd0877dbc92766a542cd69d299da51.Checked || c40addd8622013e6309268189c45931ae.Checked)
+                    if (chkGmailLabels.Checked || chkImapFolders.Checked)
                     {
-                        c76cb3ebccebd4cf6803144a5aaf4dcc1.Enabled = true;
-                        cd4bd0877dbc92766a542cd69d299da51.Enabled = true;
-                        c40addd8622013e6309268189c45931ae.Enabled = true;
-                        cbcdbb316ece81919ced611f01cd6a72a.Enabled = true;
-                        ca32d5e422fcd7ce5cf5952b3f326d0a5.Enabled = true;
+                        btnCreate.Enabled = true;
+                        chkGmailLabels.Enabled = true;
+                        chkImapFolders.Enabled = true;
+                        txtDestinationPath.Enabled = true;
+                        btnBrowseDestination.Enabled = true;
                         return;
                     }
 
                     if ((c9a8c8b261947b6e33f81caf179513c62 == 0) || (c9a8c8b261947b6e33f81caf179513c62 == 5) || (c9a8c8b261947b6e33f81caf179513c62 == 12))
                     {
-                        c3a62add00ae6e06da7793928908c54f4.Visible = false;
-                        cb07eb5982c748353a80fd3a6b75c9cd7.Visible = false;
-                        cc55e0000d31a15c615406ac334ab846d.Visible = false;
+                        cmbFileNaming.Visible = false;
+                        lblFileNamingInfo.Visible = false;
+                        lblFileNaming.Visible = false;
                     }
                     else
                     {
-                        c3a62add00ae6e06da7793928908c54f4.Visible = true;
-                        cc55e0000d31a15c615406ac334ab846d.Visible = true;
-                        c3a62add00ae6e06da7793928908c54f4.Enabled = true;
-                        cb07eb5982c748353a80fd3a6b75c9cd7.Visible = true;
+                        cmbFileNaming.Visible = true;
+                        lblFileNaming.Visible = true;
+                        cmbFileNaming.Enabled = true;
+                        lblFileNamingInfo.Visible = true;
                     }
 
                     if (c9a8c8b261947b6e33f81caf179513c62 == 11)
                     {
                         Client = null;
                         cea31f4d64596f3c1899f2b646f66909c = string.Empty;
-                        c3a62add00ae6e06da7793928908c54f4.Visible = false;
-                        cc55e0000d31a15c615406ac334ab846d.Visible = false;
-                        c83c36c162cf0d321c0abf3af0cf6e9b3.Visible = false;
-                        c0edb166b4438aba7c8a3fc9732d24787.Visible = false;
-                        cbcdbb316ece81919ced611f01cd6a72a.Visible = false;
-                        ca32d5e422fcd7ce5cf5952b3f326d0a5.Visible = false;
-                        c9f6f7fa4ea2274b290f217f34cff7ae3.Visible = true;
-                        c78b8efc62de13d573c2aaaf23a5cc550.Visible = true;
-                        c0dededfbadab237de0ce16546a391ff5.Visible = true;
+                        cmbFileNaming.Visible = false;
+                        lblFileNaming.Visible = false;
+                        lblDestination.Visible = false;
+                        lblDestinationInfo.Visible = false;
+                        txtDestinationPath.Visible = false;
+                        btnBrowseDestination.Visible = false;
+                        lblOffice365User.Visible = true;
+                        txtOffice365User.Visible = true;
+                        lblOffice365Password.Visible = true;
 
-                        c14fcde02de21ab6c1cfd58fe4cb77f06.Visible = true;
-                        c78b8efc62de13d573c2aaaf23a5cc550.Enabled = true;
-                        c14fcde02de21ab6c1cfd58fe4cb77f06.Enabled = true;
+                        txtOffice365Password.Visible = true;
+                        txtOffice365User.Enabled = true;
+                        txtOffice365Password.Enabled = true;
 
-                        cb07eb5982c748353a80fd3a6b75c9cd7.Visible = false;
+                        lblFileNamingInfo.Visible = false;
                     }
 
-                    c76cb3ebccebd4cf6803144a5aaf4dcc1.Enabled = true;
-                    cd4bd0877dbc92766a542cd69d299da51.Enabled = true;
-                    c40addd8622013e6309268189c45931ae.Enabled = true;
-                    cbcdbb316ece81919ced611f01cd6a72a.Enabled = true;
-                    ca32d5e422fcd7ce5cf5952b3f326d0a5.Enabled = true;
+                    btnCreate.Enabled = true;
+                    chkGmailLabels.Enabled = true;
+                    chkImapFolders.Enabled = true;
+                    txtDestinationPath.Enabled = true;
+                    btnBrowseDestination.Enabled = true;
                 }
             }
             catch
@@ -385,9 +385,9 @@ namespace OLMConverterWizard
             string folderPath;
             string strFileName;
 
-            if (cd4bd0877dbc92766a542cd69d299da51.Checked || c40addd8622013e6309268189c45931ae.Checked)
+            if (chkGmailLabels.Checked || chkImapFolders.Checked)
             {
-                cbcdbb316ece81919ced611f01cd6a72a.Text = string.Empty;
+                txtDestinationPath.Text = string.Empty;
                 folderBrowserDialog.SelectedPath = string.Empty;
                 if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
                 {
@@ -395,7 +395,7 @@ namespace OLMConverterWizard
                     folderPath = folderBrowserDialog.SelectedPath;
                     folderPath += string.Concat("\\Export-", folderDateTime);
                     Directory.CreateDirectory(folderPath);
-                    cbcdbb316ece81919ced611f01cd6a72a.Text = folderPath;
+                    txtDestinationPath.Text = folderPath;
                     cea31f4d64596f3c1899f2b646f66909c = string.Empty;
                 }
             }
@@ -407,7 +407,7 @@ namespace OLMConverterWizard
                     folderPath = folderBrowserDialog.SelectedPath;
                     folderPath += string.Concat("\\Export-", folderDateTime);
                     Directory.CreateDirectory(folderPath);
-                    cbcdbb316ece81919ced611f01cd6a72a.Text = folderPath;
+                    txtDestinationPath.Text = folderPath;
                     cea31f4d64596f3c1899f2b646f66909c = string.Empty;
                 }
             }
@@ -418,7 +418,7 @@ namespace OLMConverterWizard
                 saveFileDialog.FileName = strFileName;
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    cbcdbb316ece81919ced611f01cd6a72a.Text = saveFileDialog.FileName;
+                    txtDestinationPath.Text = saveFileDialog.FileName;
                     cea31f4d64596f3c1899f2b646f66909c = "Desktop";
                     saveFileDialog.FileName = strFileName;
                 }
@@ -431,7 +431,7 @@ namespace OLMConverterWizard
                 saveFileDialog.Filter = "All Files (*.*)|*.*";
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    cbcdbb316ece81919ced611f01cd6a72a.Text = saveFileDialog.FileName;
+                    txtDestinationPath.Text = saveFileDialog.FileName;
                     cea31f4d64596f3c1899f2b646f66909c = "Desktop";
                 }
             }
@@ -447,15 +447,15 @@ namespace OLMConverterWizard
         {
             try
             {
-                c80fea10911150e29e06fd6c220be3eb1.SelectedIndex = 0;
+                cmbAttachmentTags.SelectedIndex = 0;
                 cb776fa4c36aa29c67a80b5827bbba5eb = 0;
-                c3a62add00ae6e06da7793928908c54f4.SelectedIndex = 0;
-                c1caafad7a80a5022ad55808c08a75be3.SelectedIndex = 0;
+                cmbFileNaming.SelectedIndex = 0;
+                cmbFormat.SelectedIndex = 0;
                 c9a8c8b261947b6e33f81caf179513c62 = 0;
-                c3a62add00ae6e06da7793928908c54f4.Enabled = false;
+                cmbFileNaming.Enabled = false;
 
-                cbcdbb316ece81919ced611f01cd6a72a.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                saveFileDialog.InitialDirectory = cbcdbb316ece81919ced611f01cd6a72a.Text;
+                txtDestinationPath.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                saveFileDialog.InitialDirectory = txtDestinationPath.Text;
                 cea31f4d64596f3c1899f2b646f66909c = "Desktop";
                 string folderDateTime;
                 DateTime dt = DateTime.Now;
@@ -463,30 +463,30 @@ namespace OLMConverterWizard
                 string strFileName = @"\MsgToPst-" + folderDateTime;
                 saveFileDialog.FileName = strFileName;
 
-                cbcdbb316ece81919ced611f01cd6a72a.Text = cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + strFileName + ".pst";
+                txtDestinationPath.Text = txtDestinationPath.Text + "\\" + strFileName + ".pst";
                 bool isAspose = blBatchProcess ? blMigrateCalToExc : true;
                 if (!isAspose)
                 {
-                    c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(11);
-                    c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(11);
-                    c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(11);
-                    c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(11);
+                    cmbFormat.Items.RemoveAt(11);
+                    cmbFormat.Items.RemoveAt(11);
+                    cmbFormat.Items.RemoveAt(11);
+                    cmbFormat.Items.RemoveAt(11);
                 }
                 else
                 {
                     if (!blBatchProcess)
                     {
-                        c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);
-                        c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);
-                        c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);
-                        c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);
-                        c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);
-                        c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);
-                        c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);
-                        c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);
-                        c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);
-                        c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);
-                        c1caafad7a80a5022ad55808c08a75be3.Items.RemoveAt(4);
+                        cmbFormat.Items.RemoveAt(4);
+                        cmbFormat.Items.RemoveAt(4);
+                        cmbFormat.Items.RemoveAt(4);
+                        cmbFormat.Items.RemoveAt(4);
+                        cmbFormat.Items.RemoveAt(4);
+                        cmbFormat.Items.RemoveAt(4);
+                        cmbFormat.Items.RemoveAt(4);
+                        cmbFormat.Items.RemoveAt(4);
+                        cmbFormat.Items.RemoveAt(4);
+                        cmbFormat.Items.RemoveAt(4);
+                        cmbFormat.Items.RemoveAt(4);
                     }
                 }
             }

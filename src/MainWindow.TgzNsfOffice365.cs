@@ -225,7 +225,7 @@ namespace OLMConverterWizard
 							name = this.srcMboxFiles[i].ToString().Substring(num + 1);
 							this.c8ef31987ec0f3ce34d54313006d39783 = name;
 						}
-						string workDir = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + name;
+						string workDir = this.txtDestinationPath.Text + "\\" + name;
 						directoryInfo2 = Directory.CreateDirectory(workDir);
 						this.ReadFolderStructure(9, null, workDir, this.srcMboxFiles[i].ToString(), "");
 						try
@@ -247,7 +247,7 @@ namespace OLMConverterWizard
 									if (num2 != -1)
 										name = name.Remove(num2, name.Length - num2);
 									this.c4fefaa5ccb5442e61bd80610acd4f677 = 0;
-									string tgzPath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + name + ".tgz";
+									string tgzPath = this.txtDestinationPath.Text + "\\" + name + ".tgz";
 									success = tar.WriteTarGz(tgzPath);
 
 									if (success)
@@ -269,8 +269,8 @@ namespace OLMConverterWizard
 					i++;
 				}
 				string text = this.c0608cbfa2f71d65630919b95fe81f6a6 ? "Backup completed" : "Conversion completed";
-				text += string.Concat(". The path is in ", this.cbcdbb316ece81919ced611f01cd6a72a.Text.Trim());
-				string tgzFilePath = this.cbcdbb316ece81919ced611f01cd6a72a.Text;
+				text += string.Concat(". The path is in ", this.txtDestinationPath.Text.Trim());
+				string tgzFilePath = this.txtDestinationPath.Text;
 				this.BackUpButtonsStats();
 				DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
 
@@ -338,9 +338,9 @@ namespace OLMConverterWizard
 								this.c7d754debf024f2b1c2d0e0d7b55342f0 = null;
 								this.MyMailFileDatabase = null;
 
-								this.c7f617563bafd61553f9ac06e1288a0c8 = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + DBName + ".olm";
+								this.c7f617563bafd61553f9ac06e1288a0c8 = this.txtDestinationPath.Text + "\\" + DBName + ".olm";
 
-								string dbpath = this.cbcdbb316ece81919ced611f01cd6a72a.Text + "\\" + DBName + ".nsf";
+								string dbpath = this.txtDestinationPath.Text + "\\" + DBName + ".nsf";
 
 								string templatePath = EncodedStrings.Get(12048) + version + EncodedStrings.Get(12057);
 
@@ -368,9 +368,9 @@ namespace OLMConverterWizard
 				this.MyNotesSession = null;
 
 				string text3 = this.c0608cbfa2f71d65630919b95fe81f6a6 ? "Backup completed" : "Conversion completed";
-				text3 += string.Concat(". The path is in ", this.cbcdbb316ece81919ced611f01cd6a72a.Text.Trim());
+				text3 += string.Concat(". The path is in ", this.txtDestinationPath.Text.Trim());
 
-				string development = this.cbcdbb316ece81919ced611f01cd6a72a.Text;
+				string development = this.txtDestinationPath.Text;
 				this.BackUpButtonsStats();
 				var text4 = MainWindow.TopMostMessageBox.Show(text3, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
 
@@ -410,7 +410,7 @@ namespace OLMConverterWizard
 								this.c8ef31987ec0f3ce34d54313006d39783 = name;
 								name = name.Substring(0, name.Length - 4);
 							}
-							string subDirectory = this.cbcdbb316ece81919ced611f01cd6a72a.Text.ToString() + EncodedStrings.Get(12206) + name;
+							string subDirectory = this.txtDestinationPath.Text.ToString() + EncodedStrings.Get(12206) + name;
 							this.c87131ea2c8d5921b79ae09aa9eaaef5e = subDirectory;
 							this.myFolder = this.Client.CreateFolder(this.MyInfo.RootUri, subDirectory);
 							this.ccdc0172b4dcda3c1da1b22f29c72d2f9 = this.srcMboxFiles[i].ToString();
@@ -426,7 +426,7 @@ namespace OLMConverterWizard
 					i++;
 				}
 				string text = this.c0608cbfa2f71d65630919b95fe81f6a6 ? "Backup completed" : "Conversion completed";
-				text += string.Concat(EncodedStrings.Get(12209), this.cbcdbb316ece81919ced611f01cd6a72a.Text.Trim());
+				text += string.Concat(EncodedStrings.Get(12209), this.txtDestinationPath.Text.Trim());
 				this.BackUpButtonsStats();
 				DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
 				if (this.ca03eb33ddb7225cbea527d2ffa5a4404)

@@ -90,8 +90,8 @@ namespace OLMConverterWizard.Tests
             TreeView tree = OpenTree(MakeOlm("test.olm"));
             Find(tree.Nodes, ticked).Checked = true;
             Click("btnNext");
-            Get<ComboBox>("c1caafad7a80a5022ad55808c08a75be3").SelectedIndex = format;
-            Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = destination;
+            Get<ComboBox>("cmbFormat").SelectedIndex = format;
+            Get<TextBox>("txtDestinationPath").Text = destination;
             if (options != null)
                 options();
             Start();

@@ -49,7 +49,7 @@ namespace OLMConverterWizard.Tests
                 wizard.Click("btnNext");
                 Assert.Equal(4, wizard.Get<int>("iCurrStep"));
                 Assert.Equal(new[] { first }, wizard.Get<ArrayList>("srcMboxFiles").Cast<string>());
-                Assert.Equal(15, wizard.Get<ComboBox>("c1caafad7a80a5022ad55808c08a75be3").Items.Count);
+                Assert.Equal(15, wizard.Get<ComboBox>("cmbFormat").Items.Count);
             }
         }
 
@@ -94,7 +94,7 @@ namespace OLMConverterWizard.Tests
         {
             using (Wizard wizard = new Wizard())
             {
-                string output = wizard.Convert(3, wizard.Dir + "/out", "Inbox", () => wizard.Get<ComboBox>("c3a62add00ae6e06da7793928908c54f4").SelectedIndex = 8);
+                string output = wizard.Convert(3, wizard.Dir + "/out", "Inbox", () => wizard.Get<ComboBox>("cmbFileNaming").SelectedIndex = 8);
                 string text = File.ReadAllText(output + "/test.olm/Inbox/2022-5-26_Ann Lee _a@example.com__Hello there.txt");
                 Assert.Contains("Subject: Hello there", text);
                 Assert.Contains("First body", text);
@@ -150,8 +150,8 @@ namespace OLMConverterWizard.Tests
                 TreeView tree = wizard.OpenTree(wizard.MakeOlm("test.olm"));
                 tree.Nodes[0].Checked = true;
                 wizard.Click("btnNext");
-                wizard.Get<ComboBox>("c1caafad7a80a5022ad55808c08a75be3").SelectedIndex = 2;
-                wizard.Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = wizard.Dir + "/out";
+                wizard.Get<ComboBox>("cmbFormat").SelectedIndex = 2;
+                wizard.Get<TextBox>("txtDestinationPath").Text = wizard.Dir + "/out";
                 wizard.Get<Button>("btnNext").PerformClick();
                 wizard.Get<Button>("btnBack").PerformClick();
                 wizard.Pump(() => wizard.Messages.Count == 2 && wizard.Get<System.Threading.Thread>("cdcadab8f2bfe267eaf0145e9ac9562fd") == null);
@@ -177,7 +177,7 @@ namespace OLMConverterWizard.Tests
                     new ZipFile(wizard.Dir + "/mail.pst").Cast<ZipEntry>().Select(e => e.Name).OrderBy(n => n, StringComparer.Ordinal));
                 Assert.StartsWith("Migration successfully completed", wizard.Messages.Last());
 
-                wizard.Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = wizard.Dir + "/one.pst";
+                wizard.Get<TextBox>("txtDestinationPath").Text = wizard.Dir + "/one.pst";
                 wizard.Get<CheckBox>("rbtnPST").Checked = true;
                 wizard.Start();
                 Assert.Contains("Sent/1.msg", new ZipFile(wizard.Dir + "/one-test.pst").Cast<ZipEntry>().Select(e => e.Name));
@@ -196,19 +196,19 @@ namespace OLMConverterWizard.Tests
                 foreach (TreeNode node in tree.Nodes[0].Nodes)
                     node.Checked = true;
                 wizard.Click("btnNext");
-                wizard.Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = wizard.Dir + "/mail.pst";
+                wizard.Get<TextBox>("txtDestinationPath").Text = wizard.Dir + "/mail.pst";
                 wizard.Start();
                 Assert.StartsWith("Migration completed with errors, not converted:" + Environment.NewLine + bad, wizard.Messages.Last());
                 Assert.Contains("test/Sent/1.msg", new ZipFile(wizard.Dir + "/mail.pst").Cast<ZipEntry>().Select(e => e.Name));
 
-                wizard.Get<ComboBox>("c1caafad7a80a5022ad55808c08a75be3").SelectedIndex = 6;
-                wizard.Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = wizard.Dir + "/out";
+                wizard.Get<ComboBox>("cmbFormat").SelectedIndex = 6;
+                wizard.Get<TextBox>("txtDestinationPath").Text = wizard.Dir + "/out";
                 wizard.Start();
                 Assert.Null(wizard.Get<System.Threading.Thread>("cdcadab8f2bfe267eaf0145e9ac9562fd"));
                 Assert.Equal("&&New Process", wizard.Get<Button>("btnNext").Text);
 
-                wizard.Get<ComboBox>("c1caafad7a80a5022ad55808c08a75be3").SelectedIndex = 12;
-                wizard.Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = wizard.Dir + "/mbox";
+                wizard.Get<ComboBox>("cmbFormat").SelectedIndex = 12;
+                wizard.Get<TextBox>("txtDestinationPath").Text = wizard.Dir + "/mbox";
                 wizard.Start();
                 Assert.Contains(wizard.Messages, m => m.StartsWith(bad));
             }
@@ -291,10 +291,10 @@ namespace OLMConverterWizard.Tests
             using (Wizard wizard = new Wizard())
             {
                 Environment.SetEnvironmentVariable("EWS_MAILBOX_DIR", wizard.Dir + "/mailbox");
-                wizard.Convert(11, "", "Inbox", () => wizard.Get<TextBox>("c78b8efc62de13d573c2aaaf23a5cc550").Text = "ann@example.com");
+                wizard.Convert(11, "", "Inbox", () => wizard.Get<TextBox>("txtOffice365User").Text = "ann@example.com");
                 Assert.Equal("You must have to provide user name and password to upload to office 365.", wizard.Messages.Last());
 
-                wizard.Get<TextBox>("c14fcde02de21ab6c1cfd58fe4cb77f06").Text = "secret";
+                wizard.Get<TextBox>("txtOffice365Password").Text = "secret";
                 wizard.Start();
                 string[] uploaded = wizard.Files(wizard.Dir + "/mailbox/ann@example.com", "*.eml");
                 Assert.Equal(2, uploaded.Length);
@@ -303,7 +303,7 @@ namespace OLMConverterWizard.Tests
                 Assert.StartsWith("Conversion completed. The path is in ", wizard.Messages.Last());
 
                 File.WriteAllText(wizard.Dir + "/mailbox/bob@example.com", "not a mailbox");
-                wizard.Get<TextBox>("c78b8efc62de13d573c2aaaf23a5cc550").Text = "bob@example.com";
+                wizard.Get<TextBox>("txtOffice365User").Text = "bob@example.com";
                 wizard.Start();
                 Assert.Equal("There is an error while connecting office 365. Please verify credentials.", wizard.Messages.Last());
                 Assert.Equal(uploaded, wizard.Files(wizard.Dir + "/mailbox/ann@example.com", "*.eml"));
@@ -349,10 +349,10 @@ namespace OLMConverterWizard.Tests
                 TreeView tree = wizard.OpenTree(wizard.MakeOlm("test.olm"));
                 Wizard.Find(tree.Nodes, "Inbox").Checked = true;
                 wizard.Click("btnNext");
-                wizard.Get<ComboBox>("c1caafad7a80a5022ad55808c08a75be3").SelectedIndex = 12;
-                wizard.Get<TextBox>("cbcdbb316ece81919ced611f01cd6a72a").Text = wizard.Dir + "/out";
-                Assert.True(wizard.Get<Button>("c76cb3ebccebd4cf6803144a5aaf4dcc1").Visible);
-                wizard.Click("c76cb3ebccebd4cf6803144a5aaf4dcc1");
+                wizard.Get<ComboBox>("cmbFormat").SelectedIndex = 12;
+                wizard.Get<TextBox>("txtDestinationPath").Text = wizard.Dir + "/out";
+                Assert.True(wizard.Get<Button>("btnCreate").Visible);
+                wizard.Click("btnCreate");
                 wizard.Pump(() => wizard.Messages.Count > 0);
                 XElement mailbox = XElement.Load(wizard.Dir + "/out/GoogleImap.xml").Element("Mailbox");
                 Assert.Equal("a@example.com", (string)mailbox.Attribute("Name"));
