@@ -15,7 +15,7 @@ namespace OLMConverterWizard
         private string GetFileTypeTag(string FileName)
         {
             string result = string.Empty;
-            switch (c4cc7102b042508ace8a52b380e196f4f)
+            switch (iAttachmentTags)
             {
                 case 0:
 

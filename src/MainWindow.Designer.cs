@@ -31,27 +31,27 @@ namespace OLMConverterWizard
         private Button btnCreate;
         private CheckBox rbtnPST;
 
-        private string c6ae649d1d363b6caaa3a37f6c4a1fe57 = "OLM Converter Wizard";
-        private Thread cdcadab8f2bfe267eaf0145e9ac9562fd;
-        private volatile bool c0608cbfa2f71d65630919b95fe81f6a6;
-        private bool c854c5e52b9ec42f16bd6d9541d75b14e;
-        private int c9a8c8b261947b6e33f81caf179513c62;
-        private string cea31f4d64596f3c1899f2b646f66909c = string.Empty;
-        private int cb776fa4c36aa29c67a80b5827bbba5eb;
-        private int c4cc7102b042508ace8a52b380e196f4f;
-        private bool ca03eb33ddb7225cbea527d2ffa5a4404;
-        private bool c79baf2b7ec7d1f806f3ebed98a512b54;
-        private string c911adc16623bbdf24bb0758227c9d7bb;
-        private string cd12128187e007500803ab11752d9f99c;
-        private string c1f84554c3a10b3e7409fea1e96d64b76;
-        private string c347ea9d716403e7255f5781aa5de768d;
-        private bool cdef44ff2fb57d77acb41cf81434629e9;
-        private string c8ef31987ec0f3ce34d54313006d39783;
-        private int c4fefaa5ccb5442e61bd80610acd4f677;
-        private Domino.NotesDocument c7d754debf024f2b1c2d0e0d7b55342f0;
-        private string c7f617563bafd61553f9ac06e1288a0c8;
-        private string c87131ea2c8d5921b79ae09aa9eaaef5e;
-        private string ccdc0172b4dcda3c1da1b22f29c72d2f9;
+        private string strAppName = "OLM Converter Wizard";
+        private Thread thConversion;
+        private volatile bool blStopConversion;
+        private bool blCreateFolderStructure;
+        private int iSelectedFormat;
+        private string strDestinationKind = string.Empty;
+        private int iFileNaming;
+        private int iAttachmentTags;
+        private bool blAskToOpenDestination;
+        private bool blTreeLoaded;
+        private string strConversionSource;
+        private string strBackupFolder;
+        private string strTargetPath;
+        private string strMigrationBaseFolder;
+        private bool blMigrationConfigured;
+        private string strCurrentOlmFile;
+        private int iArchiveProgress;
+        private Domino.NotesDocument MyNotesDocument;
+        private string strNsfOlmPath;
+        private string strExchangeFolderPath;
+        private string strExchangeSourceFile;
 
         private void InitializeComponent()
         {

@@ -37,16 +37,16 @@ namespace OLMConverterWizard
                 int index;
                 Process p;
                 string pname;
-                if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                if (thConversion != null)
                 {
-                    cdcadab8f2bfe267eaf0145e9ac9562fd.Suspend();
+                    thConversion.Suspend();
                     msg = "Conversion is in progress, so this application cannot be closed. Please close other applications and retry. " +
                           "To did close this application, You no need to wait until conversion finish. " +
                           "Just use Windows Task Manager to kill this application.";
                     btn = System.Windows.Forms.MessageBoxButtons.OK;
-                    System.Windows.Forms.MessageBox.Show(msg, c6ae649d1d363b6caaa3a37f6c4a1fe57,
+                    System.Windows.Forms.MessageBox.Show(msg, strAppName,
                           btn, System.Windows.Forms.MessageBoxIcon.Warning);
-                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null) cdcadab8f2bfe267eaf0145e9ac9562fd.Resume();
+                    if (thConversion != null) thConversion.Resume();
                     e.Cancel = true;
                     return;
                 }
@@ -54,7 +54,7 @@ namespace OLMConverterWizard
                 msg = "Are you sure you want to kill OLM, the OLM Converter Wizard, and the Contoso Archive services and exit? " +
                       "(Note: You might have files left over).";
                 btn = System.Windows.Forms.MessageBoxButtons.YesNo;
-                dres = System.Windows.Forms.MessageBox.Show(msg, c6ae649d1d363b6caaa3a37f6c4a1fe57,
+                dres = System.Windows.Forms.MessageBox.Show(msg, strAppName,
                       btn, System.Windows.Forms.MessageBoxIcon.Question);
                 if (dres == System.Windows.Forms.DialogResult.Yes)
                 {
@@ -88,7 +88,7 @@ namespace OLMConverterWizard
             {
                 for (int index = 0; index < srcMboxFiles.Count; index++)
                 {
-                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    if (blStopConversion)
                     {
                         break;
                     }
@@ -103,18 +103,18 @@ namespace OLMConverterWizard
                     ReadFolderStructure(1, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
-                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+                string strMesg = (blStopConversion ? "Aborted, " : "Complete, ");
 
                 string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
                 string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
-                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                    res = TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -134,7 +134,7 @@ namespace OLMConverterWizard
             {
                 for (int index = 0; index < srcMboxFiles.Count; index++)
                 {
-                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    if (blStopConversion)
                     {
                         break;
                     }
@@ -149,17 +149,17 @@ namespace OLMConverterWizard
                     ReadFolderStructure(2, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
-                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, "); 
+                string strMesg = (blStopConversion ? "Aborted, " : "Complete, "); 
                 string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
                 string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
-                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                    res = TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -179,7 +179,7 @@ namespace OLMConverterWizard
             {
                 for (int index = 0; index < srcMboxFiles.Count; index++)
                 {
-                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    if (blStopConversion)
                     {
                         break;
                     }
@@ -195,17 +195,17 @@ namespace OLMConverterWizard
                     ReadFolderStructure(4, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
-                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+                string strMesg = (blStopConversion ? "Aborted, " : "Complete, ");
                 string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
                 string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
-                TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
-                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                TopMostMessageBox.Show(dispMesg, strAppName);
+                if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                    TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -241,7 +241,7 @@ namespace OLMConverterWizard
                     if (iWordFlag == 4)
                     {
                         string sMesg = "No MS Word found, Words.DOC is ignored. Please select other format and try again.";
-                        TopMostMessageBox.Show(sMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                        TopMostMessageBox.Show(sMesg, strAppName);
                         BackUpButtonsStats();
                         return;
                     }
@@ -252,7 +252,7 @@ namespace OLMConverterWizard
 
                 for (int index = 0; index < srcMboxFiles.Count; index++)
                 {
-                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    if (blStopConversion)
                     {
                         break;
                     }
@@ -276,17 +276,17 @@ namespace OLMConverterWizard
                 {
                 }
 
-                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, "); 
+                string strMesg = (blStopConversion ? "Aborted, " : "Complete, "); 
                 string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
                 string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
-                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                    res = TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -321,7 +321,7 @@ namespace OLMConverterWizard
                     if (iWordFlag == 4)
                     {
                         string sMesg = "No MS Word found, Words.DOC is ignored. Please select other format and try again.";
-                        TopMostMessageBox.Show(sMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                        TopMostMessageBox.Show(sMesg, strAppName);
                         BackUpButtonsStats();
                         return;
                     }
@@ -332,7 +332,7 @@ namespace OLMConverterWizard
 
                 for (int index = 0; index < srcMboxFiles.Count; index++)
                 {
-                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    if (blStopConversion)
                     {
                         break;
                     }
@@ -356,17 +356,17 @@ namespace OLMConverterWizard
                 {
                 }
 
-                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+                string strMesg = (blStopConversion ? "Aborted, " : "Complete, ");
                 string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
                 string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
-                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                    res = TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -387,7 +387,7 @@ namespace OLMConverterWizard
             {
                 for (int index = 0; index < srcMboxFiles.Count; index++)
                 {
-                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    if (blStopConversion)
                     {
                         break;
                     }
@@ -402,18 +402,18 @@ namespace OLMConverterWizard
                     ReadFolderStructure(3, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
-                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+                string strMesg = (blStopConversion ? "Aborted, " : "Complete, ");
 
                 string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
                 string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
-                TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
-                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                TopMostMessageBox.Show(dispMesg, strAppName);
+                if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                    DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -434,7 +434,7 @@ namespace OLMConverterWizard
             {
                 for (int index = 0; index < srcMboxFiles.Count; index++)
                 {
-                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    if (blStopConversion)
                     {
                         break;
                     }
@@ -450,18 +450,18 @@ namespace OLMConverterWizard
                     ReadFolderStructure(5, null, targetPath, sourceFilePath, "");
                 }
 
-                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+                string strMesg = (blStopConversion ? "Aborted, " : "Complete, ");
 
                 string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
                 string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
-                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                    TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -492,7 +492,7 @@ namespace OLMConverterWizard
             {
                 for (int index = 0; index < srcMboxFiles.Count; index++)
                 {
-                    if (c0608cbfa2f71d65630919b95fe81f6a6)
+                    if (blStopConversion)
                     {
                         break;
                     }
@@ -508,18 +508,18 @@ namespace OLMConverterWizard
                     ReadFolderStructure(6, null, targetPath, sourceFilePath, "");
                 }
 
-                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+                string strMesg = (blStopConversion ? "Aborted, " : "Complete, ");
 
                 string dispMesg = strMesg + "To your destination folder " + txtDestinationPath.Text.Trim();
                 string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
-                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                    res = TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -544,7 +544,7 @@ namespace OLMConverterWizard
                 {
                     try
                     {
-                        if (c0608cbfa2f71d65630919b95fe81f6a6)
+                        if (blStopConversion)
                         {
                             break;
                         }
@@ -558,8 +558,8 @@ namespace OLMConverterWizard
                             if (!System.IO.Directory.Exists(targetPath))
                             {
                                 System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
-                                c1f84554c3a10b3e7409fea1e96d64b76 = txtDestinationPath.Text + '\\' + targetDirName;
-                                System.IO.FileStream fs = System.IO.File.Create(c1f84554c3a10b3e7409fea1e96d64b76);
+                                strTargetPath = txtDestinationPath.Text + '\\' + targetDirName;
+                                System.IO.FileStream fs = System.IO.File.Create(strTargetPath);
                                 fs.Close();
                             }
                         }
@@ -571,18 +571,18 @@ namespace OLMConverterWizard
                     }
                 }
 
-                string strMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ");
+                string strMesg = (blStopConversion ? "Aborted, " : "Complete, ");
                 string destination = txtDestinationPath.Text.Trim();
                 string dispMesg = strMesg + "To your destination folder " + destination;
                 string targetFilePath = txtDestinationPath.Text;
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
-                if (this.ca03eb33ddb7225cbea527d2ffa5a4404 == true)
+                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                    TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {

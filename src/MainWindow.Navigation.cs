@@ -20,7 +20,7 @@ namespace OLMConverterWizard
                 tabControlMain.SelectedTab.Text = "Introduction";
                 string str = "Please select OLM source path";
                 MessageBoxButtons erroeButtons = MessageBoxButtons.OK;
-                DialogResult result = MessageBox.Show(str, c6ae649d1d363b6caaa3a37f6c4a1fe57, erroeButtons, MessageBoxIcon.Exclamation);
+                DialogResult result = MessageBox.Show(str, strAppName, erroeButtons, MessageBoxIcon.Exclamation);
                 return;
             }
             else if (nPageIndex == 4)
@@ -30,7 +30,7 @@ namespace OLMConverterWizard
                 {
                     string str = "Please select atleast one migration node to continue migration process";
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
-                    DialogResult result = MessageBox.Show(str, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Exclamation);
+                    DialogResult result = MessageBox.Show(str, strAppName, buttons, MessageBoxIcon.Exclamation);
                     return;
                 }
 
@@ -95,21 +95,21 @@ namespace OLMConverterWizard
                    
                     if (btnNext.Text == "Back")
                     {
-                        if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
-                            cdcadab8f2bfe267eaf0145e9ac9562fd.Suspend();
+                        if (thConversion != null)
+                            thConversion.Suspend();
                         string sMessage = "Do you wish to create an entire folder structure of the source migration path?";
                         MessageBoxButtons buttonsstart = MessageBoxButtons.YesNo;
-                        DialogResult result = MessageBox.Show(sMessage, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttonsstart, MessageBoxIcon.Question);
+                        DialogResult result = MessageBox.Show(sMessage, strAppName, buttonsstart, MessageBoxIcon.Question);
                         if (result == DialogResult.Yes)
-                            c854c5e52b9ec42f16bd6d9541d75b14e = true;
+                            blCreateFolderStructure = true;
                         else
-                            c854c5e52b9ec42f16bd6d9541d75b14e = false;
-                        if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
-                            cdcadab8f2bfe267eaf0145e9ac9562fd.Resume();
+                            blCreateFolderStructure = false;
+                        if (thConversion != null)
+                            thConversion.Resume();
                     }
                     else
                     {
-                        c911adc16623bbdf24bb0758227c9d7bb = strSourceDirectory;
+                        strConversionSource = strSourceDirectory;
 
                         progressBarStatus.Maximum = srcMboxFiles.Count;
                         iCurrentMessageProcessed = 0;
@@ -117,12 +117,12 @@ namespace OLMConverterWizard
                         {
                             string str = "No mailboxes found at the source path";
                             MessageBoxButtons buttons = MessageBoxButtons.OK;
-                            DialogResult result = MessageBox.Show(str, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Exclamation);
+                            DialogResult result = MessageBox.Show(str, strAppName, buttons, MessageBoxIcon.Exclamation);
                             return;
                         }
                         else
                         {
-                            if (c9a8c8b261947b6e33f81caf179513c62 == 11)
+                            if (iSelectedFormat == 11)
                             {
                                 DateTime currDateTimeString = DateTime.Now;
                                 string timeStamp = currDateTimeString.ToString("dd'_'MM'_'yyyy hh'_'mm'_'ss tt");
@@ -139,7 +139,7 @@ namespace OLMConverterWizard
                                 {
                                     string str = "Please ensure all the inputs are proper";
                                     MessageBoxButtons buttons = MessageBoxButtons.OK;
-                                    DialogResult result = MessageBox.Show(str, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Exclamation);
+                                    DialogResult result = MessageBox.Show(str, strAppName, buttons, MessageBoxIcon.Exclamation);
                                     return;
                                 }
 
@@ -147,8 +147,8 @@ namespace OLMConverterWizard
                                 {
                                     if (System.IO.Directory.Exists(txtDestinationPath.Text) == false)
                                         Directory.CreateDirectory(txtDestinationPath.Text);
-                                    cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(PSTButton1_OnClick);
-                                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                                    thConversion = new Thread(PSTButton1_OnClick);
+                                    if (thConversion != null)
                                     {
                                         btnNext.Text = "Back";
                                         btnBack.Text = "Cancel";
@@ -159,79 +159,79 @@ namespace OLMConverterWizard
                                         cmbFileNaming.Enabled = false;
                                         cmbFormat.Enabled = false;
                                     }
-                                    cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
+                                    thConversion.Start();
                                 }
-                                else if (cea31f4d64596f3c1899f2b646f66909c == string.Empty)
+                                else if (strDestinationKind == string.Empty)
                                 {
-                                    if (!Directory.Exists(txtDestinationPath.Text) && c9a8c8b261947b6e33f81caf179513c62 != 14)
+                                    if (!Directory.Exists(txtDestinationPath.Text) && iSelectedFormat != 14)
                                         Directory.CreateDirectory(txtDestinationPath.Text);
 
-                                    if (c9a8c8b261947b6e33f81caf179513c62 == 2)
+                                    if (iSelectedFormat == 2)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(PSTButton1_OnClick);
+                                        thConversion = new Thread(PSTButton1_OnClick);
                                     }
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 3)
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(TXTButton_OnClick);
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 1)
+                                    else if (iSelectedFormat == 3)
+                                        thConversion = new Thread(TXTButton_OnClick);
+                                    else if (iSelectedFormat == 1)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(PSTButton_OnClick);
+                                        thConversion = new Thread(PSTButton_OnClick);
                                     }
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 4)
+                                    else if (iSelectedFormat == 4)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(DNXButton_OnClick);
+                                        thConversion = new Thread(DNXButton_OnClick);
                                     }
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 5)
+                                    else if (iSelectedFormat == 5)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(HTMLButton_OnClick);
+                                        thConversion = new Thread(HTMLButton_OnClick);
                                     }
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 6)
+                                    else if (iSelectedFormat == 6)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(XMLButton_OnClick);
+                                        thConversion = new Thread(XMLButton_OnClick);
                                     }
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 7)
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(DOCButton_OnClick);
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 8)
+                                    else if (iSelectedFormat == 7)
+                                        thConversion = new Thread(DOCButton_OnClick);
+                                    else if (iSelectedFormat == 8)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(DOCButton1_OnClick);
+                                        thConversion = new Thread(DOCButton1_OnClick);
                                     }
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 9)
+                                    else if (iSelectedFormat == 9)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(ConvertOLM);
+                                        thConversion = new Thread(ConvertOLM);
                                     }
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 10)
+                                    else if (iSelectedFormat == 10)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(Convert_NSF);
+                                        thConversion = new Thread(Convert_NSF);
                                     }
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 13)
+                                    else if (iSelectedFormat == 13)
                                     {
                                         DateTime currDateTimeString = DateTime.Now;
                                         string timeStamp = currDateTimeString.ToString("dd'_'MM'_'yyyy hh'_'mm'_'ss tt");
-                                        cd12128187e007500803ab11752d9f99c = txtDestinationPath.Text;
-                                        cd12128187e007500803ab11752d9f99c = cd12128187e007500803ab11752d9f99c + "\\" + timeStamp + "\\";
+                                        strBackupFolder = txtDestinationPath.Text;
+                                        strBackupFolder = strBackupFolder + "\\" + timeStamp + "\\";
                                         txtDestinationPath.Text = txtDestinationPath.Text + "\\Backup\\";
                                         Directory.CreateDirectory(txtDestinationPath.Text);
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(cdf7616143f86fb25f379c912db06de3f);
+                                        thConversion = new Thread(cdf7616143f86fb25f379c912db06de3f);
                                     }
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 14)
+                                    else if (iSelectedFormat == 14)
                                     {
                                         cmbFileNaming.Enabled = false;
-                                        if (!cdef44ff2fb57d77acb41cf81434629e9)
+                                        if (!blMigrationConfigured)
                                         {
                                             string str = "Please configure the migration settings before starting";
                                             MessageBoxButtons buttons = MessageBoxButtons.OK;
-                                            DialogResult result = MessageBox.Show(str, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Exclamation);
+                                            DialogResult result = MessageBox.Show(str, strAppName, buttons, MessageBoxIcon.Exclamation);
                                             return;
                                         }
                                         DateTime currDateTimeString = DateTime.Now;
                                         string timeStamp = currDateTimeString.ToString("dd'_'MM'_'yyyy hh'_'mm'_'ss tt");
-                                        c1f84554c3a10b3e7409fea1e96d64b76 = c347ea9d716403e7255f5781aa5de768d + "\\" + "Migration_" + timeStamp;
-                                        c1f84554c3a10b3e7409fea1e96d64b76 = string.Concat(c347ea9d716403e7255f5781aa5de768d, "\\", "Migration_", timeStamp, "\\");
-                                        Directory.CreateDirectory(c1f84554c3a10b3e7409fea1e96d64b76);
-                                        txtDestinationPath.Text = c1f84554c3a10b3e7409fea1e96d64b76;
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(c0207c27e8e5fb82f90f10829b962a277);
+                                        strTargetPath = strMigrationBaseFolder + "\\" + "Migration_" + timeStamp;
+                                        strTargetPath = string.Concat(strMigrationBaseFolder, "\\", "Migration_", timeStamp, "\\");
+                                        Directory.CreateDirectory(strTargetPath);
+                                        txtDestinationPath.Text = strTargetPath;
+                                        thConversion = new Thread(c0207c27e8e5fb82f90f10829b962a277);
                                     }
 
-                                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                                    if (thConversion != null)
                                     {
                                         btnNext.Text = "Back";
                                         btnBack.Text = "Cancel";
@@ -239,26 +239,26 @@ namespace OLMConverterWizard
                                         cmbFileNaming.Enabled = false;
                                         cmbFormat.Enabled = false;
                                     }
-                                    cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
+                                    thConversion.Start();
                                 }
-                                else if (cea31f4d64596f3c1899f2b646f66909c == "Desktop")
+                                else if (strDestinationKind == "Desktop")
                                 {
-                                    if (c9a8c8b261947b6e33f81caf179513c62 == 0)
+                                    if (iSelectedFormat == 0)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(btnConvert_Click);
+                                        thConversion = new Thread(btnConvert_Click);
                                     }
-                                    else if (c9a8c8b261947b6e33f81caf179513c62 == 12)
+                                    else if (iSelectedFormat == 12)
                                     {
-                                        cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(MBOXButton_OnClick);
+                                        thConversion = new Thread(MBOXButton_OnClick);
                                     }
-                                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                                    if (thConversion != null)
                                     {
                                         btnNext.Text = "Back";
                                         btnBack.Text = "Cancel";
                                         cmbFileNaming.Enabled = false;
                                         cmbFormat.Enabled = false;
                                     }
-                                    cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
+                                    thConversion.Start();
                                 }
                             }
                         }
@@ -276,7 +276,7 @@ namespace OLMConverterWizard
             ChangeTabs(iCurrStep);
             if (iCurrStep == 3)
             {
-                this.c79baf2b7ec7d1f806f3ebed98a512b54 = false;
+                this.blTreeLoaded = false;
                 if (MainNode != null)
                     MainNode.Nodes.Clear();
                 if (treeViewFolders != null)
@@ -297,36 +297,36 @@ namespace OLMConverterWizard
         {
             if (btnBack.Text == "Cancel")
             {
-                if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
-                    cdcadab8f2bfe267eaf0145e9ac9562fd.Suspend();            // while stopping / back, pause extraction thread
+                if (thConversion != null)
+                    thConversion.Suspend();            // while stopping / back, pause extraction thread
                 string sMessage = "Are you sure you want to stop?";
                 MessageBoxButtons buttons = MessageBoxButtons.YesNo;
-                DialogResult result = MessageBox.Show(sMessage, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Question);
+                DialogResult result = MessageBox.Show(sMessage, strAppName, buttons, MessageBoxIcon.Question);
 
                 if (result == DialogResult.Yes)
-                    c0608cbfa2f71d65630919b95fe81f6a6 = true;
+                    blStopConversion = true;
                 else
-                    c0608cbfa2f71d65630919b95fe81f6a6 = false;
-                if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
-                    cdcadab8f2bfe267eaf0145e9ac9562fd.Resume();
+                    blStopConversion = false;
+                if (thConversion != null)
+                    thConversion.Resume();
             }
             else
             {
-                if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                if (thConversion != null)
                 {
-                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                    if (thConversion != null)
                     {
-                        if (cdcadab8f2bfe267eaf0145e9ac9562fd.IsAlive)
-                            cdcadab8f2bfe267eaf0145e9ac9562fd.Suspend();
+                        if (thConversion.IsAlive)
+                            thConversion.Suspend();
                     }
                     string sMessage = "If you go back, MsgFiles/ExchangeMailbox creation will be stopped";
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
-                    MessageBox.Show(sMessage, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(sMessage, strAppName, buttons, MessageBoxIcon.Exclamation);
 
-                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                    if (thConversion != null)
                     {
-                        if (cdcadab8f2bfe267eaf0145e9ac9562fd.IsAlive)
-                            cdcadab8f2bfe267eaf0145e9ac9562fd.Resume();
+                        if (thConversion.IsAlive)
+                            thConversion.Resume();
                     }
                     return;
                 }
@@ -334,7 +334,7 @@ namespace OLMConverterWizard
                 {
                     string sMessage = "Do you wish to stop / go back in migration?";
                     MessageBoxButtons buttons = MessageBoxButtons.YesNo;
-                    DialogResult result = MessageBox.Show(sMessage, c6ae649d1d363b6caaa3a37f6c4a1fe57, buttons, MessageBoxIcon.Question);
+                    DialogResult result = MessageBox.Show(sMessage, strAppName, buttons, MessageBoxIcon.Question);
                     if (result == DialogResult.Yes)
                     {
 

@@ -96,7 +96,7 @@ namespace OLMConverterWizard
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                MessageBox.Show(ex.Message, strAppName);
             }
         }
 
@@ -128,9 +128,9 @@ namespace OLMConverterWizard
 
         private void cmbFormat_SelectedIndexChanged(object sender, EventArgs e)
         {
-            c9a8c8b261947b6e33f81caf179513c62 = cmbFormat.SelectedIndex;
-            int format = c9a8c8b261947b6e33f81caf179513c62;
-            cea31f4d64596f3c1899f2b646f66909c = (format == 0 || format == 12) ? "Desktop" : string.Empty;
+            iSelectedFormat = cmbFormat.SelectedIndex;
+            int format = iSelectedFormat;
+            strDestinationKind = (format == 0 || format == 12) ? "Desktop" : string.Empty;
             bool perMessageFiles = format != 0 && format != 5 && format != 11 && format != 12;
             cmbFileNaming.Visible = lblFileNaming.Visible = lblFileNamingInfo.Visible = perMessageFiles;
             cmbFileNaming.Enabled = perMessageFiles;
@@ -146,12 +146,12 @@ namespace OLMConverterWizard
 
         private void cmbFileNaming_SelectedIndexChanged(object sender, EventArgs e)
         {
-            cb776fa4c36aa29c67a80b5827bbba5eb = cmbFileNaming.SelectedIndex;
+            iFileNaming = cmbFileNaming.SelectedIndex;
         }
 
         private void cmbAttachmentTags_SelectedIndexChanged(object sender, EventArgs e)
         {
-            c4cc7102b042508ace8a52b380e196f4f = cmbAttachmentTags.SelectedIndex;
+            iAttachmentTags = cmbAttachmentTags.SelectedIndex;
         }
 
         /// <summary>Migration settings: the base folder that the migration folder is made in.</summary>
@@ -159,8 +159,8 @@ namespace OLMConverterWizard
         {
             if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
             {
-                c347ea9d716403e7255f5781aa5de768d = folderBrowserDialog.SelectedPath;
-                cdef44ff2fb57d77acb41cf81434629e9 = true;
+                strMigrationBaseFolder = folderBrowserDialog.SelectedPath;
+                blMigrationConfigured = true;
             }
         }
 
@@ -221,12 +221,12 @@ namespace OLMConverterWizard
                 {
                     foreach (ZipEntry entry in zip)
                     {
-                        if (c0608cbfa2f71d65630919b95fe81f6a6)
+                        if (blStopConversion)
                             break;
                         string folder = GetOlmMailFolder(entry.Name);
                         if (!IsOlmFolderSelected(sourcePath, folder))
                             continue;
-                        if (!c854c5e52b9ec42f16bd6d9541d75b14e)
+                        if (!blCreateFolderStructure)
                             folder = folder.Substring(folder.IndexOf('/') + 1);
                         MailMessage message = ReadOlmMessage(zip, entry);
                         iCurrentMessageProcessed++;
@@ -302,16 +302,16 @@ namespace OLMConverterWizard
                     File.Delete(textFile);
                     break;
                 case 10:
-                    c7d754debf024f2b1c2d0e0d7b55342f0 = MyMailFileDatabase.CreateDocument();
-                    c7d754debf024f2b1c2d0e0d7b55342f0.ReplaceItemValue("Form", "Memo");
-                    c7d754debf024f2b1c2d0e0d7b55342f0.ReplaceItemValue("Subject", message.Subject);
-                    c7d754debf024f2b1c2d0e0d7b55342f0.ReplaceItemValue("From", message.From);
-                    c7d754debf024f2b1c2d0e0d7b55342f0.ReplaceItemValue("SendTo", message.To);
-                    c7d754debf024f2b1c2d0e0d7b55342f0.ReplaceItemValue("CopyTo", message.CC);
-                    c7d754debf024f2b1c2d0e0d7b55342f0.ReplaceItemValue("PostedDate", message.Date);
-                    c7d754debf024f2b1c2d0e0d7b55342f0.ReplaceItemValue("Body", message.Body);
-                    c7d754debf024f2b1c2d0e0d7b55342f0.Save(true, false);
-                    c7d754debf024f2b1c2d0e0d7b55342f0.PutInFolder(folder.Replace('/', '\\'));
+                    MyNotesDocument = MyMailFileDatabase.CreateDocument();
+                    MyNotesDocument.ReplaceItemValue("Form", "Memo");
+                    MyNotesDocument.ReplaceItemValue("Subject", message.Subject);
+                    MyNotesDocument.ReplaceItemValue("From", message.From);
+                    MyNotesDocument.ReplaceItemValue("SendTo", message.To);
+                    MyNotesDocument.ReplaceItemValue("CopyTo", message.CC);
+                    MyNotesDocument.ReplaceItemValue("PostedDate", message.Date);
+                    MyNotesDocument.ReplaceItemValue("Body", message.Body);
+                    MyNotesDocument.Save(true, false);
+                    MyNotesDocument.PutInFolder(folder.Replace('/', '\\'));
                     break;
                 case 11:
                     if (!folders.ContainsKey(folder))
@@ -406,19 +406,19 @@ namespace OLMConverterWizard
         {
             try
             {
-                for (int index = 0; index < srcMboxFiles.Count && !c0608cbfa2f71d65630919b95fe81f6a6; index++)
+                for (int index = 0; index < srcMboxFiles.Count && !blStopConversion; index++)
                 {
                     string sourceFilePath = srcMboxFiles[index].ToString();
                     string targetDirName = sourceFilePath.Substring(sourceFilePath.LastIndexOf('\\') + 1);
                     File.Copy(sourceFilePath, txtDestinationPath.Text + targetDirName, true);
-                    Directory.CreateDirectory(cd12128187e007500803ab11752d9f99c + targetDirName);
-                    ReadFolderStructure(1, null, cd12128187e007500803ab11752d9f99c + targetDirName, sourceFilePath, "");
+                    Directory.CreateDirectory(strBackupFolder + targetDirName);
+                    ReadFolderStructure(1, null, strBackupFolder + targetDirName, sourceFilePath, "");
                 }
-                string dispMesg = (c0608cbfa2f71d65630919b95fe81f6a6 ? "Aborted, " : "Complete, ") + "To your destination folder " + txtDestinationPath.Text.Trim();
+                string dispMesg = (blStopConversion ? "Aborted, " : "Complete, ") + "To your destination folder " + txtDestinationPath.Text.Trim();
                 _GetStatistics();
-                TopMostMessageBox.Show(dispMesg, c6ae649d1d363b6caaa3a37f6c4a1fe57);
-                if (Directory.Exists(cd12128187e007500803ab11752d9f99c))
-                    Process.Start(EncodedStrings.Get(11837), cd12128187e007500803ab11752d9f99c.TrimEnd('\\'));
+                TopMostMessageBox.Show(dispMesg, strAppName);
+                if (Directory.Exists(strBackupFolder))
+                    Process.Start(EncodedStrings.Get(11837), strBackupFolder.TrimEnd('\\'));
             }
             catch (Exception ex)
             {
@@ -430,7 +430,7 @@ namespace OLMConverterWizard
         /// <summary>Migration: the ticked folders, with their whole folder structure, as EML files into the migration folder.</summary>
         private void c0207c27e8e5fb82f90f10829b962a277()
         {
-            c854c5e52b9ec42f16bd6d9541d75b14e = true;
+            blCreateFolderStructure = true;
             PSTButton1_OnClick();
         }
 
@@ -473,11 +473,11 @@ namespace OLMConverterWizard
                 Directory.CreateDirectory(txtDestinationPath.Text);
                 string xmlPath = txtDestinationPath.Text + "\\GoogleImap.xml";
                 root.Save(xmlPath);
-                TopMostMessageBox.Show("Google IMAP XML created: " + xmlPath, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                TopMostMessageBox.Show("Google IMAP XML created: " + xmlPath, strAppName);
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+                MessageBox.Show(ex.Message, strAppName);
             }
         }
 

@@ -123,12 +123,12 @@ namespace OLMConverterWizard
 				}
 				
 				BackUpButtonsStats();
-				DialogResult result = TopMostMessageBox.Show(ErrorString, c6ae649d1d363b6caaa3a37f6c4a1fe57);
+				DialogResult result = TopMostMessageBox.Show(ErrorString, strAppName);
 				
 				if (bHideAttachInHTMLBody)
 				{
 				  ErrorString = "hiding static attachments tagged as S/ or S/unnamedFolder inside HTML bodies; some static attachment links may be broken";
-				  result = TopMostMessageBox.Show(ErrorString, c6ae649d1d363b6caaa3a37f6c4a1fe57); 
+				  result = TopMostMessageBox.Show(ErrorString, strAppName); 
 				}
 				
 				if (Directory.Exists(saveDir))

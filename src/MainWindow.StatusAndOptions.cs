@@ -179,7 +179,7 @@ namespace OLMConverterWizard
 
                     btn = MessageBoxButtons.OK;
 
-                    DialogResult rslt = MessageBox.Show(Msg, c6ae649d1d363b6caaa3a37f6c4a1fe57, btn, MessageBoxIcon.Warning);
+                    DialogResult rslt = MessageBox.Show(Msg, strAppName, btn, MessageBoxIcon.Warning);
 
                     BackUpButtonsStats();
                     return;
@@ -198,7 +198,7 @@ namespace OLMConverterWizard
                     {
                         Msg = "There is an error while connecting office 365. Please verify credentials.";
                         btn = MessageBoxButtons.OK;
-                        MessageBox.Show(Msg, c6ae649d1d363b6caaa3a37f6c4a1fe57, btn, MessageBoxIcon.Warning);
+                        MessageBox.Show(Msg, strAppName, btn, MessageBoxIcon.Warning);
                         BackUpButtonsStats();
                         return;
                     }
@@ -211,7 +211,7 @@ namespace OLMConverterWizard
                     {
                         Msg = "There is an error while connecting office 365. Please verify credentials.";
                         btn = MessageBoxButtons.OK;
-                        DialogResult rsltu = MessageBox.Show(Msg, c6ae649d1d363b6caaa3a37f6c4a1fe57, btn, MessageBoxIcon.Warning);
+                        DialogResult rsltu = MessageBox.Show(Msg, strAppName, btn, MessageBoxIcon.Warning);
                         BackUpButtonsStats();
                         return;
                     }
@@ -223,7 +223,7 @@ namespace OLMConverterWizard
             {
                 Msg = "There is an error while connecting office 365. Please verify credentials.";
                 btn = MessageBoxButtons.OK;
-                MessageBox.Show(Msg, c6ae649d1d363b6caaa3a37f6c4a1fe57, btn, MessageBoxIcon.Warning);
+                MessageBox.Show(Msg, strAppName, btn, MessageBoxIcon.Warning);
                 BackUpButtonsStats();
             }
         }
@@ -248,10 +248,10 @@ namespace OLMConverterWizard
                 {
 
                     btnNext.Enabled = true;
-                    cdcadab8f2bfe267eaf0145e9ac9562fd = new Thread(new ThreadStart(ExportToExchange));
+                    thConversion = new Thread(new ThreadStart(ExportToExchange));
 
 
-                    if (cdcadab8f2bfe267eaf0145e9ac9562fd != null)
+                    if (thConversion != null)
                     {
                         btnNext.Text = "&&Exit";
                         btnBack.Text = "Cancel";
@@ -260,7 +260,7 @@ namespace OLMConverterWizard
                         txtOffice365Password.Enabled = false;
                     }
 
-                    cdcadab8f2bfe267eaf0145e9ac9562fd.Start();
+                    thConversion.Start();
 
                 }
             }
@@ -309,15 +309,15 @@ namespace OLMConverterWizard
 
 
                     btnNext.Enabled = true;
-                    cdcadab8f2bfe267eaf0145e9ac9562fd = null;
+                    thConversion = null;
                     txtDestinationPath.Text = string.Empty;
                     progressBarStatus.Visible = false;
                     lblStatus.Visible = false;
                     lblCurrentItem.Visible = false;
                     btnBack.Text = "Export To PST";
                     btnNext.Text = "&&New Process";
-                    c0608cbfa2f71d65630919b95fe81f6a6 = false;
-                    c854c5e52b9ec42f16bd6d9541d75b14e = false;
+                    blStopConversion = false;
+                    blCreateFolderStructure = false;
                     cmbFormat.Enabled = true;
 
                     if (chkGmailLabels.Checked || chkImapFolders.Checked)
@@ -330,7 +330,7 @@ namespace OLMConverterWizard
                         return;
                     }
 
-                    if ((c9a8c8b261947b6e33f81caf179513c62 == 0) || (c9a8c8b261947b6e33f81caf179513c62 == 5) || (c9a8c8b261947b6e33f81caf179513c62 == 12))
+                    if ((iSelectedFormat == 0) || (iSelectedFormat == 5) || (iSelectedFormat == 12))
                     {
                         cmbFileNaming.Visible = false;
                         lblFileNamingInfo.Visible = false;
@@ -344,10 +344,10 @@ namespace OLMConverterWizard
                         lblFileNamingInfo.Visible = true;
                     }
 
-                    if (c9a8c8b261947b6e33f81caf179513c62 == 11)
+                    if (iSelectedFormat == 11)
                     {
                         Client = null;
-                        cea31f4d64596f3c1899f2b646f66909c = string.Empty;
+                        strDestinationKind = string.Empty;
                         cmbFileNaming.Visible = false;
                         lblFileNaming.Visible = false;
                         lblDestination.Visible = false;
@@ -396,10 +396,10 @@ namespace OLMConverterWizard
                     folderPath += string.Concat("\\Export-", folderDateTime);
                     Directory.CreateDirectory(folderPath);
                     txtDestinationPath.Text = folderPath;
-                    cea31f4d64596f3c1899f2b646f66909c = string.Empty;
+                    strDestinationKind = string.Empty;
                 }
             }
-            else if (c9a8c8b261947b6e33f81caf179513c62 != 0 && c9a8c8b261947b6e33f81caf179513c62 != 12)
+            else if (iSelectedFormat != 0 && iSelectedFormat != 12)
             {
                 if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
                 {
@@ -408,10 +408,10 @@ namespace OLMConverterWizard
                     folderPath += string.Concat("\\Export-", folderDateTime);
                     Directory.CreateDirectory(folderPath);
                     txtDestinationPath.Text = folderPath;
-                    cea31f4d64596f3c1899f2b646f66909c = string.Empty;
+                    strDestinationKind = string.Empty;
                 }
             }
-            else if (c9a8c8b261947b6e33f81caf179513c62 == 0)
+            else if (iSelectedFormat == 0)
             {
                 folderDateTime = DateTime.Now.ToString("yyyy-MM-dd hh-mm-ss");
                 strFileName = @"\MsgToPst-" + folderDateTime;
@@ -419,11 +419,11 @@ namespace OLMConverterWizard
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     txtDestinationPath.Text = saveFileDialog.FileName;
-                    cea31f4d64596f3c1899f2b646f66909c = "Desktop";
+                    strDestinationKind = "Desktop";
                     saveFileDialog.FileName = strFileName;
                 }
             }
-            else if (c9a8c8b261947b6e33f81caf179513c62 == 12)
+            else if (iSelectedFormat == 12)
             {
                 folderDateTime = DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss");
                 strFileName = @"\MsgToPst-" + folderDateTime;
@@ -432,7 +432,7 @@ namespace OLMConverterWizard
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     txtDestinationPath.Text = saveFileDialog.FileName;
-                    cea31f4d64596f3c1899f2b646f66909c = "Desktop";
+                    strDestinationKind = "Desktop";
                 }
             }
 
@@ -448,15 +448,15 @@ namespace OLMConverterWizard
             try
             {
                 cmbAttachmentTags.SelectedIndex = 0;
-                cb776fa4c36aa29c67a80b5827bbba5eb = 0;
+                iFileNaming = 0;
                 cmbFileNaming.SelectedIndex = 0;
                 cmbFormat.SelectedIndex = 0;
-                c9a8c8b261947b6e33f81caf179513c62 = 0;
+                iSelectedFormat = 0;
                 cmbFileNaming.Enabled = false;
 
                 txtDestinationPath.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                 saveFileDialog.InitialDirectory = txtDestinationPath.Text;
-                cea31f4d64596f3c1899f2b646f66909c = "Desktop";
+                strDestinationKind = "Desktop";
                 string folderDateTime;
                 DateTime dt = DateTime.Now;
                 folderDateTime = dt.ToString("yyyy-MM-dd hh-mm-ss");

@@ -81,7 +81,7 @@ namespace OLMConverterWizard
 			catch
 			{
 			}
-			if (this.cb776fa4c36aa29c67a80b5827bbba5eb == 0)
+			if (this.iFileNaming == 0)
 			{
 				fileName = string.Concat(new string[]
 				{
@@ -94,7 +94,7 @@ namespace OLMConverterWizard
 					year
 				});
 			}
-			else if (this.cb776fa4c36aa29c67a80b5827bbba5eb == 1)
+			else if (this.iFileNaming == 1)
 			{
 				fileName = string.Concat(new string[]
 				{
@@ -109,7 +109,7 @@ namespace OLMConverterWizard
 					dd
 				});
 			}
-			else if (this.cb776fa4c36aa29c67a80b5827bbba5eb == 2)
+			else if (this.iFileNaming == 2)
 			{
 				fileName = string.Concat(new string[]
 				{
@@ -124,7 +124,7 @@ namespace OLMConverterWizard
 					year
 				});
 			}
-			else if (this.cb776fa4c36aa29c67a80b5827bbba5eb == 3)
+			else if (this.iFileNaming == 3)
 			{
 				fileName = string.Concat(new string[]
 				{
@@ -139,7 +139,7 @@ namespace OLMConverterWizard
 					subject
 				});
 			}
-			else if (this.cb776fa4c36aa29c67a80b5827bbba5eb == 4)
+			else if (this.iFileNaming == 4)
 			{
 				fileName = string.Concat(new string[]
 				{
@@ -160,7 +160,7 @@ namespace OLMConverterWizard
 					subject
 				});
 			}
-			else if (this.cb776fa4c36aa29c67a80b5827bbba5eb == 5)
+			else if (this.iFileNaming == 5)
 			{
 				fileName = string.Concat(new string[]
 				{
@@ -174,7 +174,7 @@ namespace OLMConverterWizard
 					min
 				});
 			}
-			else if (this.cb776fa4c36aa29c67a80b5827bbba5eb == 6)
+			else if (this.iFileNaming == 6)
 			{
 				fileName = string.Concat(new string[]
 				{
@@ -191,17 +191,17 @@ namespace OLMConverterWizard
 				});
 			}
 
-			else if (this.cb776fa4c36aa29c67a80b5827bbba5eb == 7)
+			else if (this.iFileNaming == 7)
 			{
 				fileName = (month + "-" + dd + "-" + year + "_" + subject + "_" + from);
 			}
 
-			else if (this.cb776fa4c36aa29c67a80b5827bbba5eb == 8)
+			else if (this.iFileNaming == 8)
 			{
 				fileName = (year + "-" + month + "-" + dd + "_" + from + "_" + subject);
 			}
 
-			else if (this.cb776fa4c36aa29c67a80b5827bbba5eb == 9)
+			else if (this.iFileNaming == 9)
 			{
 				fileName = saveMode.ToString();
 			}
@@ -216,14 +216,14 @@ namespace OLMConverterWizard
 				int i = 0;
 				while (i < this.srcMboxFiles.Count)
 				{
-					if (!this.c0608cbfa2f71d65630919b95fe81f6a6)
+					if (!this.blStopConversion)
 					{
 						string name = string.Empty;
 						int num = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
 						if (num != -1)
 						{
 							name = this.srcMboxFiles[i].ToString().Substring(num + 1);
-							this.c8ef31987ec0f3ce34d54313006d39783 = name;
+							this.strCurrentOlmFile = name;
 						}
 						string workDir = this.txtDestinationPath.Text + "\\" + name;
 						directoryInfo2 = Directory.CreateDirectory(workDir);
@@ -246,7 +246,7 @@ namespace OLMConverterWizard
 									int num2 = name.LastIndexOf('.');
 									if (num2 != -1)
 										name = name.Remove(num2, name.Length - num2);
-									this.c4fefaa5ccb5442e61bd80610acd4f677 = 0;
+									this.iArchiveProgress = 0;
 									string tgzPath = this.txtDestinationPath.Text + "\\" + name + ".tgz";
 									success = tar.WriteTarGz(tgzPath);
 
@@ -259,25 +259,25 @@ namespace OLMConverterWizard
 								}
 							}
 							if (!success)
-								MainWindow.TopMostMessageBox.Show("The TGZ archive of " + name + " was not created; the converted messages are in " + workDir, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
+								MainWindow.TopMostMessageBox.Show("The TGZ archive of " + name + " was not created; the converted messages are in " + workDir, this.strAppName);
 						}
 						catch (Exception ex)
 						{
-							MainWindow.TopMostMessageBox.Show("TGZ archive of " + name + ": " + ex.Message, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
+							MainWindow.TopMostMessageBox.Show("TGZ archive of " + name + ": " + ex.Message, this.strAppName);
 						}
 					}
 					i++;
 				}
-				string text = this.c0608cbfa2f71d65630919b95fe81f6a6 ? "Backup completed" : "Conversion completed";
+				string text = this.blStopConversion ? "Backup completed" : "Conversion completed";
 				text += string.Concat(". The path is in ", this.txtDestinationPath.Text.Trim());
 				string tgzFilePath = this.txtDestinationPath.Text;
 				this.BackUpButtonsStats();
-				DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
+				DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.strAppName);
 
-				if (this.ca03eb33ddb7225cbea527d2ffa5a4404)
+				if (this.blAskToOpenDestination)
 				{
 					text = EncodedStrings.Get(11589);
-					DialogResult dialogResult2 = MainWindow.TopMostMessageBox.Show(text, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
+					DialogResult dialogResult2 = MainWindow.TopMostMessageBox.Show(text, this.strAppName);
 				}
 				if (Directory.Exists(tgzFilePath))
 				{
@@ -315,7 +315,7 @@ namespace OLMConverterWizard
 				catch
 				{
 					string text = "CONNECTION ERROR : This PC may not have IBM DOMINO Application,if so kindly install IBM DOMINO Application and then run this program.";
-					DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.c6ae649d1d363b6caaa3a37f6c4a1fe57, MessageBoxButtons.OK);
+					DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.strAppName, MessageBoxButtons.OK);
 					this.BackUpButtonsStats();
 					return;
 				}
@@ -324,7 +324,7 @@ namespace OLMConverterWizard
 				{
 					try
 					{
-						if (!this.c0608cbfa2f71d65630919b95fe81f6a6)
+						if (!this.blStopConversion)
 						{
 							DBName = string.Empty;
 							int num = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
@@ -335,10 +335,10 @@ namespace OLMConverterWizard
 							}
 							try
 							{
-								this.c7d754debf024f2b1c2d0e0d7b55342f0 = null;
+								this.MyNotesDocument = null;
 								this.MyMailFileDatabase = null;
 
-								this.c7f617563bafd61553f9ac06e1288a0c8 = this.txtDestinationPath.Text + "\\" + DBName + ".olm";
+								this.strNsfOlmPath = this.txtDestinationPath.Text + "\\" + DBName + ".olm";
 
 								string dbpath = this.txtDestinationPath.Text + "\\" + DBName + ".nsf";
 
@@ -350,13 +350,13 @@ namespace OLMConverterWizard
 
 								this.ReadFolderStructure(10, null, "", this.srcMboxFiles[i].ToString(), "");
 
-								this.c7d754debf024f2b1c2d0e0d7b55342f0 = null;
+								this.MyNotesDocument = null;
 								this.MyMailFileDatabase = null;
 							}
 							catch
 							{
 								string text2 = "CONNECTION ERROR : Please use valid database name Only";
-								DialogResult dialogResult2 = MainWindow.TopMostMessageBox.Show(text2, this.c6ae649d1d363b6caaa3a37f6c4a1fe57, MessageBoxButtons.OK);
+								DialogResult dialogResult2 = MainWindow.TopMostMessageBox.Show(text2, this.strAppName, MessageBoxButtons.OK);
 								break;
 							}
 						}
@@ -367,17 +367,17 @@ namespace OLMConverterWizard
 				}
 				this.MyNotesSession = null;
 
-				string text3 = this.c0608cbfa2f71d65630919b95fe81f6a6 ? "Backup completed" : "Conversion completed";
+				string text3 = this.blStopConversion ? "Backup completed" : "Conversion completed";
 				text3 += string.Concat(". The path is in ", this.txtDestinationPath.Text.Trim());
 
 				string development = this.txtDestinationPath.Text;
 				this.BackUpButtonsStats();
-				var text4 = MainWindow.TopMostMessageBox.Show(text3, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
+				var text4 = MainWindow.TopMostMessageBox.Show(text3, this.strAppName);
 
-				if (this.ca03eb33ddb7225cbea527d2ffa5a4404)
+				if (this.blAskToOpenDestination)
 				{
 					text3 = EncodedStrings.Get(11589);
-					MainWindow.TopMostMessageBox.Show(text3, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
+					MainWindow.TopMostMessageBox.Show(text3, this.strAppName);
 				}
 				if (Directory.Exists(development))
 				{
@@ -400,20 +400,20 @@ namespace OLMConverterWizard
 				{
 					try
 					{
-						if (!this.c0608cbfa2f71d65630919b95fe81f6a6)
+						if (!this.blStopConversion)
 						{
 							string name = string.Empty;
 							int num = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
 							if (num != -1)
 							{
 								name = this.srcMboxFiles[i].ToString().Substring(num + 1);
-								this.c8ef31987ec0f3ce34d54313006d39783 = name;
+								this.strCurrentOlmFile = name;
 								name = name.Substring(0, name.Length - 4);
 							}
 							string subDirectory = this.txtDestinationPath.Text.ToString() + EncodedStrings.Get(12206) + name;
-							this.c87131ea2c8d5921b79ae09aa9eaaef5e = subDirectory;
+							this.strExchangeFolderPath = subDirectory;
 							this.myFolder = this.Client.CreateFolder(this.MyInfo.RootUri, subDirectory);
-							this.ccdc0172b4dcda3c1da1b22f29c72d2f9 = this.srcMboxFiles[i].ToString();
+							this.strExchangeSourceFile = this.srcMboxFiles[i].ToString();
 							this.ReadFolderStructure(11, null, "", this.srcMboxFiles[i].ToString(), "");
 						}
 					}
@@ -425,14 +425,14 @@ namespace OLMConverterWizard
 					}
 					i++;
 				}
-				string text = this.c0608cbfa2f71d65630919b95fe81f6a6 ? "Backup completed" : "Conversion completed";
+				string text = this.blStopConversion ? "Backup completed" : "Conversion completed";
 				text += string.Concat(EncodedStrings.Get(12209), this.txtDestinationPath.Text.Trim());
 				this.BackUpButtonsStats();
-				DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
-				if (this.ca03eb33ddb7225cbea527d2ffa5a4404)
+				DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.strAppName);
+				if (this.blAskToOpenDestination)
 				{
 					text = EncodedStrings.Get(11589);
-					MainWindow.TopMostMessageBox.Show(text, this.c6ae649d1d363b6caaa3a37f6c4a1fe57);
+					MainWindow.TopMostMessageBox.Show(text, this.strAppName);
 				}
 			}
 			catch (Exception ex2)

@@ -106,8 +106,8 @@ namespace OLMConverterWizard.Tests
             Click("btnNext");
             Pump(() =>
             {
-                run = Get<Thread>("cdcadab8f2bfe267eaf0145e9ac9562fd") ?? run;
-                return Messages.Count > before && Get<Thread>("cdcadab8f2bfe267eaf0145e9ac9562fd") == null && (run == null || !run.IsAlive);
+                run = Get<Thread>("thConversion") ?? run;
+                return Messages.Count > before && Get<Thread>("thConversion") == null && (run == null || !run.IsAlive);
             });
             Pump(() => false, 300);
         }

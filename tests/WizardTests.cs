@@ -154,7 +154,7 @@ namespace OLMConverterWizard.Tests
                 wizard.Get<TextBox>("txtDestinationPath").Text = wizard.Dir + "/out";
                 wizard.Get<Button>("btnNext").PerformClick();
                 wizard.Get<Button>("btnBack").PerformClick();
-                wizard.Pump(() => wizard.Messages.Count == 2 && wizard.Get<System.Threading.Thread>("cdcadab8f2bfe267eaf0145e9ac9562fd") == null);
+                wizard.Pump(() => wizard.Messages.Count == 2 && wizard.Get<System.Threading.Thread>("thConversion") == null);
                 Assert.Equal("Are you sure you want to stop?", wizard.Messages[0]);
                 Assert.StartsWith("Aborted, ", wizard.Messages[1]);
                 Assert.Empty(wizard.Files(wizard.Dir + "/out", "*.eml"));
@@ -204,7 +204,7 @@ namespace OLMConverterWizard.Tests
                 wizard.Get<ComboBox>("cmbFormat").SelectedIndex = 6;
                 wizard.Get<TextBox>("txtDestinationPath").Text = wizard.Dir + "/out";
                 wizard.Start();
-                Assert.Null(wizard.Get<System.Threading.Thread>("cdcadab8f2bfe267eaf0145e9ac9562fd"));
+                Assert.Null(wizard.Get<System.Threading.Thread>("thConversion"));
                 Assert.Equal("&&New Process", wizard.Get<Button>("btnNext").Text);
 
                 wizard.Get<ComboBox>("cmbFormat").SelectedIndex = 12;
@@ -331,8 +331,8 @@ namespace OLMConverterWizard.Tests
                 wizard.Convert(14, wizard.Dir + "/out", "Sent");
                 Assert.Equal("Please configure the migration settings before starting", wizard.Messages.Last());
 
-                wizard.Set("c347ea9d716403e7255f5781aa5de768d", wizard.Dir + "/base");
-                wizard.Set("cdef44ff2fb57d77acb41cf81434629e9", true);
+                wizard.Set("strMigrationBaseFolder", wizard.Dir + "/base");
+                wizard.Set("blMigrationConfigured", true);
                 Directory.CreateDirectory(wizard.Dir + "/base");
                 wizard.Start();
                 string file = wizard.Files(wizard.Dir + "/base", "*").Single();
