@@ -210,7 +210,7 @@ namespace OLMConverterWizard
                                         strBackupFolder = strBackupFolder + "\\" + timeStamp + "\\";
                                         txtDestinationPath.Text = txtDestinationPath.Text + "\\Backup\\";
                                         Directory.CreateDirectory(txtDestinationPath.Text);
-                                        thConversion = new Thread(cdf7616143f86fb25f379c912db06de3f);
+                                        thConversion = new Thread(BackupOLM);
                                     }
                                     else if (iSelectedFormat == 14)
                                     {
@@ -228,7 +228,7 @@ namespace OLMConverterWizard
                                         strTargetPath = string.Concat(strMigrationBaseFolder, "\\", "Migration_", timeStamp, "\\");
                                         Directory.CreateDirectory(strTargetPath);
                                         txtDestinationPath.Text = strTargetPath;
-                                        thConversion = new Thread(c0207c27e8e5fb82f90f10829b962a277);
+                                        thConversion = new Thread(MigrateOLM);
                                     }
 
                                     if (thConversion != null)
@@ -371,7 +371,7 @@ namespace OLMConverterWizard
             MainNode.Nodes.Add(tnode);
              
 
-            this.Invoke(new MethodInvoker(c0edce15e1b2bac9c6abe04518af72a6c));
+            this.Invoke(new MethodInvoker(ShowSourceNode));
         }
         #endregion
 
@@ -414,8 +414,8 @@ namespace OLMConverterWizard
 
         private void btnCreate_Click(object sender, EventArgs e)
         {
-            c72cc30b49e23f95957ff3bbfede3f1f4();
-            c15ce57ff4bf6c3d5461802083d42efe2();
+            GetGoogleImapFolders();
+            WriteGoogleImapXml();
         }
 
 

@@ -51,7 +51,7 @@ namespace OLMConverterWizard
                 txtSourcePath.Text = folderBrowserDialog.SelectedPath.Replace(Path.DirectorySeparatorChar, '\\');
         }
 
-        private void c0edce15e1b2bac9c6abe04518af72a6c()
+        private void ShowSourceNode()
         {
             // The source node is the root, so that each node's full path starts with the source path.
             TreeNode tnode = MainNode.FirstNode;
@@ -402,7 +402,7 @@ namespace OLMConverterWizard
         #region Backup, Migration, Google IMAP XML
 
         /// <summary>Backup: copies each selected OLM file into the Backup folder and writes its ticked folders as MSG files under the time-stamped folder.</summary>
-        private void cdf7616143f86fb25f379c912db06de3f()
+        private void BackupOLM()
         {
             try
             {
@@ -428,14 +428,14 @@ namespace OLMConverterWizard
         }
 
         /// <summary>Migration: the ticked folders, with their whole folder structure, as EML files into the migration folder.</summary>
-        private void c0207c27e8e5fb82f90f10829b962a277()
+        private void MigrateOLM()
         {
             blCreateFolderStructure = true;
             PSTButton1_OnClick();
         }
 
         /// <summary>Gathers the ticked mailboxes and folders with their message counts.</summary>
-        private void c72cc30b49e23f95957ff3bbfede3f1f4()
+        private void GetGoogleImapFolders()
         {
             GoogleImapFolders.Clear();
             foreach (string sourceFilePath in srcMboxFiles)
@@ -457,7 +457,7 @@ namespace OLMConverterWizard
         }
 
         /// <summary>Writes GoogleImap.xml into the destination: one entry per mailbox, one per folder, the folder given as a Google label.</summary>
-        private void c15ce57ff4bf6c3d5461802083d42efe2()
+        private void WriteGoogleImapXml()
         {
             try
             {
