@@ -81,7 +81,7 @@ namespace OLMConverterWizard
             CheckValueOfficeVersion();
         }
 
-        private void PSTButton_OnClick()
+        private void MSGButton_OnClick()
         {
 
             try
@@ -128,7 +128,7 @@ namespace OLMConverterWizard
             }
         }
 
-        private void PSTButton1_OnClick()
+        private void EMLButton_OnClick()
         {
             try
             {
@@ -173,7 +173,7 @@ namespace OLMConverterWizard
             }
         }
 
-        private void DNXButton_OnClick()
+        private void DXLButton_OnClick()
         {
             try
             {
@@ -300,7 +300,7 @@ namespace OLMConverterWizard
             }
         }
 
-        private void DOCButton1_OnClick()
+        private void DOCXButton_OnClick()
         {
             try
             {

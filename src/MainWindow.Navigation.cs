@@ -147,7 +147,7 @@ namespace OLMConverterWizard
                                 {
                                     if (System.IO.Directory.Exists(txtDestinationPath.Text) == false)
                                         Directory.CreateDirectory(txtDestinationPath.Text);
-                                    thConversion = new Thread(PSTButton1_OnClick);
+                                    thConversion = new Thread(EMLButton_OnClick);
                                     if (thConversion != null)
                                     {
                                         btnNext.Text = "Back";
@@ -168,17 +168,17 @@ namespace OLMConverterWizard
 
                                     if (iSelectedFormat == 2)
                                     {
-                                        thConversion = new Thread(PSTButton1_OnClick);
+                                        thConversion = new Thread(EMLButton_OnClick);
                                     }
                                     else if (iSelectedFormat == 3)
                                         thConversion = new Thread(TXTButton_OnClick);
                                     else if (iSelectedFormat == 1)
                                     {
-                                        thConversion = new Thread(PSTButton_OnClick);
+                                        thConversion = new Thread(MSGButton_OnClick);
                                     }
                                     else if (iSelectedFormat == 4)
                                     {
-                                        thConversion = new Thread(DNXButton_OnClick);
+                                        thConversion = new Thread(DXLButton_OnClick);
                                     }
                                     else if (iSelectedFormat == 5)
                                     {
@@ -192,7 +192,7 @@ namespace OLMConverterWizard
                                         thConversion = new Thread(DOCButton_OnClick);
                                     else if (iSelectedFormat == 8)
                                     {
-                                        thConversion = new Thread(DOCButton1_OnClick);
+                                        thConversion = new Thread(DOCXButton_OnClick);
                                     }
                                     else if (iSelectedFormat == 9)
                                     {

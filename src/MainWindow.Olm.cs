@@ -431,7 +431,7 @@ namespace OLMConverterWizard
         private void MigrateOLM()
         {
             blCreateFolderStructure = true;
-            PSTButton1_OnClick();
+            EMLButton_OnClick();
         }
 
         /// <summary>Gathers the ticked mailboxes and folders with their message counts.</summary>
