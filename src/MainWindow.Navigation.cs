@@ -406,7 +406,7 @@ namespace OLMConverterWizard
         }
         #endregion
 
-        #region for ADN12. Generate GoogleImapXml
+        #region Generate GoogleImapXml
 
         private void checkbox2Labels_CheckedChanged(object sender, EventArgs e)
         {
