@@ -61,7 +61,7 @@ namespace OLMConverterWizard
                     parr = Process.GetProcesses();
                     for (index = 0; index < parr.Length; index++)
                     {
-                        p = (Process)parr[index];
+                        p = parr[index];
                         pname = p.ProcessName.ToLower();
                         if (pname.Contains("olmconverterwizard"))
                         {
@@ -99,7 +99,7 @@ namespace OLMConverterWizard
                         targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
                     }
                     string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
-                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(1, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
@@ -110,11 +110,11 @@ namespace OLMConverterWizard
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                TopMostMessageBox.Show(dispMesg, strAppName);
                 if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    res = TopMostMessageBox.Show(dispMesg, strAppName);
+                    TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -123,7 +123,7 @@ namespace OLMConverterWizard
             }
             catch (Exception ex)
             {
-                DialogResult res = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 BackUpButtonsStats();
             }
         }
@@ -145,7 +145,7 @@ namespace OLMConverterWizard
                         targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
                     }
                     string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
-                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(2, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
@@ -155,11 +155,11 @@ namespace OLMConverterWizard
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                TopMostMessageBox.Show(dispMesg, strAppName);
                 if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    res = TopMostMessageBox.Show(dispMesg, strAppName);
+                    TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -168,7 +168,7 @@ namespace OLMConverterWizard
             }
             catch (Exception ex)
             {
-                DialogResult res = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 BackUpButtonsStats();
             }
         }
@@ -191,7 +191,7 @@ namespace OLMConverterWizard
                     }
 
                     string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
-                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(4, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
@@ -214,7 +214,7 @@ namespace OLMConverterWizard
             }
             catch (Exception ex)
             {
-                DialogResult res = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 BackUpButtonsStats();
             }
         }
@@ -264,7 +264,7 @@ namespace OLMConverterWizard
                     }
 
                     string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
-                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(7, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
@@ -282,11 +282,11 @@ namespace OLMConverterWizard
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                TopMostMessageBox.Show(dispMesg, strAppName);
                 if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    res = TopMostMessageBox.Show(dispMesg, strAppName);
+                    TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -344,7 +344,7 @@ namespace OLMConverterWizard
                     }
 
                     string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
-                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(8, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
@@ -362,11 +362,11 @@ namespace OLMConverterWizard
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                TopMostMessageBox.Show(dispMesg, strAppName);
                 if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    res = TopMostMessageBox.Show(dispMesg, strAppName);
+                    TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -398,7 +398,7 @@ namespace OLMConverterWizard
                         targetDirName = srcMboxFiles[index].ToString().Substring(iIndex + 1);
                     }
                     string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
-                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(3, null, targetPath, srcMboxFiles[index].ToString(), "");
                 }
 
@@ -413,7 +413,7 @@ namespace OLMConverterWizard
                 if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                    TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -422,7 +422,7 @@ namespace OLMConverterWizard
             }
             catch (Exception ex)
             {
-                DialogResult res = System.Windows.Forms.MessageBox.Show(ex.Message);
+                System.Windows.Forms.MessageBox.Show(ex.Message);
                 BackUpButtonsStats();
             }
         }
@@ -446,7 +446,7 @@ namespace OLMConverterWizard
                         targetDirName = sourceFilePath.Substring(iIndex + 1);
                     }
                     string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
-                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(5, null, targetPath, sourceFilePath, "");
                 }
 
@@ -457,7 +457,7 @@ namespace OLMConverterWizard
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                TopMostMessageBox.Show(dispMesg, strAppName);
                 if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
@@ -470,7 +470,7 @@ namespace OLMConverterWizard
             }
             catch (Exception ex)
             {
-                DialogResult res = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 BackUpButtonsStats();
             }
 
@@ -504,7 +504,7 @@ namespace OLMConverterWizard
                         targetDirName = sourceFilePath.Substring(iIndex + 1);
                     }
                     string targetPath = this.txtDestinationPath.Text + "\\" + targetDirName;
-                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                    System.IO.Directory.CreateDirectory(targetPath);
                     ReadFolderStructure(6, null, targetPath, sourceFilePath, "");
                 }
 
@@ -515,11 +515,11 @@ namespace OLMConverterWizard
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                TopMostMessageBox.Show(dispMesg, strAppName);
                 if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
-                    res = TopMostMessageBox.Show(dispMesg, strAppName);
+                    TopMostMessageBox.Show(dispMesg, strAppName);
                 }
                 if (System.IO.Directory.Exists(targetFilePath))
                 {
@@ -528,7 +528,7 @@ namespace OLMConverterWizard
             }
             catch (Exception ex)
             {
-                DialogResult res = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 BackUpButtonsStats();
             }
 
@@ -538,8 +538,6 @@ namespace OLMConverterWizard
         {
             try
             {
-                int sourceLength = strSourceDirectory.Length;
-
                 for (int index = 0; index < srcMboxFiles.Count; index++)
                 {
                     try
@@ -557,7 +555,7 @@ namespace OLMConverterWizard
                             targetPath = txtDestinationPath.Text + '\\' + targetDirName + ".sbd";
                             if (!System.IO.Directory.Exists(targetPath))
                             {
-                                System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(targetPath);
+                                System.IO.Directory.CreateDirectory(targetPath);
                                 strTargetPath = txtDestinationPath.Text + '\\' + targetDirName;
                                 System.IO.FileStream fs = System.IO.File.Create(strTargetPath);
                                 fs.Close();
@@ -578,7 +576,7 @@ namespace OLMConverterWizard
 
                 _GetStatistics();
 
-                DialogResult res = TopMostMessageBox.Show(dispMesg, strAppName);
+                TopMostMessageBox.Show(dispMesg, strAppName);
                 if (this.blAskToOpenDestination == true)
                 {
                     dispMesg = "Do you want to see the Destination Folder ?";
@@ -591,7 +589,7 @@ namespace OLMConverterWizard
             }
             catch (Exception ex)
             {
-                DialogResult res = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 BackUpButtonsStats();
             }
         }

@@ -20,7 +20,7 @@ namespace OLMConverterWizard
                 tabControlMain.SelectedTab.Text = "Introduction";
                 string str = "Please select OLM source path";
                 MessageBoxButtons erroeButtons = MessageBoxButtons.OK;
-                DialogResult result = MessageBox.Show(str, strAppName, erroeButtons, MessageBoxIcon.Exclamation);
+                MessageBox.Show(str, strAppName, erroeButtons, MessageBoxIcon.Exclamation);
                 return;
             }
             else if (nPageIndex == 4)
@@ -30,7 +30,7 @@ namespace OLMConverterWizard
                 {
                     string str = "Please select atleast one migration node to continue migration process";
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
-                    DialogResult result = MessageBox.Show(str, strAppName, buttons, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(str, strAppName, buttons, MessageBoxIcon.Exclamation);
                     return;
                 }
 
@@ -117,7 +117,7 @@ namespace OLMConverterWizard
                         {
                             string str = "No mailboxes found at the source path";
                             MessageBoxButtons buttons = MessageBoxButtons.OK;
-                            DialogResult result = MessageBox.Show(str, strAppName, buttons, MessageBoxIcon.Exclamation);
+                            MessageBox.Show(str, strAppName, buttons, MessageBoxIcon.Exclamation);
                             return;
                         }
                         else
@@ -139,7 +139,7 @@ namespace OLMConverterWizard
                                 {
                                     string str = "Please ensure all the inputs are proper";
                                     MessageBoxButtons buttons = MessageBoxButtons.OK;
-                                    DialogResult result = MessageBox.Show(str, strAppName, buttons, MessageBoxIcon.Exclamation);
+                                    MessageBox.Show(str, strAppName, buttons, MessageBoxIcon.Exclamation);
                                     return;
                                 }
 
@@ -219,7 +219,7 @@ namespace OLMConverterWizard
                                         {
                                             string str = "Please configure the migration settings before starting";
                                             MessageBoxButtons buttons = MessageBoxButtons.OK;
-                                            DialogResult result = MessageBox.Show(str, strAppName, buttons, MessageBoxIcon.Exclamation);
+                                            MessageBox.Show(str, strAppName, buttons, MessageBoxIcon.Exclamation);
                                             return;
                                         }
                                         DateTime currDateTimeString = DateTime.Now;
@@ -266,7 +266,7 @@ namespace OLMConverterWizard
                 }
                 catch (Exception ex)
                 {
-                    DialogResult res = MessageBox.Show(ex.ToString());
+                    MessageBox.Show(ex.ToString());
                 }
                 return;
             }

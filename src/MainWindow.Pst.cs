@@ -123,12 +123,12 @@ namespace OLMConverterWizard
 				}
 				
 				BackUpButtonsStats();
-				DialogResult result = TopMostMessageBox.Show(ErrorString, strAppName);
+				TopMostMessageBox.Show(ErrorString, strAppName);
 				
 				if (bHideAttachInHTMLBody)
 				{
 				  ErrorString = "hiding static attachments tagged as S/ or S/unnamedFolder inside HTML bodies; some static attachment links may be broken";
-				  result = TopMostMessageBox.Show(ErrorString, strAppName); 
+				  TopMostMessageBox.Show(ErrorString, strAppName); 
 				}
 				
 				if (Directory.Exists(saveDir))
@@ -136,7 +136,7 @@ namespace OLMConverterWizard
 		    }
 		    catch (Exception ex)
 		    {
-				DialogResult result = MessageBox.Show(ex.Message); 
+				MessageBox.Show(ex.Message); 
 				BackUpButtonsStats();
 		    }
 		}

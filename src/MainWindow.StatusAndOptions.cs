@@ -179,7 +179,7 @@ namespace OLMConverterWizard
 
                     btn = MessageBoxButtons.OK;
 
-                    DialogResult rslt = MessageBox.Show(Msg, strAppName, btn, MessageBoxIcon.Warning);
+                    MessageBox.Show(Msg, strAppName, btn, MessageBoxIcon.Warning);
 
                     BackUpButtonsStats();
                     return;
@@ -211,7 +211,7 @@ namespace OLMConverterWizard
                     {
                         Msg = "There is an error while connecting office 365. Please verify credentials.";
                         btn = MessageBoxButtons.OK;
-                        DialogResult rsltu = MessageBox.Show(Msg, strAppName, btn, MessageBoxIcon.Warning);
+                        MessageBox.Show(Msg, strAppName, btn, MessageBoxIcon.Warning);
                         BackUpButtonsStats();
                         return;
                     }

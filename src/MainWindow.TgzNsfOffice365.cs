@@ -24,9 +24,9 @@ namespace OLMConverterWizard
 
 			try
 			{
-				if (message.Subject.ToString().Length > 0)
+				if (message.Subject.Length > 0)
 				{
-					subject = message.Subject.ToString();
+					subject = message.Subject;
 					subject = subject.Trim();
 					subject = subject.Replace(':', '_');
 					subject = subject.Replace('*', '_');
@@ -212,7 +212,6 @@ namespace OLMConverterWizard
 		{
 			try
 			{
-				DirectoryInfo directoryInfo2 = null;
 				int i = 0;
 				while (i < this.srcMboxFiles.Count)
 				{
@@ -226,7 +225,7 @@ namespace OLMConverterWizard
 							this.strCurrentOlmFile = name;
 						}
 						string workDir = this.txtDestinationPath.Text + "\\" + name;
-						directoryInfo2 = Directory.CreateDirectory(workDir);
+						Directory.CreateDirectory(workDir);
 						this.ReadFolderStructure(9, null, workDir, this.srcMboxFiles[i].ToString(), "");
 						try
 						{
@@ -272,12 +271,12 @@ namespace OLMConverterWizard
 				text += string.Concat(". The path is in ", this.txtDestinationPath.Text.Trim());
 				string tgzFilePath = this.txtDestinationPath.Text;
 				this.BackUpButtonsStats();
-				DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.strAppName);
+				MainWindow.TopMostMessageBox.Show(text, this.strAppName);
 
 				if (this.blAskToOpenDestination)
 				{
 					text = EncodedStrings.Get(11589);
-					DialogResult dialogResult2 = MainWindow.TopMostMessageBox.Show(text, this.strAppName);
+					MainWindow.TopMostMessageBox.Show(text, this.strAppName);
 				}
 				if (Directory.Exists(tgzFilePath))
 				{
@@ -315,7 +314,7 @@ namespace OLMConverterWizard
 				catch
 				{
 					string text = "CONNECTION ERROR : This PC may not have IBM DOMINO Application,if so kindly install IBM DOMINO Application and then run this program.";
-					DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.strAppName, MessageBoxButtons.OK);
+					MainWindow.TopMostMessageBox.Show(text, this.strAppName, MessageBoxButtons.OK);
 					this.BackUpButtonsStats();
 					return;
 				}
@@ -356,7 +355,7 @@ namespace OLMConverterWizard
 							catch
 							{
 								string text2 = "CONNECTION ERROR : Please use valid database name Only";
-								DialogResult dialogResult2 = MainWindow.TopMostMessageBox.Show(text2, this.strAppName, MessageBoxButtons.OK);
+								MainWindow.TopMostMessageBox.Show(text2, this.strAppName, MessageBoxButtons.OK);
 								break;
 							}
 						}
@@ -372,7 +371,7 @@ namespace OLMConverterWizard
 
 				string development = this.txtDestinationPath.Text;
 				this.BackUpButtonsStats();
-				var text4 = MainWindow.TopMostMessageBox.Show(text3, this.strAppName);
+				MainWindow.TopMostMessageBox.Show(text3, this.strAppName);
 
 				if (this.blAskToOpenDestination)
 				{
@@ -386,7 +385,7 @@ namespace OLMConverterWizard
 			}
 			catch (Exception ex)
 			{
-				DialogResult dialogResult3 = MessageBox.Show(ex.Message);
+				MessageBox.Show(ex.Message);
 				this.BackUpButtonsStats();
 			}
 		}
@@ -410,7 +409,7 @@ namespace OLMConverterWizard
 								this.strCurrentOlmFile = name;
 								name = name.Substring(0, name.Length - 4);
 							}
-							string subDirectory = this.txtDestinationPath.Text.ToString() + EncodedStrings.Get(12206) + name;
+							string subDirectory = this.txtDestinationPath.Text + EncodedStrings.Get(12206) + name;
 							this.strExchangeFolderPath = subDirectory;
 							this.myFolder = this.Client.CreateFolder(this.MyInfo.RootUri, subDirectory);
 							this.strExchangeSourceFile = this.srcMboxFiles[i].ToString();
@@ -428,7 +427,7 @@ namespace OLMConverterWizard
 				string text = this.blStopConversion ? "Backup completed" : "Conversion completed";
 				text += string.Concat(EncodedStrings.Get(12209), this.txtDestinationPath.Text.Trim());
 				this.BackUpButtonsStats();
-				DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(text, this.strAppName);
+				MainWindow.TopMostMessageBox.Show(text, this.strAppName);
 				if (this.blAskToOpenDestination)
 				{
 					text = EncodedStrings.Get(11589);
@@ -437,7 +436,7 @@ namespace OLMConverterWizard
 			}
 			catch (Exception ex2)
 			{
-				DialogResult dialogResult2 = MessageBox.Show(ex2.Message);
+				MessageBox.Show(ex2.Message);
 				this.BackUpButtonsStats();
 			}
 		}

@@ -321,7 +321,7 @@ namespace OLMConverterWizard
                         panelOLMElite.Visible = true;
                         treeViewFolders.Visible = false;
                         btnNext.Text = Resources.NEXT;
-                        bool blFlag = BGWkrDoWork();
+                        BGWkrDoWork();
                     }
                 }
             }
