@@ -129,19 +129,18 @@ namespace OLMConverterWizard
         private void cmbFormat_SelectedIndexChanged(object sender, EventArgs e)
         {
             iSelectedFormat = cmbFormat.SelectedIndex;
-            int format = iSelectedFormat;
-            strDestinationKind = (format == 0 || format == 12) ? "Desktop" : string.Empty;
-            bool perMessageFiles = format != 0 && format != 5 && format != 11 && format != 12;
+            strDestinationKind = (iSelectedFormat == 0 || iSelectedFormat == 12) ? "Desktop" : string.Empty;
+            bool perMessageFiles = iSelectedFormat != 0 && iSelectedFormat != 5 && iSelectedFormat != 11 && iSelectedFormat != 12;
             cmbFileNaming.Visible = lblFileNaming.Visible = lblFileNamingInfo.Visible = perMessageFiles;
             cmbFileNaming.Enabled = perMessageFiles;
-            bool office365 = format == 11;
+            bool office365 = iSelectedFormat == 11;
             lblOffice365User.Visible = txtOffice365User.Visible = office365;
             lblOffice365Password.Visible = txtOffice365Password.Visible = office365;
             lblDestination.Visible = lblDestinationInfo.Visible = !office365;
             txtDestinationPath.Visible = btnBrowseDestination.Visible = !office365;
-            rbtnPST.Visible = format == 0;
-            btnCreate.Visible = format == 12;
-            button2.Visible = format == 14;
+            rbtnPST.Visible = iSelectedFormat == 0;
+            btnCreate.Visible = iSelectedFormat == 12;
+            button2.Visible = iSelectedFormat == 14;
         }
 
         private void cmbFileNaming_SelectedIndexChanged(object sender, EventArgs e)
